@@ -1,0 +1,27 @@
+using UnityEngine.EventSystems;
+using UnityEngine;
+using Pool;
+
+namespace AlriZo
+{
+    /// <summary>
+    /// Only reports hover enter and exit through EventPool. Listeners decide what to show.
+    /// </summary>
+    public class BackgroundMusicButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            EventPool.Trigger<BackgroundMusicButton>("BGMButtonEnter", this);
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            EventPool.Trigger<BackgroundMusicButton>("BGMButtonExit", this);
+        }
+
+
+    }
+
+
+}

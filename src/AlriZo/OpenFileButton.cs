@@ -1,0 +1,24 @@
+using UnityEngine.EventSystems;
+using UnityEngine;
+using Pool;
+
+namespace AlriZo
+{
+    /// <summary>
+    /// Only reports hover enter and exit through EventPool. Listeners decide what to show.
+    /// </summary>
+    public class OpenFileButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            EventPool.Trigger<OpenFileButton>("OpenFileButtonEnter", this);
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            EventPool.Trigger<OpenFileButton>("OpenFileButtonExit", this);
+        }
+    }
+
+
+}

@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class InterfaceTest : MonoBehaviour
+{
+    public int ID;
+    public string Str;
+    void Start()
+    {
+        StartCoroutine(SearchItem(Str));//搜索测试
+    }
+
+
+    void Update()
+    {
+
+    }
+    //数量增加
+    IEnumerator NumberAdd(int id)
+    {
+        UnityWebRequest joyTest =
+           UnityWebRequest.Get("http://203.0.113.10/view/count?id="+id);
+        yield return joyTest.SendWebRequest();
+        if (joyTest.isNetworkError || joyTest.isHttpError)
+        { print("阅读错误：" + joyTest.error); }
+        else
+        { print("阅读成功：" + joyTest.downloadHandler.text); }
+    }
+
+    //搜索
+    IEnumerator SearchItem(string str)
+    {
+        UnityWebRequest joyTest =
+           UnityWebRequest.Get("http://203.0.113.10/search?search=" + str);
+        yield return joyTest.SendWebRequest();
+        if (joyTest.isNetworkError || joyTest.isHttpError)
+        { print("搜索错误：" + joyTest.error); }
+        else
+        { print("搜索成功：" + joyTest.downloadHandler.text); }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.InteropServices;
+
+public class LocalDialog
+{
+
+    [DllImport("Comdlg32.dll", SetLastError = true, ThrowOnUnmappableChar = true, CharSet = CharSet.Auto)]
+    public static extern bool GetOpenFileName([In, Out] OpenFileName ofn);
+    [DllImport("Comdlg32.dll", SetLastError = true, ThrowOnUnmappableChar = true, CharSet = CharSet.Auto)]
+    public static extern bool GetSaveFileName([In, Out] OpenFileName ofn);
+
+
+    public static bool GetOFN([In, Out] OpenFileName ofn)
+    {
+        return GetOpenFileName(ofn);
+    }
+
+    public static bool GetSFN([In, Out] OpenFileName ofn)
+    {
+        return GetSaveFileName(ofn);
+    }
+
+}
