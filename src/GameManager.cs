@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
         else
         {
             print("上传图片成功:  " + joyTest.downloadHandler.text);
-            MyJson a = JsonUtility.FromJson<MyJson>(joyTest.downloadHandler.text);
+            ZenWebIOTTest.MyJson a = JsonUtility.FromJson<ZenWebIOTTest.MyJson>(joyTest.downloadHandler.text);
             Debug.LogError(a.Message);
             Debug.LogError(a.Data.url);
         }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class IOTUploadTreeTest : MonoBehaviour
 {
     public Texture2D texture;
-    public XmlDocument xml;
+    public XmlDocument xml = new XmlDocument();
     public RawImage image;
     public int random;
 
@@ -24,6 +24,7 @@ public class IOTUploadTreeTest : MonoBehaviour
         xml.XmlResolver = null;
         // This is a relative path, so it is resolved against the process working directory.
         xml.Load("./StreamingAssets/Xmls/default.3zen");
+        NewForm();
     }
 
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LinkNodePosMag : MonoBehaviour
 {
-    public NodeMag nodeMag;
+    public VolumetricLines.NodesCreator nodeMag;
     public AlriZo.CurveConfig curveConfig;
     public Dictionary<string, int> nodePair;
     public List<VolumetricLines.BezierPlot> bezierList;

@@ -39,6 +39,10 @@ namespace AlriZo
             {
                 PostMessage(new KeyEvent("KEY_UP", this, "down"));
             }
+            if (Input.GetKeyUp(KeyCode.D))
+            {
+                PostMessage(new KeyEvent("KEY_UP", this, "D"));
+            }
         }
 
     }

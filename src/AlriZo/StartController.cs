@@ -10,11 +10,16 @@ namespace AlriZo
         public TreeGenHub treeGenHub;
         public TreeData treeData;
         public TreeVisualData treeVisualData;
+        public EnvironmentHub environmentHub;
         public string StartStatus;
         public float TimeToCloser;
         public float TimeToSelection;
         public override void ReceiveMessage(BaseEvent inMessage, BaseManager sender)
         {
+            if (inMessage.msgName == GlobalEvent.LOAD_CONFIG_DATA_OVER)
+            {
+                environmentHub.SetConfig();
+            }
         }
         public override void InitProcess()
         {

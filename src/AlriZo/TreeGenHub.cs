@@ -18,7 +18,7 @@ namespace AlriZo
 
         public Vector3 zeroPoint;
         public TreeData treeData;
-        public UsersData usersData;
+        public TreeUsersNodeData usersData;
         public TreeVisualData treeVisualData;
         public UIConfigData uiConfigData;
 

@@ -10,9 +10,9 @@ namespace VolumetricLines
     public class NodesCreator : MonoBehaviour
     {
         public int nodeLen;
-        GameObject[] nodeList;
+        public GameObject[] nodeList;
         public Vector2[] nodeRelations;
-        Dictionary<int, GameObject> relDict;
+        public Dictionary<int, GameObject> relDict;
 
 
         public GameObject metaNode;

@@ -1,0 +1,22 @@
+using UnityEngine.EventSystems;
+using UnityEngine;
+using Pool;
+
+namespace AlriZo
+{
+    /// <summary>
+    /// Only reports hover enter and exit through EventPool. Listeners decide what to show.
+    /// </summary>
+    public class ResetButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            EventPool.Trigger<ResetButton>("ResetButtonEnter", this);
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            EventPool.Trigger<ResetButton>("ResetButtonExit", this);
+        }
+    }
+}
