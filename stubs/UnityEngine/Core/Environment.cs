@@ -20,7 +20,7 @@ namespace UnityEngine
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void LogException(Exception exception) { Write("Exception: ", exception.GetType().Name + ": " + exception.Message + " at " + FirstFrame(exception)); }
+        public static void LogException(Exception exception) { Write("Exception: ", exception.GetType().Name + ": " + exception.Message + " (" + FirstFrame(exception) + ")"); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
