@@ -35,6 +35,7 @@ public class IOTUploadTreeTest : MonoBehaviour
 
         WWWForm upform = new WWWForm();
         upform.AddBinaryData("cover", bytes, ".jpg");
+        upform.AddBinaryData("xml", System.Text.Encoding.UTF8.GetBytes(xml.OuterXml), ".3zen");
         upform.AddField("open", 2);
         upform.AddField("random", random);
          string sign;
@@ -60,13 +61,13 @@ public class IOTUploadTreeTest : MonoBehaviour
         }
 
         print(day);
-        // The sign is sent as this plain string. Its open=2 and random repeat the values already
+        // The MD5 of this string is sent as sign. Its open=2 and random repeat the values already
         // added to the form.
         sign = "day=" + day + "&open=2&random=" +random+"&secret=YOUR_SECRET";
 
 
 
-        upform.AddField("sign",sign);
+        upform.AddField("sign",FileHandle.GetMD5(sign));
 
         StartCoroutine(Load(upform));
         
