@@ -18,6 +18,9 @@ namespace ZenTree.Host
         const float FrameSeconds = 1f / 60f;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
+            { "gallery", GalleryScene.Build },
+            { "upload", UploadScene.Build },
+            { "api", ApiScene.Build },
         };
 
         public static int Main(string[] args)
