@@ -1,0 +1,73 @@
+using System;
+using System.Text;
+using Xunit;
+
+namespace ZenTree.Tests
+{
+    [Collection(GalleryServer.Collection)]
+    public class GalleryTests
+    {
+        static string Tag(string job) { return job + " " + Guid.NewGuid().ToString("N"); }
+
+        static string Search(string tag)
+        {
+            return "type Canvas/SearchInputField " + tag + "\nclick Canvas/SearchButton\nwait 1\n";
+        }
+
+        [Fact]
+        public void ListsPagesAndStopsAtTheFirstAndLast()
+        {
+            string tag = Tag("G1");
+            for (int i = 0; i < 10; i++) GalleryServer.Upload(tag + " " + i, 1);
+            var commands = new StringBuilder("click Canvas/UpButton\nwait 1\nshow Canvas/Content\nclick Canvas/PrePageButton\n");
+            for (int i = GalleryServer.ItemCount() / 10 + 2; i > 0; i--) commands.Append("click Canvas/NextPageButton\nwait 0.5\n");
+
+            string output = GalleryServer.NewStart().Run("gallery", commands.ToString());
+
+            // The admin list shows the newest ten, closed ones too, each with its cover.
+            Assert.Contains("xml_name:" + tag + " 9    open:1    top:0    view_count: 0\"", output);
+            Assert.Contains("xml_name:" + tag + " 0 ", output);
+            Assert.Contains("RawImage pos=(0.0, 0.0, 0.0) texture=1x1", output);
+            Assert.Contains("已经到达最前页", output);
+            Assert.Contains("已经到达最后一页", output);
+        }
+
+        [Fact]
+        public void SearchesByText()
+        {
+            string tag = Tag("G2");
+            int id = GalleryServer.Upload(tag, 2);
+
+            string output = GalleryServer.NewStart().Run("gallery", Search(tag) + "show Canvas/Content\n");
+
+            Assert.Contains("text=\"id:" + id + "    xml_name:" + tag + "    open:2    top:0", output);
+            Assert.DoesNotContain("  2 pos=", output);
+        }
+
+        [Fact]
+        public void SendsTheTopAndOpenFlags()
+        {
+            string tag = Tag("G3");
+            int id = GalleryServer.Upload(tag, 2);
+
+            string output = GalleryServer.NewStart().Run("gallery", Search(tag)
+                + "click Canvas/Content/1/TopToggle\nclick Canvas/Content/1/OpenToggle\nclick Canvas/Content/1/UpdateButton\nwait 1\nshow Canvas/PointText\n");
+
+            Assert.Contains("更新成功{\"Code\":0", output);
+            Assert.Contains("\"open\":1,\"top\":1,", GalleryServer.Get("/get/info?id=" + id));
+        }
+
+        [Fact]
+        public void CountsViews()
+        {
+            string tag = Tag("G4");
+            GalleryServer.Upload(tag, 2);
+
+            string output = GalleryServer.NewStart().Run("gallery", Search(tag)
+                + "click Canvas/Content/1/ViewButton\nwait 0.5\nclick Canvas/Content/1/ViewButton\nwait 0.5\nshow Canvas/PointText\n");
+
+            Assert.Contains("{\"Code\":0,\"Message\":\"success\",\"Data\":\"2\"}", output);
+            Assert.Contains("text=\"阅读成功：\"", output);
+        }
+    }
+}
