@@ -21,6 +21,7 @@ namespace ZenTree.Tests
             for (int i = 0; i < 10; i++) GalleryServer.Upload(tag + " " + i, 1);
             var commands = new StringBuilder("click Canvas/UpButton\nwait 1\nshow Canvas/Content\nclick Canvas/PrePageButton\n");
             for (int i = GalleryServer.ItemCount() / 10 + 2; i > 0; i--) commands.Append("click Canvas/NextPageButton\nwait 0.5\n");
+            commands.Append("click Canvas/PrePageButton\nwait 0.5\n");
 
             string output = GalleryServer.NewStart().Run("gallery", commands.ToString());
 
@@ -30,6 +31,7 @@ namespace ZenTree.Tests
             Assert.Contains("RawImage pos=(0.0, 0.0, 0.0) texture=1x1", output);
             Assert.Contains("已经到达最前页", output);
             Assert.Contains("已经到达最后一页", output);
+            Assert.Matches("上一页,现在：[1-9]", output);
         }
 
         [Fact]
