@@ -18,6 +18,7 @@ namespace ZenTree.Host
         const float FrameSeconds = 1f / 60f;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
+            { "tree", TreeScene.Build },
         };
 
         public static int Main(string[] args)

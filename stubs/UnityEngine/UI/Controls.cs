@@ -235,8 +235,8 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A one-line text box. Setting text (null counts as empty) raises onValueChanged when it
-    /// changes. An edit begins with ActivateInputField and ends with DeactivateInputField, which
+    /// A one-line text box. Setting text (null counts as empty) shows it in textComponent and
+    /// raises onValueChanged when it changes. An edit begins with ActivateInputField and ends with DeactivateInputField, which
     /// raises onEndEdit with the text; isFocused is true in between.
     /// </summary>
     public class InputField : MonoBehaviour
@@ -252,6 +252,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] string m_Text = "";
+        [SerializeField] Text m_TextComponent;
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         bool focused;
@@ -267,8 +268,19 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Text = next;
+                if (m_TextComponent != null)
+                {
+                    m_TextComponent.text = m_Text;
+                }
                 m_OnValueChanged.Invoke(m_Text);
             }
+        }
+
+        /// <summary>The label that shows the text.</summary>
+        public Text textComponent
+        {
+            get { return m_TextComponent; }
+            set { m_TextComponent = value; }
         }
 
         public OnChangeEvent onValueChanged
