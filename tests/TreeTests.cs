@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace ZenTree.Tests
+{
+    /// <summary>
+    /// The tree editor, driven through the start as a user would. The default tree's nodes sit at
+    /// known screen points (camera 30 units back, looking straight at them): the root (0,-4) at
+    /// 960,322, "An Article" (-12,2) at 586,509, its child "A Picture" (-12,9) at 586,727, the
+    /// video node (0,6) with its picture at 881,634, "A Web Page" (12,2) at 1334,509.
+    /// </summary>
+    public class TreeTests
+    {
+        // The start UI, then the game UI and the default tree with its curves.
+        const string Ready = "wait 3\n";
+        const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAECAYAAACzzX7wAAAAEklEQVR4nGP4z8DwHx9moL0CAHD0P8F+ACg+AAAAAElFTkSuQmCC";
+
+        static string Unit(int id, string type, string title, string url = "", int viewable = 1, string content = "")
+        {
+            return "<Unit id=\"" + id + "\" type=\"" + type + "\" date=\"\" viewable=\"" + viewable + "\"><Title>" + title
+                + "</Title><Content>" + content + "</Content><Image></Image><Url>" + url + "</Url></Unit>";
+        }
+
+        static string Pos(int id, double x, double y)
+        {
+            return "<Unit id=\"" + id + "\" x=\"" + x + "\" y=\"" + y + "\" z=\"0\" />";
+        }
+
+        static string Tree(string units, string pairs, string positions, string camera = "<Distance>30</Distance><OffsetY>3</OffsetY>", string environment = "")
+        {
+            return "<Config><AllUnits>" + units + "</AllUnits><RootId>1</RootId><NodeRelations>" + pairs + "</NodeRelations><Positions>"
+                + positions + "</Positions><ExtraUnitInfo /><Members /><TreeStyle><LayerRange>8</LayerRange><LayerHeight>4</LayerHeight>"
+                + "<LineRadius>0.2</LineRadius><LineColor>#FF0000FF</LineColor><CurveType>near</CurveType><CurveNodeNum>30</CurveNodeNum></TreeStyle>"
+                + "<TreeNodeStyle><WindowColor>#FFFFFFFF</WindowColor><FontColor>#000000FF</FontColor></TreeNodeStyle><CameraConfig>" + camera
+                + "</CameraConfig><VisualEnvironment>" + environment + "</VisualEnvironment></Config>";
+        }
+
+        // Two nodes, with camera, skybox and theme values of their own.
+        static readonly string SecondTree = Tree(Unit(1, "ARTICLE", "Second Root", content: "c") + Unit(2, "ARTICLE", "Leaf", content: "d"),
+            "<Pair>1,2</Pair>", Pos(1, 0, 0) + Pos(2, 5, 4),
+            "<Distance>20</Distance><OffsetY>1</OffsetY><DegreeX>10</DegreeX><DegreeY>5</DegreeY>",
+            "<SkyboxId>2</SkyboxId><ThemeId>1</ThemeId>");
+
+        static int Count(string text, string part)
+        {
+            return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
+
+        static void Write(Start start, string relative, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(start.PathOf(relative)));
+            File.WriteAllText(start.PathOf(relative), text);
+        }
+
+        [Fact]
+        public void T01_StartShowsTheStartUIThenTheDefaultTree()
+        {
+            var start = new Start();
+            string output = start.Run("tree", "wait 0.2\nshow StartUI\n" + Ready + "show StartUI\nshow\n");
+            Assert.Contains("StartUI pos=", output);
+            Assert.Contains("Error: show StartUI: no active object", output);
+            Assert.Equal(5, Count(output, "MetaNode(Clone) pos="));
+            Assert.Contains("Title pos=(-10.8, 9.6, -0.0) text=\"A Picture\"", output);
+            Assert.Contains("Icon_Link (inactive) pos=(2.7, -6.3, 0.0) renderer=off", output);
+            Assert.Equal(5, Count(output, "MetaCurve(Clone) pos="));
+            Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", output);
+            Assert.Contains("ThemeDropdown pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(1.000, 1.000, 1.000, 1.000) selected=0 caption=\"White\"", output);
+        }
+
+        [Fact]
+        public void T02_LoadATreeById()
+        {
+            var start = new Start();
+            Write(start, "Assets/StreamingAssets/Second.evrivik", SecondTree);
+            string output = start.Run("tree", Ready + "click LoadTreeButton\ntype LoadTreeField Second\nclick LoadTreeButton\nclick LoadTreeButton\nwait 1.5\nshow\n");
+            Assert.Contains("too much freq load", output);
+            Assert.Equal(2, Count(output, "Game Ready:"));
+            Assert.Equal(2, Count(output, "MetaNode(Clone) pos="));
+            Assert.Contains("text=\"Second Root\"", output);
+            Assert.DoesNotContain("text=\"Knowledge Tree\"", output);
+        }
+
+        [Fact]
+        public void T03_OpenATreeFile()
+        {
+            var start = new Start();
+            Write(start, "second.evrivik", SecondTree);
+            string output = start.Run("tree", Ready + "click OpenFileButton\n" + start.PathOf("second.evrivik") + "\nwait 1\nshow\n");
+            Assert.Equal(2, Count(output, "MetaNode(Clone) pos="));
+            Assert.Contains("MetaNode(Clone) pos=(5.0, 4.0, 0.0)", output);
+            Assert.Contains("text=\"Leaf\"", output);
+            Assert.Contains("Main Camera pos=(-3.5, 2.7, -19.6)", output);
+        }
+
+        [Fact]
+        public void T04_SaveByNameAndThroughTheDialogLoadsBackTheSameTree()
+        {
+            var start = new Start();
+            Write(start, "second.evrivik", SecondTree);
+            start.Run("tree", Ready + "click OpenFileButton\nsecond.evrivik\nwait 1\ntype SaveTreeField named.evrivik\nclick SaveTreeButton\nwait 1.5\n"
+                + "click OpenFileButton\nnamed.evrivik\nwait 1\nclick SaveFileButton\ndialog\n");
+            string named = File.ReadAllText(start.PathOf("named.evrivik"));
+            Assert.Equal(named, File.ReadAllText(start.PathOf("dialog.evrivik")));
+            foreach (string part in new[] { "Second Root", "<Pair>1,2</Pair>", "x=\"5\" y=\"4\"", "<CurveType>near</CurveType>", "<Distance>20</Distance>", "<DegreeX>10</DegreeX>", "<SkyboxId>2</SkyboxId>", "<ThemeId>1</ThemeId>" })
+            {
+                Assert.Contains(part, named);
+            }
+        }
+    }
+}
