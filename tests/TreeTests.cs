@@ -109,5 +109,94 @@ namespace ZenTree.Tests
                 Assert.Contains(part, named);
             }
         }
+
+        [Fact]
+        public void T05_CreateNodesOfEachTypeFromTheAddIcon()
+        {
+            var start = new Start();
+            File.WriteAllBytes(start.PathOf("pic.png"), Convert.FromBase64String(Png));
+            File.WriteAllText(start.PathOf("clip.mp4"), "video");
+            Directory.CreateDirectory(start.PathOf("home/Documents"));
+            string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Add\nclick CreateButton\nshow NullValueTip\n"
+                + "type ArticleTitle New Idea\ntype ArticleContent Some text\nclick CreateButton\n"
+                + "select NodeTypeDropdown 1\ntype ImageTitle Red\ntype ImagePath pic.png\nwait 0.5\nshow ImagePicture\nclick CreateButton\n"
+                + "select NodeTypeDropdown 2\ntype WebpageURL http://127.0.0.1:9/page\nclick CreateButton\n"
+                + "select NodeTypeDropdown 3\ntype VideoTitle Clip\nclick VideoLoadButton\nclip.mp4\nwait 1.5\nclick CreateButton\n"
+                + "wait 0.5\ntype SaveTreeField out.evrivik\nclick SaveTreeButton\n");
+            Assert.Contains("text=\"Title should not be empty\"", output);
+            Assert.Contains("ImagePicture pos=(0.0, 0.0, 0.0) texture=3x1", output);
+            string saved = File.ReadAllText(start.PathOf("out.evrivik"));
+            Assert.Contains("<Unit id=\"6\" type=\"ARTICLE\"", saved);
+            Assert.Contains("<Unit id=\"7\" type=\"IMAGE\"", saved);
+            Assert.Contains("<Url>pic.png</Url>", saved);
+            Assert.Contains("<Unit id=\"8\" type=\"WEBPAGE\"", saved);
+            Assert.Contains("<Unit id=\"9\" type=\"VIDEO\"", saved);
+            Assert.Contains("<Pair>1,6</Pair>", saved);
+            Assert.Contains("<Pair>1,9</Pair>", saved);
+        }
+
+        [Fact]
+        public void T06_EditANode()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Edit\nshow ArticleTitle\ntype ArticleTitle Renamed Root\nclick EditButton\nshow MetaNode(Clone)/Title\n");
+            Assert.Contains("input=\"Knowledge Tree\"", output);
+            Assert.Contains("text=\"Renamed Root\"", output);
+        }
+
+        [Fact]
+        public void T07_DeleteNodesButNotTheRoot()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Del\nmouse 586 509\ndown 1\nup 1\nclick Icon_Del\n"
+                + "key D\ntype DelNodeField 5\nclick DelNodeButton\nwait 0.5\nshow\n");
+            Assert.Equal(3, Count(output, "MetaNode(Clone) pos="));
+            Assert.Contains("text=\"Knowledge Tree\"", output);
+            Assert.DoesNotContain("text=\"An Article\"", output);
+            Assert.DoesNotContain("text=\"A Web Page\"", output);
+            Assert.Equal(2, Count(output, "MetaCurve(Clone) pos="));
+        }
+
+        [Fact]
+        public void T08_LinkByDraggingFromTheLinkIconAndByIds()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "key D\ntype DelRelField 3\nclick DelRelButton\ntype DelRelField 5\nclick DelRelButton\n"
+                + "mouse 586 727\ndown 1\nup 1\ndrag Icon_Link 50 50\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
+                + "type ConnectField1 1\ntype ConnectField2 5\nclick ConnectButton\ntype SaveTreeField out.evrivik\nclick SaveTreeButton\n");
+            Assert.Equal(1, Count(output, "Meta Node:1"));
+            string saved = File.ReadAllText(start.PathOf("out.evrivik"));
+            Assert.Contains("<Pair>1,3</Pair>", saved);
+            Assert.Contains("<Pair>1,5</Pair>", saved);
+            Assert.DoesNotContain("<Pair>2,3</Pair>", saved);
+        }
+
+        [Fact]
+        public void T09_UnlinkByTheLinkIconAndById()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "mouse 586 509\ndown 1\nup 1\nclick Icon_Link\nkey D\ntype DelRelField 5\nclick DelRelButton\nwait 0.5\n"
+                + "type SaveTreeField out.evrivik\nclick SaveTreeButton\nshow\n");
+            Assert.Equal(3, Count(output, "MetaCurve(Clone) pos="));
+            string saved = File.ReadAllText(start.PathOf("out.evrivik"));
+            Assert.Equal(2, Count(saved, "<Pair>"));
+            Assert.Contains("<Pair>2,3</Pair>", saved);
+            Assert.Contains("<Pair>1,4</Pair>", saved);
+        }
+
+        [Fact]
+        public void T10_ResetToALoneRootAndClean()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "hold UpArrow 0.2\nclick AboutButton\nclick ResetButton\nclick AboutCloseButton\nwait 0.5\nshow\n"
+                + "click ResetButton\nwait 1\nshow\nclick CleanTreeButton\nwait 0.2\nshow\n");
+            string[] shows = output.Split("Data pos=");
+            Assert.Equal(5, Count(shows[1], "MetaNode(Clone) pos="));
+            Assert.DoesNotContain("Main Camera pos=(-0.0, 3.0, -30.0)", shows[1]);
+            Assert.Equal(1, Count(shows[2], "MetaNode(Clone) pos="));
+            Assert.Contains("text=\"root node\"", shows[2]);
+            Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", shows[2]);
+            Assert.Equal(0, Count(shows[3], "MetaNode(Clone) pos="));
+        }
     }
 }
