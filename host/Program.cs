@@ -10,6 +10,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityEngine.Video;
 
 namespace ZenTree.Host
 {
@@ -231,6 +232,8 @@ namespace ZenTree.Host
                 case Dropdown dropdown: line.Append(" selected=").Append(dropdown.value).Append(" caption=\"").Append(dropdown.captionText != null ? dropdown.captionText.text : "").Append('"'); break;
                 case RawImage raw: line.Append(" texture=").Append(TextureName(raw.texture)); break;
                 case Image image: line.Append(" sprite=").Append(image.sprite != null ? TextureName(image.sprite.texture) : "none").Append(" color=").Append(image.color.ToString()); break;
+                case AudioSource audio: line.Append(" playing=").Append(audio.isPlaying); break;
+                case VideoPlayer video: line.Append(" playing=").Append(video.isPlaying); break;
                 case Renderer renderer: line.Append(" renderer=").Append(renderer.enabled ? "on" : "off").Append(renderer.material != null ? " color=" + renderer.material.color : ""); break;
             }
         }

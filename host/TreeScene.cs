@@ -24,7 +24,6 @@ namespace ZenTree.Host
 
         static readonly List<Text> createTexts = new List<Text>();
         static readonly List<Image> createBoxes = new List<Image>();
-        static readonly List<TextMeshProUGUI> createTmpTexts = new List<TextMeshProUGUI>();
 
         public static void Build()
         {
@@ -82,6 +81,8 @@ namespace ZenTree.Host
             SpecialSiteData specialSiteData = data.AddComponent<SpecialSiteData>();
             specialSiteData.specialSiteArr = new[] { "youtube.com", "vimeo.com" };
             TitleText titleText = data.AddComponent<TitleText>();
+            titleText.downloadPageLink = new[] { "", "" };
+            titleText.downloadTipText = new[] { "A new version is available", "有新版本可以下载" };
             ToolTipLanguage toolTipLanguage = data.AddComponent<ToolTipLanguage>();
 
             // ---- camera, the point it turns around, the plane behind the nodes ----
@@ -274,7 +275,8 @@ namespace ZenTree.Host
             Image videoPlayButton = UI("VideoPlayButton", detailVideo.transform).AddComponent<Image>();
             Slider videoSlider = Sld("VideoSlider", detailVideo.transform, new Vector2(0f, 1f), null);
             Button detailVideoClose = Btn("DetailVideoClose", detailVideo.transform, null);
-            GameObject browserPanel = UI("BrowserPanel", detailPages.transform);
+            // The web page panel sits beside the detail pages: OpenBrowserPanel shows it on its own.
+            GameObject browserPanel = UI("BrowserPanel", gameUI.transform);
             Browser browser = UI("Browser", browserPanel.transform).AddComponent<Browser>();
             GameObject browserLoading = UI("BrowserLoading", browserPanel.transform, false);
             Button closeBrowserButton = Btn("CloseBrowserButton", browserPanel.transform, null);
@@ -580,7 +582,6 @@ namespace ZenTree.Host
             uiConfigHub.createEditPanelButtonBG = new[] { createButton.GetComponent<Image>(), editButton.GetComponent<Image>(), extractButton.GetComponent<Image>() };
             uiConfigHub.createEditPanelButtonText = new[] { LabelOf(createButton), LabelOf(editButton), LabelOf(extractButton) };
             uiConfigHub.createEditPanelTextBoxText = createTexts.ToArray();
-            uiConfigHub.createEditPanelTMPText = createTmpTexts.ToArray();
             uiConfigHub.createEditPanelDropdownBG = nodeTypeDropdown.GetComponent<Image>();
             uiConfigHub.createEditPanelScrollbar = articleInputScrollbar.GetComponent<Image>();
             uiConfigHub.detailPanelBG = new[] { detailArticleBG, detailImageBG, detailVideoBG };
@@ -862,7 +863,6 @@ namespace ZenTree.Host
             GameObject go = UI(name, parent);
             go.tag = tag;
             createBoxes.Add(go.AddComponent<Image>());
-            createTmpTexts.Add(UI("Text", go.transform).AddComponent<TextMeshProUGUI>());
             labelText = CreateText("Label", go.transform, label);
             return go.AddComponent<TMP_InputField>();
         }

@@ -198,5 +198,86 @@ namespace ZenTree.Tests
             Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", shows[2]);
             Assert.Equal(0, Count(shows[3], "MetaNode(Clone) pos="));
         }
+
+        [Fact]
+        public void T11_ViewEachKindOfNode()
+        {
+            var start = new Start();
+            // Short titles keep each picture 1.8 left of its node: the pictures sit at x -20, -10,
+            // 0, 10 and 20, on screen at 337, 648, 960, 1272 and 1584 (y 540).
+            Write(start, "Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "ARTICLE", "Root", content: "Hello text") + Unit(2, "IMAGE", "Pic", "pic.png")
+                + Unit(3, "VIDEO", "Clip", "clip.mp4") + Unit(4, "WEBPAGE", "Web", "http://127.0.0.1:9/page")
+                + Unit(5, "WEBPAGE", "Tube", "https://www.youtube.com/watch?v=x") + Unit(6, "ARTICLE", "Tag", viewable: 0, content: "hidden"),
+                "", Pos(1, -18.2, 3) + Pos(2, -8.2, 3) + Pos(3, 1.8, 3) + Pos(4, 11.8, 3) + Pos(5, 21.8, 3) + Pos(6, 1.8, -7)));
+            File.WriteAllBytes(start.PathOf("pic.png"), Convert.FromBase64String(Png));
+            File.WriteAllText(start.PathOf("clip.mp4"), "video");
+            string output = start.Run("tree", Ready + "mouse 337 540\ndown 0\nup 0\nshow DetailArticle\nclick DetailArticleClose\n"
+                + "mouse 648 540\ndown 0\nup 0\nwait 1\nshow DetailImage\nclick DetailImageClose\n"
+                + "mouse 960 540\ndown 0\nup 0\nwait 1\nshow DetailVideo\nclick DetailVideoClose\n"
+                + "mouse 1272 540\ndown 0\nup 0\nwait 0.5\nshow BrowserPanel\nclick CloseBrowserButton\n"
+                + "mouse 1584 540\ndown 0\nup 0\nmouse 960 228\ndown 0\nup 0\nshow DetailPages\nshow BrowserPanel\n");
+            Assert.Contains("DetailArticleContent pos=(0.0, 0.0, 0.0) input=\"Hello text\"", output);
+            Assert.Contains("DetailPicture pos=(0.0, 0.0, 0.0) texture=8x4", output);
+            Assert.Contains("DetailVideo pos=(0.0, 0.0, 0.0) texture=none playing=True", output);
+            Assert.Contains("  VideoSlider pos=", output);
+            Assert.Contains("BrowserLoading (inactive)", output);
+            Assert.Contains("Application.OpenURL https://www.youtube.com/watch?v=x", output);
+            Assert.Contains("Error: show DetailPages: no active object", output);
+            Assert.Contains("Error: show BrowserPanel: no active object", output);
+        }
+
+        [Fact]
+        public void T12_StylePanelChangesTheTreeAndTheTheme()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "click StyleButton\nslide LayerRangeSlider 12\nslide LayerHeightSlider 6\nslide LineRadiusSlider 0.3\n"
+                + "slide CurveNodeSlider 40\nselect ArcTypeDropdown 2\nselect ThemeDropdown 1\ntype LineColorField #FF0000\ntype LineColorField #00FF00FF\n"
+                + "show StylePanel\nclick StyleCloseButton\nshow MetaNode(Clone)/Frame\ntype SaveTreeField s.evrivik\nclick SaveTreeButton\n");
+            Assert.Contains("ShowColorImage pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.000, 1.000, 0.000, 1.000)", output);
+            Assert.Contains("ThemeDropdown pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.106, 0.165, 0.255, 1.000) selected=1 caption=\"Drak Blue\"", output);
+            Assert.Contains("Frame pos=(0.0, -4.0, 0.0) renderer=on color=RGBA(0.106, 0.165, 0.255, 1.000)", output);
+            string saved = File.ReadAllText(start.PathOf("s.evrivik"));
+            foreach (string part in new[] { "<LayerRange>12</LayerRange>", "<LayerHeight>6</LayerHeight>", "<LineRadius>0.3</LineRadius>", "<LineColor>#00FF00FF</LineColor>", "<CurveType>linear</CurveType>", "<CurveNodeNum>40</CurveNodeNum>", "<ThemeId>1</ThemeId>" })
+            {
+                Assert.Contains(part, saved);
+            }
+        }
+
+        [Fact]
+        public void T13_LanguageButtonSwitchesTextsTooltipsAndAbout()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "click LanguageButton\nrclick Frame\npoint Icon_Add\nshow TipText\nclick AboutButton\nshow AboutPanel\nshow LanguageButton\n"
+                + "click AboutCloseButton\nclick LanguageButton\npoint Icon_Edit\nshow TipText\n");
+            Assert.Contains("text=\"创建新节点\"", output);
+            Assert.Contains("AboutContentEN (inactive)", output);
+            Assert.Contains("AboutLink pos=(0.0, 0.0, 0.0) text=\"CN.NODEGROVE.EXAMPLE\"", output);
+            Assert.Contains("LanguageButton pos=(0.0, 0.0, 0.0) sprite=5x5", output);
+            Assert.Contains("TipText pos=(960.0, 392.4, 30.0) text=\"Edit Node\"", output);
+        }
+
+        [Fact]
+        public void T14_MusicButtonAndVideoPauseTheMusic()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "show BackgroundMusic\nclick BackgroundMusicButton\nshow BackgroundMusic\nshow BackgroundMusicButton\n"
+                + "click BackgroundMusicButton\nshow BackgroundMusic\nmouse 881 634\ndown 0\nup 0\nshow BackgroundMusic\nclick DetailVideoClose\nshow BackgroundMusic\n");
+            string[] states = Regex.Matches(output, "BackgroundMusic pos=\\([^)]*\\) playing=(\\w+)").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "True", "False", "True", "False", "True" }, states);
+            Assert.Contains("BackgroundMusicButton pos=(0.0, 0.0, 0.0) sprite=2x2", output);
+        }
+
+        [Fact]
+        public void T15_AboutAndExitPanels()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "click AboutButton\nshow AboutLink\nclick AboutCloseButton\nshow AboutPanel\nclick ExitButton\nshow ExitTip\n"
+                + "click ReturnButton\nshow ExitPanel\nclick ExitButton\nclick QuitButton\nshow Canvas\n");
+            Assert.Contains("AboutLink pos=", output);
+            Assert.Contains("Error: show AboutPanel: no active object", output);
+            Assert.Contains("ExitTip pos=(0.0, 0.0, 0.0) text=\"Quit PELREFEN\"", output);
+            Assert.Contains("Error: show ExitPanel: no active object", output);
+            Assert.DoesNotContain("Canvas pos=", output);
+        }
     }
 }
