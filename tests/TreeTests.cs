@@ -279,5 +279,45 @@ namespace ZenTree.Tests
             Assert.Contains("Error: show ExitPanel: no active object", output);
             Assert.DoesNotContain("Canvas pos=", output);
         }
+
+        [Fact]
+        public void T16_CameraMovesTurnsZoomsAndIsSaved()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "key UpArrow\nwait 1\nshow Main Camera\npress DownArrowButton\nwait 0.5\nrelease DownArrowButton\nwait 1\nshow Main Camera\n"
+                + "mouse 20 20\ndown 0\nmove 2 0\nmove 0 1\nup 0\nscroll 0.5\nwait 1.5\nshow Main Camera\ntype SaveTreeField c.evrivik\nclick SaveTreeButton\n");
+            Assert.Contains("Main Camera pos=(-0.0, 5.0, -30.0)", output);
+            Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", output);
+            Assert.Contains("Main Camera pos=(-4.3, 0.8, -24.5)", output);
+            string saved = File.ReadAllText(start.PathOf("c.evrivik"));
+            Assert.Contains("<DegreeX>10</DegreeX>", saved);
+            Assert.Contains("<DegreeY>-5</DegreeY>", saved);
+        }
+
+        [Fact]
+        public void T17_DragANodeWithItsClusterButNotTheRoot()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "point Frame\ndrag Frame 700 200\nmouse 586 509\ndown 0\nmouse 650 509\nmouse 711 509\nup 0\nwait 0.3\nshow\n"
+                + "mouse 711 509\ndown 0\nscroll -0.1\nwait 0.1\nup 0\nshow\n");
+            string[] shows = output.Split("Data pos=");
+            Assert.Contains("MetaNode(Clone) pos=(0.0, -4.0, 0.0)", shows[1]);
+            Assert.Contains("MetaNode(Clone) pos=(-8.0, 2.0, 0.0)", shows[1]);
+            Assert.Contains("MetaNode(Clone) pos=(-8.0, 9.0, 0.0)", shows[1]);
+            Assert.Contains("MetaNode(Clone) pos=(-1.1, 2.9, -26.0)", shows[2]);
+            Assert.Contains("MetaNode(Clone) pos=(-1.1, 9.9, -26.0)", shows[2]);
+        }
+
+        [Fact]
+        public void T18_HoverOpensIconsShowsTipsAndClosesAfterAPause()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "mouse 586 509\nwait 0.3\nshow\ndown 1\nup 1\npoint Icon_Add\nshow TipPanel\nmouse 5 5\nwait 0.5\nshow TipPanel\nshow Icon_Add\nwait 2\nshow Icon_Add\n");
+            Assert.Contains("Frame pos=(-12.0, 2.0, 0.0) renderer=on color=RGBA(1.000, 1.000, 1.000, 1.000)", output);
+            Assert.Contains("TipPanel pos=(737.9, 508.8, 30.0)", output);
+            Assert.Contains("Error: show TipPanel: no active object", output);
+            Assert.Contains("Icon_Add pos=(-7.1, 2.0, 0.0)", output);
+            Assert.Contains("Error: show Icon_Add: no active object", output);
+        }
     }
 }

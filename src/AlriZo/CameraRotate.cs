@@ -48,11 +48,12 @@ namespace AlriZo
         }
 
         /// <summary>
-        /// Adds to the wanted offset; the camera eases there over the next frames.
+        /// Moves the wanted pivot by inOffset (the offset is the pivot negated, so "up" raises the
+        /// camera); the camera eases there over the next frames.
         /// </summary>
         public void UpdateDesireOffset(Vector3 inOffset)
         {
-            desireOffset += inOffset;
+            desireOffset -= inOffset;
         }
 
         /// <summary>
