@@ -232,6 +232,7 @@ namespace ZenTree.Host
                 case Dropdown dropdown: line.Append(" selected=").Append(dropdown.value).Append(" caption=\"").Append(dropdown.captionText != null ? dropdown.captionText.text : "").Append('"'); break;
                 case RawImage raw: line.Append(" texture=").Append(TextureName(raw.texture)); break;
                 case Image image: line.Append(" sprite=").Append(image.sprite != null ? TextureName(image.sprite.texture) : "none").Append(" color=").Append(image.color.ToString()); break;
+                case Camera camera: line.Append(" screen=").Append(Screen.width).Append('x').Append(Screen.height).Append(Screen.fullScreen ? " full" : " windowed"); break;
                 case AudioSource audio: line.Append(" playing=").Append(audio.isPlaying); break;
                 case VideoPlayer video: line.Append(" playing=").Append(video.isPlaying); break;
                 case Renderer renderer: line.Append(" renderer=").Append(renderer.enabled ? "on" : "off").Append(renderer.material != null ? " color=" + renderer.material.color : ""); break;

@@ -319,5 +319,46 @@ namespace ZenTree.Tests
             Assert.Contains("Icon_Add pos=(-7.1, 2.0, 0.0)", output);
             Assert.Contains("Error: show Icon_Add: no active object", output);
         }
+
+        [Fact]
+        public void T21_VideoThumbnailsFromEditAndPick()
+        {
+            var start = new Start();
+            Write(start, "Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "VIDEO", "Clip", "clip.mp4"), "", Pos(1, 0, -4)));
+            File.WriteAllText(start.PathOf("clip.mp4"), "video");
+            Directory.CreateDirectory(start.PathOf("home/Documents"));
+            string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Edit\nwait 1.5\nshow VideoImage\nclick VideoLoadButton\nclip.mp4\nwait 1.5\nshow VideoImage\n");
+            Assert.Equal(2, Count(output, "VideoImage pos=(0.0, 0.0, 0.0) texture=128x72"));
+            // The edit makes it twice (the type switch and the edit both ask), the pick once.
+            Assert.Equal(3, Count(output, start.PathOf("home/Documents/3ZenTree/img/")));
+            Assert.NotEmpty(Directory.GetFiles(start.PathOf("home/Documents/3ZenTree/img"), "*.png"));
+            Assert.Single(Directory.GetFiles(start.PathOf("VideoScaleImage"), "clip.mp4*.png"));
+        }
+
+        [Fact]
+        public void T23_DKeyTogglesTheDebugPanel()
+        {
+            var start = new Start();
+            string output = start.Run("tree", Ready + "show DebugUI\nkey D\nshow DebugUI\nkey D\nshow DebugUI\n");
+            Assert.Equal(2, Count(output, "Error: show DebugUI: no active object"));
+            Assert.Contains("DebugUI pos=", output);
+        }
+
+        [Fact]
+        public void T24_ConfigSetsTheScreen()
+        {
+            var start = new Start();
+            Write(start, "Assets/Xmls/config.xml", "<Config><Width>800</Width><Height>600</Height><IsFull>1</IsFull></Config>");
+            string output = start.Run("tree", "wait 0.5\nshow Main Camera\n");
+            Assert.Contains("screen=800x600 full", output);
+        }
+
+        [Fact]
+        public void T25_AnalyticsStartsASecondAfterStart()
+        {
+            var start = new Start();
+            string output = start.Run("tree", "wait 0.5\nshow CameraTarget\nwait 1\n");
+            Assert.True(output.IndexOf("CameraTarget pos=") < output.IndexOf("GameAnalytics initialized"));
+        }
     }
 }
