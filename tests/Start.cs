@@ -20,6 +20,7 @@ namespace ZenTree.Tests
             CopyDir(Path.Combine(RepoRoot, "Assets"), Path.Combine(WorkDir, "Assets"));
             Directory.CreateDirectory(Path.Combine(WorkDir, "home"));
             Environment["HOME"] = Path.Combine(WorkDir, "home");
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(WorkDir, true);
         }
 
         public static string RepoRoot
