@@ -18,6 +18,7 @@ namespace ZenTree.Host
         const float FrameSeconds = 1f / 60f;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
+            { "demo", DemoScene.Build },
         };
 
         public static int Main(string[] args)
@@ -81,8 +82,8 @@ namespace ZenTree.Host
                 case "hold": Input.SetKey(Key(words[0]), true); RunFor(ParseFloat(words[1])); Input.SetKey(Key(words[0]), false); Frames(1); break;
                 case "point": Input.mousePosition = ScreenPoint(Find(rest)); Frames(1); break;
                 case "mouse": Input.mousePosition = new Vector3(ParseFloat(words[0]), ParseFloat(words[1]), 0f); Frames(1); break;
-                case "down": Input.SetKey(KeyCode.Mouse0 + int.Parse(words[0]), true); Frames(1); break;
-                case "up": Input.SetKey(KeyCode.Mouse0 + int.Parse(words[0]), false); Frames(1); break;
+                case "down": Input.SetKey(Button(words[0]), true); Frames(1); break;
+                case "up": Input.SetKey(Button(words[0]), false); Frames(1); break;
                 case "move": Input.SetAxis("Mouse X", ParseFloat(words[0])); Input.SetAxis("Mouse Y", ParseFloat(words[1])); Frames(1); break;
                 case "scroll": Input.SetAxis("Mouse ScrollWheel", ParseFloat(words[0])); Frames(1); break;
                 case "enter": Pointer<IPointerEnterHandler>(Find(rest), 0, h => h.OnPointerEnter); break;
@@ -100,6 +101,9 @@ namespace ZenTree.Host
         static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+
+        // A mouse button number, or a key name (a key held down until `up`).
+        static KeyCode Button(string name) { return int.TryParse(name, out int b) ? KeyCode.Mouse0 + b : Key(name); }
 
         // "PATH VALUE": the value is the last word.
         static string PathOf(string rest) { return rest.Substring(0, rest.LastIndexOf(' ')); }
@@ -231,6 +235,11 @@ namespace ZenTree.Host
                 case RawImage raw: line.Append(" texture=").Append(TextureName(raw.texture)); break;
                 case Image image: line.Append(" sprite=").Append(image.sprite != null ? TextureName(image.sprite.texture) : "none").Append(" color=").Append(image.color.ToString()); break;
                 case Renderer renderer: line.Append(" renderer=").Append(renderer.enabled ? "on" : "off").Append(renderer.material != null ? " color=" + renderer.material.color : ""); break;
+                case VolumetricLines.VolumetricLineStripBehavior strip: line.Append(" line=").Append(strip.LineVertices == null ? 0 : strip.LineVertices.Length).Append(strip.LineVertices == null || strip.LineVertices.Length == 0 ? "" : " " + strip.LineVertices[0] + "->" + strip.LineVertices[strip.LineVertices.Length - 1]); break;
+                case VolumetricLines.BezierPlot plot: line.Append(" curve=").Append(plot.p0V).Append("->").Append(plot.p2V); break;
+                case GridEffect grid: line.Append(" waves=").Append(grid.Waves.Count(w => w.Attenuation > 0)); break;
+                case ZenFulcrum.EmbeddedBrowser.Browser browser: line.Append(" url=\"").Append(browser.Url).Append('"'); break;
+                case ZenFulcrum.EmbeddedBrowser.PlayerInventory inventory: line.Append(" coins=").Append(inventory.NumCoins); break;
             }
         }
 
