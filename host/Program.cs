@@ -19,6 +19,7 @@ namespace ZenTree.Host
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
             { "demo", DemoScene.Build },
+            { "browser", BrowserScene.Build },
         };
 
         public static int Main(string[] args)
