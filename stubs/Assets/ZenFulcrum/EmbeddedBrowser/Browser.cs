@@ -1,8 +1,10 @@
 // Stand-in of the embedded web browser asset's Browser component (a Chromium view in the scene).
 // The page is not rendered: a navigation fetches the page through UnityWebRequest to learn its
-// HTTP status, then raises the events the callers listen to, over the following frames.
+// HTTP status, then raises the events the callers listen to, over the following frames. Page
+// scripts are not run, except that each window.open("url") in a loaded page opens a new window.
 using System;
 using System.Collections;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -11,8 +13,8 @@ namespace ZenFulcrum.EmbeddedBrowser
     public class Browser : MonoBehaviour
     {
         /// <summary>
-        /// What the browser does when a page opens a new window. Pages are not run here, so none
-        /// ever opens one; the choice is kept.
+        /// What the browser does when a page opens a new window: nothing, or load it in the browser
+        /// the new-window handler makes.
         /// </summary>
         public enum NewWindowAction
         {
@@ -156,6 +158,7 @@ namespace ZenFulcrum.EmbeddedBrowser
             string loadUrl = url;
             int status = 200;
             string error = null;
+            string page = null;
             if (fetchPage)
             {
                 UnityWebRequest request = UnityWebRequest.Get(loadUrl);
@@ -167,6 +170,7 @@ namespace ZenFulcrum.EmbeddedBrowser
                 else
                 {
                     status = (int)request.responseCode;
+                    page = request.downloadHandler.text;
                 }
                 request.Dispose();
             }
@@ -197,6 +201,28 @@ namespace ZenFulcrum.EmbeddedBrowser
                 data["status"] = status;
                 data["url"] = loadUrl;
                 onLoad(data);
+            }
+            // The page's window.open calls run once it has loaded, unless it was left meanwhile.
+            if (page != null && id == loadId)
+            {
+                OpenWindows(page, loadUrl);
+            }
+        }
+
+        /// <summary>
+        /// Each window.open("url") of the page (the url taken relative to the page) opens a new
+        /// window: with NewBrowser, the handler makes a browser and the url loads in it.
+        /// </summary>
+        private void OpenWindows(string page, string pageUrl)
+        {
+            if (newWindowAction != NewWindowAction.NewBrowser || newWindowHandler == null)
+            {
+                return;
+            }
+            foreach (Match open in Regex.Matches(page, @"window\.open\(\s*[""']([^""']*)[""']"))
+            {
+                Browser window = newWindowHandler.CreateBrowser(this);
+                window.LoadURL(new Uri(new Uri(pageUrl), open.Groups[1].Value).ToString(), true);
             }
         }
 
