@@ -14,13 +14,16 @@ namespace ZenTree.Host
     {
         public static void Build()
         {
+            // The platform's two cameras: PlatformChoose keeps the one for this platform.
+            PlatformChoose platform = new GameObject("Platform").AddComponent<PlatformChoose>();
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
+            cam.transform.SetParent(platform.transform, false);
             cam.transform.position = new Vector3(0f, 3f, -25f);
             GameObject mobileCam = new GameObject("Mobile Camera");
             mobileCam.AddComponent<Camera>();
-            PlatformChoose platform = new GameObject("Platform").AddComponent<PlatformChoose>();
+            mobileCam.transform.SetParent(platform.transform, false);
             platform.mobileCamera = mobileCam;
             platform.standCamera = cam;
 

@@ -1,0 +1,45 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace ZenTree.Tests
+{
+    /// <summary>
+    /// A tiny web server on 127.0.0.1 (a free port) for one run: one path answers the given bytes,
+    /// every other path 404.
+    /// </summary>
+    public sealed class LocalServer : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+
+        public string Url { get; }
+
+        public LocalServer(string path, byte[] body)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(Url + "/");
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = await listener.GetContextAsync(); }
+                    catch (Exception) { return; }
+                    bool found = context.Request.Url.AbsolutePath == path;
+                    byte[] answer = found ? body : Encoding.UTF8.GetBytes("not found");
+                    context.Response.StatusCode = found ? 200 : 404;
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+        }
+
+        public void Dispose() { listener.Close(); }
+    }
+}
