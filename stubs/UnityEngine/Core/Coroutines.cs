@@ -35,8 +35,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     /// <summary>Yielded until keepWaiting turns false; a coroutine runs it as a nested routine.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -46,32 +44,10 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     /// <summary>An operation a coroutine can wait on until isDone.</summary>
     public class AsyncOperation : YieldInstruction
     {
         internal bool finished = true;
         public virtual bool isDone { get { return finished; } }
-        public virtual float progress { get { return isDone ? 1f : 0f; } }
     }
 }

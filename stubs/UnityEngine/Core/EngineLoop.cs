@@ -22,7 +22,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float time, repeat;
+            public float time;
         }
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
@@ -261,42 +261,36 @@ namespace UnityEngine
             }
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame, bool fixedStep)
+        static bool Ready(Coroutine co, bool endOfFrame)
         {
             object w = co.waitingFor;
             if (w is WaitForEndOfFrame) return endOfFrame;
-            if (w is WaitForFixedUpdate) return fixedStep;
-            if (endOfFrame || fixedStep || co.yieldFrame == Time.frameCount) return false;
+            if (endOfFrame || co.yieldFrame == Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time >= co.resumeTime;
             if (w is Coroutine other && other != co) return other.done;
             if (w is AsyncOperation op) return op.isDone;
             return true;
         }
 
-        static void ResumeCoroutines(bool endOfFrame, bool fixedStep)
+        static void ResumeCoroutines(bool endOfFrame)
         {
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.done || co.owner.destroyed) { Finish(co); continue; }
-                if (Ready(co, endOfFrame, fixedStep)) Advance(co);
+                if (Ready(co, endOfFrame)) Advance(co);
             }
         }
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add(new PendingInvoke { target = target, method = method, time = Time.time + delay, repeat = repeat });
+            invokes.Add(new PendingInvoke { target = target, method = method, time = Time.time + delay });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
         {
             invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
         }
 
         static void RunInvokes()
@@ -305,8 +299,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(inv) || inv.time > Time.time) continue;
                 if (inv.target.destroyed) { invokes.Remove(inv); continue; }
-                if (inv.repeat > 0f) inv.time += inv.repeat;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (Live(inv.target.gameObject)) Call(inv.target, inv.method, new object[0]);
             }
         }
@@ -378,7 +371,6 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 Broadcast("FixedUpdate", mb => State(mb).started);
                 Physics.Step();
-                ResumeCoroutines(false, true);
                 Time.inFixedStep = false;
             }
             if (steps == 4) fixedAccumulator = 0f;
@@ -397,11 +389,11 @@ namespace UnityEngine
             }
             Broadcast("Update", mb => State(mb).started);
             RunInvokes();
-            ResumeCoroutines(false, false);
+            ResumeCoroutines(false);
             Broadcast("LateUpdate", mb => State(mb).started);
             Broadcast("OnGUI", mb => State(mb).started);
             pendingGuiLabel = null;
-            ResumeCoroutines(true, false);
+            ResumeCoroutines(true);
             RunDestroyQueue();
             Input.EndFrame();
         }

@@ -99,35 +99,7 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
-        }
-
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var found = new List<T>();
-            Collect(transformComponent, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void Collect<T>(Transform t, bool includeInactive, List<T> found)
-        {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
-            found.AddRange(t.gameObject.GetComponents<T>());
-            foreach (Transform child in t.children.ToList()) Collect(child, includeInactive, found);
-        }
 
         public T GetComponentInParent<T>()
         {
@@ -137,14 +109,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default(T);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToList())
-                if (c is MonoBehaviour mb) EngineLoop.Call(mb, methodName, value == null ? new object[0] : new[] { value });
         }
 
         // ---- lookup ----
@@ -163,18 +127,6 @@ namespace UnityEngine
                 return null;
             }
             return EngineLoop.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return EngineLoop.SceneObjects().FirstOrDefault(g => g.tagName == tag && g.activeInHierarchy);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.SceneObjects().Where(g => g.tagName == tag && g.activeInHierarchy).ToArray();
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)

@@ -24,13 +24,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return pressedThisFrame.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return releasedThisFrame.Contains(key); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return pressedThisFrame.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return releasedThisFrame.Contains(KeyCode.Mouse0 + button); }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return pressedThisFrame.Count > 0; } }
 
         public static float GetAxis(string axisName)
         {
@@ -73,7 +70,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-        public static float timeSinceLevelLoad { get { return time; } }
 
         internal static void BeginFrame()
         {

@@ -44,17 +44,10 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return IsAlive(o); }
 
         // ---- Instantiate ----
-        public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)CloneObject(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)CloneObject(original, parent, instantiateInWorldSpace, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)CloneObject(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)CloneObject(original, parent, true, position, rotation); }
-        public static Object Instantiate(Object original) { return CloneObject(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return CloneObject(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CloneObject(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return CloneObject(original, parent, true, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)CloneObject(original, position, rotation); }
 
-        static Object CloneObject(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        static Object CloneObject(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -68,7 +61,6 @@ namespace UnityEngine
             GameObject cloneGo = (GameObject)map[sourceGo];
             cloneGo.name = sourceGo.name + "(Clone)";
             Transform t = cloneGo.transform;
-            if (parent != null) t.SetParent(parent, worldSpace);
             if (position.HasValue) t.position = position.Value;
             if (rotation.HasValue) t.rotation = rotation.Value;
             EngineLoop.ActivateNew(map.Values.OfType<GameObject>().ToList());
@@ -98,8 +90,6 @@ namespace UnityEngine
         }
 
         internal virtual void OnDestroyedByEngine() { destroyed = true; }
-
-        public static void DontDestroyOnLoad(Object target) { }
 
         // ---- Find ----
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }

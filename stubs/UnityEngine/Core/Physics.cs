@@ -96,13 +96,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps a body's state; its only part in this stand-in is to make trigger contacts count.</summary>
+    /// <summary>A body; its only part in this stand-in is to make trigger contacts count.</summary>
     public class Rigidbody : Component
     {
-        public float mass = 1f;
-        public bool useGravity = true;
-        public bool isKinematic;
-        public Vector3 velocity;
     }
 
     public static class Physics

@@ -37,9 +37,7 @@ namespace UnityEngine
         // The engine's yellow is slightly warm, not pure (1, 1, 0).
         public static Color yellow { get { return new Color(1f, 235f / 255f, 4f / 255f, 1f); } }
         public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         // Hue, saturation and value, each 0..1, to an opaque colour. With hdr off the result is

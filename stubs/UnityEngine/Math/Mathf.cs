@@ -9,7 +9,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float NegativeInfinity = float.NegativeInfinity;
         public static readonly float Epsilon = float.Epsilon;
 
@@ -73,30 +72,10 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
-        }
-
         // Halves go to the even neighbour, as the engine's rounding does.
         public static float Round(float f)
         {
             return (float)Math.Round(f);
-        }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
-        public static int CeilToInt(float f)
-        {
-            return (int)Math.Ceiling(f);
         }
 
         public static float Clamp(float value, float min, float max)
@@ -141,9 +120,5 @@ namespace UnityEngine
             return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-        }
     }
 }

@@ -138,21 +138,6 @@ namespace UnityEngine
             return m;
         }
 
-        // Projection of a camera looking down -z (the engine's camera space), fov in degrees, to
-        // clip space -1..1 on each axis.
-        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-        {
-            float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-            float depth = zNear - zFar;
-            Matrix4x4 m = new Matrix4x4();
-            m.m00 = cot / aspect;
-            m.m11 = cot;
-            m.m22 = (zFar + zNear) / depth;
-            m.m23 = 2f * zFar * zNear / depth;
-            m.m32 = -1f;
-            return m;
-        }
-
         // A matrix that cannot be inverted gives zero.
         public Matrix4x4 inverse
         {
@@ -241,17 +226,6 @@ namespace UnityEngine
                 }
             }
             return result;
-        }
-
-        // Full transform with the divide by w (for projections).
-        public Vector3 MultiplyPoint(Vector3 point)
-        {
-            float x = m00 * point.x + m01 * point.y + m02 * point.z + m03;
-            float y = m10 * point.x + m11 * point.y + m12 * point.z + m13;
-            float z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
-            float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            w = 1f / w;
-            return new Vector3(x * w, y * w, z * w);
         }
 
         // Affine transform: rotation, scale and translation, no projection.

@@ -106,17 +106,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        // Degrees between two rotations, 0..180.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            if (dot > 1f - kEpsilon)
-            {
-                return 0f;
-            }
-            return (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)Math.Sqrt(Dot(q, q));
@@ -142,39 +131,6 @@ namespace UnityEngine
                 a.y + (sign * b.y - a.y) * t,
                 a.z + (sign * b.z - a.z) * t,
                 a.w + (sign * b.w - a.w) * t);
-            return Normalize(q);
-        }
-
-        // Blend at constant angular speed along the shorter way; t is clamped to 0..1.
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float cos = Dot(a, b);
-            if (cos < 0f)
-            {
-                cos = -cos;
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            float wa;
-            float wb;
-            if (cos > 0.9995f)
-            {
-                // Nearly the same rotation: a straight blend is exact enough.
-                wa = 1f - t;
-                wb = t;
-            }
-            else
-            {
-                double theta = Math.Acos(cos);
-                double sin = Math.Sin(theta);
-                wa = (float)(Math.Sin((1.0 - t) * theta) / sin);
-                wb = (float)(Math.Sin(t * theta) / sin);
-            }
-            Quaternion q = new Quaternion(
-                wa * a.x + wb * b.x,
-                wa * a.y + wb * b.y,
-                wa * a.z + wb * b.z,
-                wa * a.w + wb * b.w);
             return Normalize(q);
         }
 

@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
-
         // 0..1, both ends included.
         public static float value
         {

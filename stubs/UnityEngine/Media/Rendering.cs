@@ -23,14 +23,11 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public static bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 
         public static void SetGlobalFloat(string name, float value) { globalFloats[name] = value; }
-        public static float GetGlobalFloat(string name) { return globalFloats.TryGetValue(name, out float value) ? value : 0f; }
 
         /// <summary>Keeps a copy of the values, as they are uploaded at the call.</summary>
         public static void SetGlobalVectorArray(string name, Vector4[] values) { globalVectorArrays[name] = (Vector4[])values.Clone(); }
-        public static Vector4[] GetGlobalVectorArray(string name) { return globalVectorArrays.TryGetValue(name, out Vector4[] values) ? (Vector4[])values.Clone() : null; }
     }
 
     public class Material : Object

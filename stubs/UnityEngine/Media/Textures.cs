@@ -75,8 +75,6 @@ namespace UnityEngine
             return y * texWidth + x;
         }
 
-        public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
-
         public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = Store(color); }
 
         public Color[] GetPixels() { return GetPixels(0, 0, texWidth, texHeight); }
@@ -188,10 +186,6 @@ namespace UnityEngine
             return new RenderTexture(width, height) { name = "TempBuffer " + width + "x" + height };
         }
 
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-            if (temp != null && !released.Contains(temp)) released.Add(temp);
-        }
     }
 
     /// <summary>A part of a texture drawn as a 2D shape; its geometry starts as the rect's quad.</summary>
