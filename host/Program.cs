@@ -238,7 +238,7 @@ namespace ZenTree.Host
                 case Toggle toggle: line.Append(" isOn=").Append(toggle.isOn); break;
                 case Slider slider: line.Append(" value=").Append(slider.value.ToString(CultureInfo.InvariantCulture)); break;
                 case Dropdown dropdown: line.Append(" selected=").Append(dropdown.value).Append(" caption=\"").Append(dropdown.captionText != null ? dropdown.captionText.text : "").Append('"'); break;
-                case RawImage raw: line.Append(" texture=").Append(TextureName(raw.texture)); break;
+                case RawImage raw: line.Append(" texture=").Append(TextureName(raw.texture)).Append(raw.transform.localScale != Vector3.one ? " scale=" + raw.transform.localScale : ""); break;
                 case Image image: line.Append(" sprite=").Append(image.sprite != null ? TextureName(image.sprite.texture) : "none").Append(" color=").Append(image.color.ToString()); break;
                 case Camera camera: line.Append(" screen=").Append(Screen.width).Append('x').Append(Screen.height).Append(Screen.fullScreen ? " full" : " windowed"); break;
                 case AudioSource audio: line.Append(" playing=").Append(audio.isPlaying); break;
