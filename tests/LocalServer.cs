@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -7,7 +8,7 @@ using System.Threading.Tasks;
 namespace ZenTree.Tests
 {
     /// <summary>
-    /// A tiny web server on 127.0.0.1 (a free port) for one run: one path answers the given bytes,
+    /// A tiny web server on 127.0.0.1 (a free port) for one run: each given path answers its bytes,
     /// every other path 404.
     /// </summary>
     public sealed class LocalServer : IDisposable
@@ -16,7 +17,9 @@ namespace ZenTree.Tests
 
         public string Url { get; }
 
-        public LocalServer(string path, byte[] body)
+        public LocalServer(string path, byte[] body) : this(new Dictionary<string, byte[]> { { path, body } }) { }
+
+        public LocalServer(Dictionary<string, byte[]> pages)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -31,7 +34,7 @@ namespace ZenTree.Tests
                     HttpListenerContext context;
                     try { context = await listener.GetContextAsync(); }
                     catch (Exception) { return; }
-                    bool found = context.Request.Url.AbsolutePath == path;
+                    bool found = pages.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body);
                     byte[] answer = found ? body : Encoding.UTF8.GetBytes("not found");
                     context.Response.StatusCode = found ? 200 : 404;
                     context.Response.OutputStream.Write(answer, 0, answer.Length);
