@@ -210,7 +210,7 @@ namespace ZenTree.Host
         {
             IEnumerable<GameObject> roots = path.Length > 0
                 ? new[] { Find(path) }
-                : UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList();
+                : EngineLoop.Roots();
             foreach (GameObject go in roots) ShowTree(go.transform, 0);
             Console.Out.Flush();
         }

@@ -59,6 +59,9 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { gameObjects.Add(go); }
 
+        /// <summary>The scene's top-level objects, inactive ones included.</summary>
+        public static GameObject[] Roots() { return SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
+
         internal static IEnumerable<GameObject> SceneObjects()
         {
             return gameObjects.Where(g => !g.destroyed && !g.IsAsset);
