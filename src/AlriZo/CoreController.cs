@@ -142,7 +142,11 @@ namespace AlriZo
                     skyboxHub.SwitchSkybox(skyboxData.curSkyId);
                 }
                 if(uIConfigHub!=null){
+                    // The theme sets its own line colour; the tree's colour from the file is put
+                    // back after it.
+                    string treeLineColor = treeVisualData.curveConfig.lineColor;
                     styleHub.SwitchThemeColor(uIConfigHub.uIConfigData.themeId);
+                    styleHub.SetLineColor(treeLineColor);
                 }
             }
 			else if (inMessage.msgName == "RESET_TREE")
