@@ -27,7 +27,9 @@ namespace AlriZo
         {
             this.treeData.idNodeInfoDict[addIcon.metaNode.id].PrintOut();
             // Adding is allowed on the root or on a node with a parent. A non-root node whose
-            // parent_id is -1 is ignored.
+            // parent_id is -1 is ignored, and clears the last accepted id so the new node is not
+            // linked to a node clicked before.
+            curTriggerId = -1;
             if (addIcon.metaNode.id == this.treeData.rootNodeId || addIcon.metaNode.parent_id != -1)
             {
                 curTriggerId = addIcon.metaNode.id;
