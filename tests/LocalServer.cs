@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -8,13 +10,16 @@ namespace ZenTree.Tests
 {
     /// <summary>
     /// A tiny web server on 127.0.0.1 (a free port) for one run: one path answers the given bytes,
-    /// every other path 404.
+    /// every other path 404. It keeps what each request sent.
     /// </summary>
     public sealed class LocalServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
 
         public string Url { get; }
+
+        /// <summary>The body of each request, as Latin-1 text.</summary>
+        public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
 
         public LocalServer(string path, byte[] body)
         {
@@ -31,6 +36,9 @@ namespace ZenTree.Tests
                     HttpListenerContext context;
                     try { context = await listener.GetContextAsync(); }
                     catch (Exception) { return; }
+                    var asked = new MemoryStream();
+                    context.Request.InputStream.CopyTo(asked);
+                    Requests.Enqueue(Encoding.Latin1.GetString(asked.ToArray()));
                     bool found = context.Request.Url.AbsolutePath == path;
                     byte[] answer = found ? body : Encoding.UTF8.GetBytes("not found");
                     context.Response.StatusCode = found ? 200 : 404;

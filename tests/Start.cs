@@ -62,7 +62,7 @@ namespace ZenTree.Tests
             }
         }
 
-        static void CopyDir(string from, string to)
+        internal static void CopyDir(string from, string to)
         {
             Directory.CreateDirectory(to);
             if (!Directory.Exists(from)) return;

@@ -18,18 +18,18 @@ namespace ZenTree.Tests
         const string Ready = "wait 3\n";
         const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAECAYAAACzzX7wAAAAEklEQVR4nGP4z8DwHx9moL0CAHD0P8F+ACg+AAAAAElFTkSuQmCC";
 
-        static string Unit(int id, string type, string title, string url = "", int viewable = 1, string content = "")
+        internal static string Unit(int id, string type, string title, string url = "", int viewable = 1, string content = "")
         {
             return "<Unit id=\"" + id + "\" type=\"" + type + "\" date=\"\" viewable=\"" + viewable + "\"><Title>" + title
                 + "</Title><Content>" + content + "</Content><Image></Image><Url>" + url + "</Url></Unit>";
         }
 
-        static string Pos(int id, double x, double y)
+        internal static string Pos(int id, double x, double y)
         {
             return "<Unit id=\"" + id + "\" x=\"" + x + "\" y=\"" + y + "\" z=\"0\" />";
         }
 
-        static string Tree(string units, string pairs, string positions, string camera = "<Distance>30</Distance><OffsetY>3</OffsetY>", string environment = "")
+        internal static string Tree(string units, string pairs, string positions, string camera = "<Distance>30</Distance><OffsetY>3</OffsetY>", string environment = "")
         {
             return "<Config><AllUnits>" + units + "</AllUnits><RootId>1</RootId><NodeRelations>" + pairs + "</NodeRelations><Positions>"
                 + positions + "</Positions><ExtraUnitInfo /><Members /><TreeStyle><LayerRange>8</LayerRange><LayerHeight>4</LayerHeight>"
