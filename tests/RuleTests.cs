@@ -411,4 +411,31 @@ namespace ZenTree.Tests
             tip.SetActive(false);
         }
     }
+
+    /// <summary>The gallery and upload clients' flags, against the stand-in server.</summary>
+    [Collection(GalleryServer.Collection)]
+    public class GalleryClientRules
+    {
+        [Fact]
+        public void UploadSendsTheOpenToggleOnAsTwoAndOffAsOne()
+        {
+            Start start = GalleryServer.NewStart();
+            string tag = "R " + Guid.NewGuid().ToString("N");
+            File.WriteAllText(start.PathOf("t.3zen"), "<tree/>");
+            File.WriteAllBytes(start.PathOf("c.jpg"), GalleryServer.Png);
+            start.Run("upload", "click Canvas/FileButton\n" + start.PathOf("t.3zen") + "\nclick Canvas/PicButton\n" + start.PathOf("c.jpg")
+                + "\ntype Canvas/TitleInputField " + tag + "\nclick Canvas/UploadButton\nwait 1\nclick Canvas/OpenToggle\nclick Canvas/UploadButton\nwait 1\n");
+            var open = Regex.Matches(GalleryServer.Get("/last/list?page=1&limit=100000&admin=1"), "\"xml_name\":\"" + tag + "\"[^}]*\"open\":(\\d)");
+            Assert.Equal(new[] { "1", "2" }, open.Select(m => m.Groups[1].Value).OrderBy(v => v));
+        }
+
+        [Fact]
+        public void UpdateSendsAnOpenItemAsTwoAndANotTopOneAsTwo()
+        {
+            string tag = "R " + Guid.NewGuid().ToString("N");
+            int id = GalleryServer.Upload(tag, 2);
+            GalleryServer.NewStart().Run("gallery", "type Canvas/SearchInputField " + tag + "\nclick Canvas/SearchButton\nwait 1\nclick Canvas/Content/1/UpdateButton\nwait 1\n");
+            Assert.Contains("\"open\":2,\"top\":2,", GalleryServer.Get("/get/info?id=" + id));
+        }
+    }
 }
