@@ -1,22 +1,59 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using Xunit;
 
 namespace ZenTree.Tests
 {
     /// <summary>
-    /// The stand-in gallery server the gallery, upload and api tests talk to: it must be running on
-    /// 127.0.0.1:8085 (.ci/run starts it). Those tests share one collection, so they run one after
-    /// another and no test changes the server's items under another.
+    /// The stand-in gallery server (stubs/server) the gallery, upload and api tests talk to: started
+    /// once for their collection on a free 127.0.0.1 port with its own files folder, and stopped when
+    /// the collection is done. The tests of the collection run one after another, so no test changes
+    /// the server's items under another.
     /// </summary>
-    public static class GalleryServer
+    [CollectionDefinition(Collection)]
+    public sealed class GalleryServer : ICollectionFixture<GalleryServer>, IDisposable
     {
         public const string Collection = "gallery server";
-        public const string Address = "http://127.0.0.1:8085";
-        public const string Hosts = "http://203.0.113.10:8090=" + Address + ",http://203.0.113.10=" + Address
-            + ",https://noembed.com=" + Address + ",https://api.embedly.com=" + Address;
+        public static string Address { get; private set; }
+        public static string Hosts { get; private set; }
+
+        readonly Process process;
+        readonly string files = Path.Combine(Path.GetTempPath(), "zentree-server-" + Guid.NewGuid().ToString("N"));
+
+        public GalleryServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string server = Path.Combine(Start.RepoRoot, "stubs", "server", "bin", "Debug", "net10.0", "Server.dll");
+            var info = new ProcessStartInfo("dotnet", "\"" + server + "\" --port " + port + " --files \"" + files + "\"")
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            process = Process.Start(info);
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on")) { }
+            if (line == null) throw new InvalidOperationException("the stand-in server did not start");
+            Address = "http://127.0.0.1:" + port;
+            Hosts = "http://203.0.113.10:8090=" + Address + ",http://203.0.113.10=" + Address
+                + ",https://noembed.com=" + Address + ",https://api.embedly.com=" + Address;
+        }
+
+        public void Dispose()
+        {
+            process.Kill(true);
+            process.WaitForExit();
+            if (Directory.Exists(files)) Directory.Delete(files, true);
+        }
 
         /// <summary>A 1x1 PNG picture.</summary>
         public static readonly byte[] Png = Convert.FromBase64String(

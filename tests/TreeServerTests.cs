@@ -10,10 +10,11 @@ namespace ZenTree.Tests
 {
     /// <summary>
     /// The tree editor's jobs that talk to servers: the picture upload and the oEmbed services go to
-    /// the stand-in server (.ci/run starts it); the version XML and the web pages come from a page
+    /// the stand-in server (GalleryServer starts it); the version XML and the web pages come from a page
     /// server of the test's own, reached through UNITY_HOSTS (the longest prefix wins, so the version
     /// XML's address goes there while the others go to the stand-in server).
     /// </summary>
+    [Collection(GalleryServer.Collection)]
     public class TreeServerTests
     {
         // The start UI, then the game UI with the default tree; the version XML is read after a second.
@@ -56,7 +57,7 @@ namespace ZenTree.Tests
                 + "click ImageUploadButton\npic.png\nwait 1\nshow ImagePanel\nclick ImageUploadButton\nbig.png\nwait 0.5\nshow NullValueTip\n");
             Assert.Contains("ImagePath pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"pic.png\"", output);
             Assert.Equal(2, CountOf(output, "ImagePicture pos=(0.0, 0.0, 0.0) texture=3x1 scale=(1.6, 0.5, 1.0)"));
-            Assert.Matches("ImagePath pos=[^\n]* input=\"http://127.0.0.1:8085/img\\d+\\.png\"", output);
+            Assert.Matches("ImagePath pos=[^\n]* input=\"" + GalleryServer.Address + "/img\\d+\\.png\"", output);
             Assert.Contains("NullValueTip pos=(0.0, -180.0, 0.0) text=\"Image file should not more than 1M\"", output);
 
             // The picture server cannot be reached.
