@@ -52,9 +52,11 @@ namespace ZenTree.Tests
             string tag = Tag("G3");
             int id = GalleryServer.Upload(tag, 2);
 
-            string output = GalleryServer.NewStart().Run("gallery", Search(tag)
-                + "click Canvas/Content/1/TopToggle\nclick Canvas/Content/1/OpenToggle\nclick Canvas/Content/1/UpdateButton\nwait 1\nshow Canvas/PointText\n");
+            // Unchanged, an open item is sent as open 2 and a not-top one as top 2; then both toggled.
+            string output = GalleryServer.NewStart().Run("gallery", Search(tag) + "click Canvas/Content/1/UpdateButton\nwait 1\n" + Search(tag)
+                + "show Canvas/Content\nclick Canvas/Content/1/TopToggle\nclick Canvas/Content/1/OpenToggle\nclick Canvas/Content/1/UpdateButton\nwait 1\nshow Canvas/PointText\n");
 
+            Assert.Contains("xml_name:" + tag + "    open:2    top:2", output);
             Assert.Contains("更新成功{\"Code\":0", output);
             Assert.Contains("\"open\":1,\"top\":1,", GalleryServer.Get("/get/info?id=" + id));
         }

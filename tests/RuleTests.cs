@@ -26,16 +26,6 @@ namespace ZenTree.Tests
         public FrameworkRules(SceneFixture scene) { this.scene = scene; }
 
         [Fact]
-        public void StatusGoesInitIdleForHalfASecondReadyThenGameLoop()
-        {
-            Assert.Equal(new[] { "INIT", "IDLE_LOOP", "GAME_READY", "GAME_LOOP" }, scene.Statuses.Select(s => s.status));
-            var idle = scene.Statuses[1];
-            Assert.True(idle.startUI && !idle.gameUI);
-            Assert.True(scene.Statuses[2].time - idle.time >= 0.5f);
-            Assert.True(scene.Statuses[3].gameUI && !scene.Statuses[3].startUI);
-        }
-
-        [Fact]
         public void EventPoolRunsAHandlerOncePerOptInAndKeepsTypesApart()
         {
             int calls = 0;
@@ -103,8 +93,8 @@ namespace ZenTree.Tests
         [Fact]
         public void OpeningATreeFileWithinTheForbidTimeOfTheLastIsDropped()
         {
-            string first = scene.Write("a.evrivik", Tree(Unit(1, "ARTICLE", "First"), "", Pos(1, 0, 0)));
-            string second = scene.Write("b.evrivik", Tree(Unit(1, "ARTICLE", "Second"), "", Pos(1, 0, 0)));
+            string first = scene.Files.Write("a.evrivik", Tree(Unit(1, "ARTICLE", "First"), "", Pos(1, 0, 0)));
+            string second = scene.Files.Write("b.evrivik", Tree(Unit(1, "ARTICLE", "Second"), "", Pos(1, 0, 0)));
             var files = UnityEngine.Object.FindObjectOfType<FileSaveAndLoadHub>();
             float now = Time.time;
             scene.RunUntil(() => Time.time - now >= scene.Core.uiConfig.loadForbidTime);
@@ -280,23 +270,6 @@ namespace ZenTree.Tests
             }
         }
 
-        [Fact]
-        public void StatusKeysReachTheirOwnFieldsAndUnknownKeysNone()
-        {
-            StatusData status = scene.Core.statusData;
-            string[] keys = { StatusData.CUR_OPEN_UI, StatusData.CUR_MOUSE_ON_UI, StatusData.MOUSE_ON_UNIT_NAME, StatusData.MOUSE_UNIT_INTERACTIVE, StatusData.MOUSE_CAMERA_INTERACTIVE, StatusData.CUR_CURSOR_ICON };
-            string[] kept = keys.Select(status.QueryStatus).ToArray();
-            foreach (string key in keys) status.SetStatus(key, "set " + key);
-            status.SetStatus("NO_SUCH_KEY", "x");
-            Assert.Equal(keys.Select(k => "set " + k), keys.Select(status.QueryStatus));
-            Assert.Equal("", status.QueryStatus("NO_SUCH_KEY"));
-            foreach (string panel in new[] { "DETAIL_PANEL_ON", "EXIT_PANEL_ON", "ABOUT_PANEL_ON", "STYLE_PANEL_ON" })
-            {
-                status.SetStatus(StatusData.CUR_OPEN_UI, panel);
-                Assert.Equal(panel != "STYLE_PANEL_ON", status.isMainPanelOn());
-            }
-            for (int i = 0; i < keys.Length; i++) status.SetStatus(keys[i], kept[i]);
-        }
     }
 
     [Collection(SceneCollection.Name)]
@@ -312,7 +285,7 @@ namespace ZenTree.Tests
         }
 
         [Fact]
-        public void UploadTakesUpToOneMiBAndSizesPicturesTo300()
+        public void UploadTakesOneMiBAndSizesPicturesTo300()
         {
             using (var server = new LocalServer("/up", Encoding.UTF8.GetBytes("{\"Code\":0,\"Message\":\"ok\",\"Data\":{\"url\":\"done\"}}")))
             {
@@ -323,13 +296,12 @@ namespace ZenTree.Tests
                 try
                 {
                     int done = scene.Spy.Messages.Count;
-                    foreach (var (picture, answer) in new[] { (scene.Png("wide.png", 5, 4, 1048576), "UPLOAD_PICTURE_SUCCESS"), (scene.Png("tall.png", 4, 5), "UPLOAD_PICTURE_SUCCESS"), (scene.Png("big.png", 5, 4, 1048577), "UPLOAD_PICTURE_MORE_BTYE") })
+                    foreach (string picture in new[] { scene.Png("wide.png", 5, 4, 1048576), scene.Png("tall.png", 4, 5) })
                     {
                         scene.Core.uploadHub.UploadPictureTrigger(picture, image, image);
-                        scene.RunUntil(() => scene.Spy.Messages.Skip(done).Contains(answer));
+                        scene.RunUntil(() => scene.Spy.Messages.Skip(done).Contains("UPLOAD_PICTURE_SUCCESS"));
                         done = scene.Spy.Messages.Count;
                     }
-                    scene.Frames(0.5f);
                 }
                 finally
                 {
@@ -339,24 +311,7 @@ namespace ZenTree.Tests
                 Assert.Equal(2, bodies.Length);
                 Assert.Equal("300x240", Field(bodies[0], "width") + "x" + Field(bodies[0], "height"));
                 Assert.Equal("240x300", Field(bodies[1], "width") + "x" + Field(bodies[1], "height"));
-                Assert.Equal("Image file should not more than 1M", scene.Core.nodeEditCreateHub.nullValueTip.text);
             }
-        }
-
-        [Fact]
-        public void ExtractAsksNoembedForYouTubeAndVimeoAndEmbedlyWithTheKeyForOthers()
-        {
-            WebpageCreateHub page = scene.Core.nodeEditCreateHub.webpageCreateHub;
-            scene.Core.uploadHub.serviceData.EMBEDED_KEY = "KEY";
-            const string noembed = "https://noembed.com/embed?url=";
-            foreach (var (url, asked) in new[] { ("https://www.youtube.com/watch?v=x", noembed), ("https://vimeo.com/1", noembed), ("http://127.0.0.1:9/p", "https://api.embedly.com/1/oembed?key=KEY&url=") })
-            {
-                scene.RunUntil(() => page.imageStatus == "IDLE");
-                page.webpageURLPathText.text = url;
-                page.extractButton.onClick.Invoke();
-                Assert.Equal(asked + url, page.jsonURL);
-            }
-            scene.RunUntil(() => page.imageStatus == "IDLE");
         }
 
         [Fact]
@@ -393,13 +348,12 @@ namespace ZenTree.Tests
         {
             DownloadHub download = scene.Core.downloadHub;
             GameObject tip = scene.Core.versionDataHub.updateTip;
-            string Xml(string id, string name, string key = "<EmbedlyAPI>K2</EmbedlyAPI>")
+            string Xml(string id, string name)
             {
                 return "<Config><VersionId>" + id + "</VersionId><VersionName>" + name + "</VersionName><DownloadLink><EN>e</EN><SC>s</SC></DownloadLink>"
-                    + "<Desc><EN>e</EN><SC>s</SC></Desc>" + key + "</Config>";
+                    + "<Desc><EN>e</EN><SC>s</SC></Desc><EmbedlyAPI>K2</EmbedlyAPI></Config>";
             }
             int posted = scene.Spy.Count(GlobalEvent.GET_VERSION_DATA_OVER);
-            Assert.Throws<NullReferenceException>(() => download.DownloadWebConfig(Xml("2", "v2", "")));
             download.DownloadWebConfig(Xml("0", "v0"));
             download.DownloadWebConfig(Xml("2", ""));
             Assert.Equal(posted, scene.Spy.Count(GlobalEvent.GET_VERSION_DATA_OVER));
@@ -409,33 +363,6 @@ namespace ZenTree.Tests
             Assert.True(tip.activeSelf);
             Assert.Equal("K2", download.serviceData.EMBEDED_KEY);
             tip.SetActive(false);
-        }
-    }
-
-    /// <summary>The gallery and upload clients' flags, against the stand-in server.</summary>
-    [Collection(GalleryServer.Collection)]
-    public class GalleryClientRules
-    {
-        [Fact]
-        public void UploadSendsTheOpenToggleOnAsTwoAndOffAsOne()
-        {
-            Start start = GalleryServer.NewStart();
-            string tag = "R " + Guid.NewGuid().ToString("N");
-            File.WriteAllText(start.PathOf("t.3zen"), "<tree/>");
-            File.WriteAllBytes(start.PathOf("c.jpg"), GalleryServer.Png);
-            start.Run("upload", "click Canvas/FileButton\n" + start.PathOf("t.3zen") + "\nclick Canvas/PicButton\n" + start.PathOf("c.jpg")
-                + "\ntype Canvas/TitleInputField " + tag + "\nclick Canvas/UploadButton\nwait 1\nclick Canvas/OpenToggle\nclick Canvas/UploadButton\nwait 1\n");
-            var open = Regex.Matches(GalleryServer.Get("/last/list?page=1&limit=100000&admin=1"), "\"xml_name\":\"" + tag + "\"[^}]*\"open\":(\\d)");
-            Assert.Equal(new[] { "1", "2" }, open.Select(m => m.Groups[1].Value).OrderBy(v => v));
-        }
-
-        [Fact]
-        public void UpdateSendsAnOpenItemAsTwoAndANotTopOneAsTwo()
-        {
-            string tag = "R " + Guid.NewGuid().ToString("N");
-            int id = GalleryServer.Upload(tag, 2);
-            GalleryServer.NewStart().Run("gallery", "type Canvas/SearchInputField " + tag + "\nclick Canvas/SearchButton\nwait 1\nclick Canvas/Content/1/UpdateButton\nwait 1\n");
-            Assert.Contains("\"open\":2,\"top\":2,", GalleryServer.Get("/get/info?id=" + id));
         }
     }
 }

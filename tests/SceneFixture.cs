@@ -13,7 +13,7 @@ namespace ZenTree.Tests
 {
     /// <summary>
     /// The tree editor scene built once inside the test process, as the start builds it, in a
-    /// folder holding a copy of Assets (the working folder, where Application.dataPath points).
+    /// run's folder holding a copy of Assets (the working folder, where Application.dataPath points).
     /// The engine's state is one per process, so every test using it is in this collection,
     /// which runs alone.
     /// </summary>
@@ -25,9 +25,8 @@ namespace ZenTree.Tests
 
     public sealed class SceneFixture
     {
-        /// <summary>Each change of GameStatus while the scene started: the status, the time, and whether the start and game UIs showed.</summary>
-        public readonly List<(string status, float time, bool startUI, bool gameUI)> Statuses = new List<(string, float, bool, bool)>();
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "zentree-rules-" + Guid.NewGuid().ToString("N"));
+        public readonly Start Files = new Start();
+        public readonly string Dir;
         public readonly CoreController Core;
         public readonly MessageSpy Spy;
 
@@ -41,9 +40,8 @@ namespace ZenTree.Tests
 
         public SceneFixture()
         {
-            Start.CopyDir(Path.Combine(Start.RepoRoot, "Assets"), Path.Combine(Dir, "Assets"));
+            Dir = Files.WorkDir;
             Directory.SetCurrentDirectory(Dir);
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Dir, true);
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Console.SetOut(TextWriter.Null);
             EngineLoop.BeginLoad();
@@ -51,13 +49,7 @@ namespace ZenTree.Tests
             EngineLoop.EndLoad();
             Core = UnityEngine.Object.FindObjectOfType<CoreController>();
             Spy = new GameObject("Spy").AddComponent<MessageSpy>();
-            UIHub ui = Core.uiHub;
-            Statuses.Add((GameStatus.GAME_STATUS, Time.time, ui.startUI.activeSelf, ui.gameUI.activeSelf));
-            RunUntil(() =>
-            {
-                if (GameStatus.GAME_STATUS != Statuses.Last().status) Statuses.Add((GameStatus.GAME_STATUS, Time.time, ui.startUI.activeSelf, ui.gameUI.activeSelf));
-                return Core.curveGenHub.isRun;
-            });
+            RunUntil(() => Core.curveGenHub.isRun);
         }
 
         /// <summary>Runs frames, about 60 a second, until the condition holds; fails after the time-out.</summary>
@@ -78,13 +70,6 @@ namespace ZenTree.Tests
             RunUntil(() => Time.realtimeSinceStartup >= end);
         }
 
-        public string Write(string name, string text)
-        {
-            string path = Path.Combine(Dir, name);
-            File.WriteAllText(path, text);
-            return path;
-        }
-
         /// <summary>
         /// Replaces the tree with this XML, as opening a tree file does (without the load-frequency
         /// guard), and waits until its curves are set up.
@@ -92,7 +77,7 @@ namespace ZenTree.Tests
         public void Load(string xml)
         {
             if (!Core.treeData.isEmpty) Core.TreeCleanUp();
-            Core.tzTreeParserHub.ButtonAddXmlInfo(Write("rules.evrivik", xml));
+            Core.tzTreeParserHub.ButtonAddXmlInfo(Files.Write("rules.evrivik", xml));
             Frames(0.5f);
         }
 

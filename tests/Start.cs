@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace ZenTree.Tests
 {
@@ -35,6 +36,20 @@ namespace ZenTree.Tests
 
         public string PathOf(string relative) { return Path.Combine(WorkDir, relative); }
 
+        /// <summary>Writes a text file in the run's folder, making its folder first; returns its path.</summary>
+        public string Write(string relative, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(relative)));
+            File.WriteAllText(PathOf(relative), text);
+            return PathOf(relative);
+        }
+
+        /// <summary>How many times the part stands in the output.</summary>
+        public static int CountOf(string output, string part)
+        {
+            return Regex.Matches(output, Regex.Escape(part)).Count;
+        }
+
         /// <summary>Starts the scene, types the commands, and returns the output once the program ends.</summary>
         public string Run(string scene, string commands, int timeoutSeconds = 120)
         {
@@ -62,7 +77,7 @@ namespace ZenTree.Tests
             }
         }
 
-        internal static void CopyDir(string from, string to)
+        static void CopyDir(string from, string to)
         {
             Directory.CreateDirectory(to);
             if (!Directory.Exists(from)) return;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
+using static ZenTree.Tests.TreeTests;
 
 namespace ZenTree.Tests
 {
@@ -17,11 +17,7 @@ namespace ZenTree.Tests
     [Collection(GalleryServer.Collection)]
     public class TreeServerTests
     {
-        // The start UI, then the game UI with the default tree; the version XML is read after a second.
-        const string Ready = "wait 3\n";
         const string OpenCreatePanel = "rclick Frame\nclick Icon_Add\n";
-        // An 8x4 PNG picture.
-        static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAECAYAAACzzX7wAAAAEklEQVR4nGP4z8DwHx9moL0CAHD0P8F+ACg+AAAAAElFTkSuQmCC");
 
         // A page server of the test's own: the version XML (version 2.5, embedly key "t20key"), two pages
         // (one at a link that goes to noembed) with their picture.
@@ -56,7 +52,7 @@ namespace ZenTree.Tests
             string output = start.Run("tree", Ready + OpenCreatePanel + "select NodeTypeDropdown 1\nclick ImageLoadButton\npic.png\nwait 0.5\nshow ImagePanel\n"
                 + "click ImageUploadButton\npic.png\nwait 1\nshow ImagePanel\nclick ImageUploadButton\nbig.png\nwait 0.5\nshow NullValueTip\n");
             Assert.Contains("ImagePath pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"pic.png\"", output);
-            Assert.Equal(2, CountOf(output, "ImagePicture pos=(0.0, 0.0, 0.0) texture=3x1 scale=(1.6, 0.5, 1.0)"));
+            Assert.Equal(2, Start.CountOf(output, "ImagePicture pos=(0.0, 0.0, 0.0) texture=3x1 scale=(1.6, 0.5, 1.0)"));
             Assert.Matches("ImagePath pos=[^\n]* input=\"" + GalleryServer.Address + "/img\\d+\\.png\"", output);
             Assert.Contains("NullValueTip pos=(0.0, -180.0, 0.0) text=\"Image file should not more than 1M\"", output);
 
@@ -80,11 +76,11 @@ namespace ZenTree.Tests
                 Assert.Contains("https://noembed.com/embed?url=" + pages.Url + "/vimeo.com/1", output);
                 Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"Oak Page\"", output);
                 Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"Oak Clip\"", output);
-                Assert.Equal(2, CountOf(output, "input=\"" + pages.Url + "/pic.png\""));
-                Assert.Equal(2, CountOf(output, "WebpagePreview pos=(0.0, 0.0, 0.0) texture=3x1"));
+                Assert.Equal(2, Start.CountOf(output, "input=\"" + pages.Url + "/pic.png\""));
+                Assert.Equal(2, Start.CountOf(output, "WebpagePreview pos=(0.0, 0.0, 0.0) texture=3x1"));
                 // The page that is gone: the loading ends with the fields left empty.
                 Assert.Contains("Download Error:HTTP/1.1 404 Not Found", output);
-                Assert.Equal(3, CountOf(output, "WebpageLoading (inactive)"));
+                Assert.Equal(3, Start.CountOf(output, "WebpageLoading (inactive)"));
                 Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"\"", output);
             }
         }
@@ -102,11 +98,6 @@ namespace ZenTree.Tests
                 Assert.Contains("  Label pos=(0.0, 0.0, 0.0) text=\"2.5 版已发布\"", output);
                 Assert.Contains("Application.OpenURL " + pages.Url + "/download/sc", output);
             }
-        }
-
-        static int CountOf(string text, string part)
-        {
-            return Regex.Matches(text, Regex.Escape(part)).Count;
         }
     }
 }

@@ -15,8 +15,9 @@ namespace ZenTree.Tests
     public class TreeTests
     {
         // The start UI, then the game UI and the default tree with its curves.
-        const string Ready = "wait 3\n";
-        const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAECAYAAACzzX7wAAAAEklEQVR4nGP4z8DwHx9moL0CAHD0P8F+ACg+AAAAAElFTkSuQmCC";
+        internal const string Ready = "wait 3\n";
+        // An 8x4 PNG picture.
+        internal static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAECAYAAACzzX7wAAAAEklEQVR4nGP4z8DwHx9moL0CAHD0P8F+ACg+AAAAAElFTkSuQmCC");
 
         internal static string Unit(int id, string type, string title, string url = "", int viewable = 1, string content = "")
         {
@@ -44,28 +45,19 @@ namespace ZenTree.Tests
             "<Distance>20</Distance><OffsetY>1</OffsetY><DegreeX>10</DegreeX><DegreeY>5</DegreeY>",
             "<SkyboxId>2</SkyboxId><ThemeId>1</ThemeId>");
 
-        static int Count(string text, string part)
-        {
-            return Regex.Matches(text, Regex.Escape(part)).Count;
-        }
-
-        static void Write(Start start, string relative, string text)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(start.PathOf(relative)));
-            File.WriteAllText(start.PathOf(relative), text);
-        }
-
         [Fact]
         public void T01_StartShowsTheStartUIThenTheDefaultTree()
         {
             var start = new Start();
-            string output = start.Run("tree", "wait 0.2\nshow StartUI\n" + Ready + "show StartUI\nshow\n");
+            // The start UI alone for half a second, then the game UI.
+            string output = start.Run("tree", "wait 0.4\nshow StartUI\nshow GameUI\n" + Ready + "show StartUI\nshow\n");
             Assert.Contains("StartUI pos=", output);
+            Assert.Contains("Error: show GameUI: no active object", output);
             Assert.Contains("Error: show StartUI: no active object", output);
-            Assert.Equal(5, Count(output, "MetaNode(Clone) pos="));
+            Assert.Equal(5, Start.CountOf(output, "MetaNode(Clone) pos="));
             Assert.Contains("Title pos=(-10.8, 9.6, -0.0) text=\"A Picture\"", output);
             Assert.Contains("Icon_Link (inactive) pos=(2.7, -6.3, 0.0) renderer=off", output);
-            Assert.Equal(5, Count(output, "MetaCurve(Clone) pos="));
+            Assert.Equal(5, Start.CountOf(output, "MetaCurve(Clone) pos="));
             Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", output);
             Assert.Contains("ThemeDropdown pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(1.000, 1.000, 1.000, 1.000) selected=0 caption=\"White\"", output);
         }
@@ -74,11 +66,11 @@ namespace ZenTree.Tests
         public void T02_LoadATreeById()
         {
             var start = new Start();
-            Write(start, "Assets/StreamingAssets/Second.evrivik", SecondTree);
+            start.Write("Assets/StreamingAssets/Second.evrivik", SecondTree);
             string output = start.Run("tree", Ready + "click LoadTreeButton\ntype LoadTreeField Second\nclick LoadTreeButton\nclick LoadTreeButton\nwait 1.5\nshow\n");
             Assert.Contains("too much freq load", output);
-            Assert.Equal(2, Count(output, "Game Ready:"));
-            Assert.Equal(2, Count(output, "MetaNode(Clone) pos="));
+            Assert.Equal(2, Start.CountOf(output, "Game Ready:"));
+            Assert.Equal(2, Start.CountOf(output, "MetaNode(Clone) pos="));
             Assert.Contains("text=\"Second Root\"", output);
             Assert.DoesNotContain("text=\"Knowledge Tree\"", output);
         }
@@ -87,9 +79,9 @@ namespace ZenTree.Tests
         public void T03_OpenATreeFile()
         {
             var start = new Start();
-            Write(start, "second.evrivik", SecondTree);
+            start.Write("second.evrivik", SecondTree);
             string output = start.Run("tree", Ready + "click OpenFileButton\n" + start.PathOf("second.evrivik") + "\nwait 1\nshow\n");
-            Assert.Equal(2, Count(output, "MetaNode(Clone) pos="));
+            Assert.Equal(2, Start.CountOf(output, "MetaNode(Clone) pos="));
             Assert.Contains("MetaNode(Clone) pos=(5.0, 4.0, 0.0)", output);
             Assert.Contains("text=\"Leaf\"", output);
             Assert.Contains("Main Camera pos=(-3.5, 2.7, -19.6)", output);
@@ -99,7 +91,7 @@ namespace ZenTree.Tests
         public void T04_SaveByNameAndThroughTheDialogLoadsBackTheSameTree()
         {
             var start = new Start();
-            Write(start, "second.evrivik", SecondTree);
+            start.Write("second.evrivik", SecondTree);
             start.Run("tree", Ready + "click OpenFileButton\nsecond.evrivik\nwait 1\ntype SaveTreeField named.evrivik\nclick SaveTreeButton\nwait 1.5\n"
                 + "click OpenFileButton\nnamed.evrivik\nwait 1\nclick SaveFileButton\ndialog\n");
             string named = File.ReadAllText(start.PathOf("named.evrivik"));
@@ -114,7 +106,7 @@ namespace ZenTree.Tests
         public void T05_CreateNodesOfEachTypeFromTheAddIcon()
         {
             var start = new Start();
-            File.WriteAllBytes(start.PathOf("pic.png"), Convert.FromBase64String(Png));
+            File.WriteAllBytes(start.PathOf("pic.png"), Png);
             File.WriteAllText(start.PathOf("clip.mp4"), "video");
             Directory.CreateDirectory(start.PathOf("home/Documents"));
             string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Add\nclick CreateButton\nshow NullValueTip\n"
@@ -150,11 +142,11 @@ namespace ZenTree.Tests
             var start = new Start();
             string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Del\nmouse 586 509\ndown 1\nup 1\nclick Icon_Del\n"
                 + "key D\ntype DelNodeField 5\nclick DelNodeButton\nwait 0.5\nshow\n");
-            Assert.Equal(3, Count(output, "MetaNode(Clone) pos="));
+            Assert.Equal(3, Start.CountOf(output, "MetaNode(Clone) pos="));
             Assert.Contains("text=\"Knowledge Tree\"", output);
             Assert.DoesNotContain("text=\"An Article\"", output);
             Assert.DoesNotContain("text=\"A Web Page\"", output);
-            Assert.Equal(2, Count(output, "MetaCurve(Clone) pos="));
+            Assert.Equal(2, Start.CountOf(output, "MetaCurve(Clone) pos="));
         }
 
         [Fact]
@@ -164,7 +156,7 @@ namespace ZenTree.Tests
             string output = start.Run("tree", Ready + "key D\ntype DelRelField 3\nclick DelRelButton\ntype DelRelField 5\nclick DelRelButton\n"
                 + "mouse 586 727\ndown 1\nup 1\ndrag Icon_Link 50 50\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
                 + "type ConnectField1 1\ntype ConnectField2 5\nclick ConnectButton\ntype SaveTreeField out.evrivik\nclick SaveTreeButton\n");
-            Assert.Equal(1, Count(output, "Meta Node:1"));
+            Assert.Equal(1, Start.CountOf(output, "Meta Node:1"));
             string saved = File.ReadAllText(start.PathOf("out.evrivik"));
             Assert.Contains("<Pair>1,3</Pair>", saved);
             Assert.Contains("<Pair>1,5</Pair>", saved);
@@ -177,9 +169,9 @@ namespace ZenTree.Tests
             var start = new Start();
             string output = start.Run("tree", Ready + "mouse 586 509\ndown 1\nup 1\nclick Icon_Link\nkey D\ntype DelRelField 5\nclick DelRelButton\nwait 0.5\n"
                 + "type SaveTreeField out.evrivik\nclick SaveTreeButton\nshow\n");
-            Assert.Equal(3, Count(output, "MetaCurve(Clone) pos="));
+            Assert.Equal(3, Start.CountOf(output, "MetaCurve(Clone) pos="));
             string saved = File.ReadAllText(start.PathOf("out.evrivik"));
-            Assert.Equal(2, Count(saved, "<Pair>"));
+            Assert.Equal(2, Start.CountOf(saved, "<Pair>"));
             Assert.Contains("<Pair>2,3</Pair>", saved);
             Assert.Contains("<Pair>1,4</Pair>", saved);
         }
@@ -191,12 +183,12 @@ namespace ZenTree.Tests
             string output = start.Run("tree", Ready + "hold UpArrow 0.2\nclick AboutButton\nclick ResetButton\nclick AboutCloseButton\nwait 0.5\nshow\n"
                 + "click ResetButton\nwait 1\nshow\nclick CleanTreeButton\nwait 0.2\nshow\n");
             string[] shows = output.Split("Data pos=");
-            Assert.Equal(5, Count(shows[1], "MetaNode(Clone) pos="));
+            Assert.Equal(5, Start.CountOf(shows[1], "MetaNode(Clone) pos="));
             Assert.DoesNotContain("Main Camera pos=(-0.0, 3.0, -30.0)", shows[1]);
-            Assert.Equal(1, Count(shows[2], "MetaNode(Clone) pos="));
+            Assert.Equal(1, Start.CountOf(shows[2], "MetaNode(Clone) pos="));
             Assert.Contains("text=\"root node\"", shows[2]);
             Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", shows[2]);
-            Assert.Equal(0, Count(shows[3], "MetaNode(Clone) pos="));
+            Assert.Equal(0, Start.CountOf(shows[3], "MetaNode(Clone) pos="));
         }
 
         [Fact]
@@ -205,11 +197,11 @@ namespace ZenTree.Tests
             var start = new Start();
             // Short titles keep each picture 1.8 left of its node: the pictures sit at x -20, -10,
             // 0, 10 and 20, on screen at 337, 648, 960, 1272 and 1584 (y 540).
-            Write(start, "Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "ARTICLE", "Root", content: "Hello text") + Unit(2, "IMAGE", "Pic", "pic.png")
+            start.Write("Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "ARTICLE", "Root", content: "Hello text") + Unit(2, "IMAGE", "Pic", "pic.png")
                 + Unit(3, "VIDEO", "Clip", "clip.mp4") + Unit(4, "WEBPAGE", "Web", "http://127.0.0.1:9/page")
                 + Unit(5, "WEBPAGE", "Tube", "https://www.youtube.com/watch?v=x") + Unit(6, "ARTICLE", "Tag", viewable: 0, content: "hidden"),
                 "", Pos(1, -18.2, 3) + Pos(2, -8.2, 3) + Pos(3, 1.8, 3) + Pos(4, 11.8, 3) + Pos(5, 21.8, 3) + Pos(6, 1.8, -7)));
-            File.WriteAllBytes(start.PathOf("pic.png"), Convert.FromBase64String(Png));
+            File.WriteAllBytes(start.PathOf("pic.png"), Png);
             File.WriteAllText(start.PathOf("clip.mp4"), "video");
             string output = start.Run("tree", Ready + "mouse 337 540\ndown 0\nup 0\nshow DetailArticle\nclick DetailArticleClose\n"
                 + "mouse 648 540\ndown 0\nup 0\nwait 1\nshow DetailImage\nclick DetailImageClose\n"
@@ -324,13 +316,13 @@ namespace ZenTree.Tests
         public void T21_VideoThumbnailsFromEditAndPick()
         {
             var start = new Start();
-            Write(start, "Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "VIDEO", "Clip", "clip.mp4"), "", Pos(1, 0, -4)));
+            start.Write("Assets/StreamingAssets/3ZenTree.evrivik", Tree(Unit(1, "VIDEO", "Clip", "clip.mp4"), "", Pos(1, 0, -4)));
             File.WriteAllText(start.PathOf("clip.mp4"), "video");
             Directory.CreateDirectory(start.PathOf("home/Documents"));
             string output = start.Run("tree", Ready + "rclick Frame\nclick Icon_Edit\nwait 1.5\nshow VideoImage\nclick VideoLoadButton\nclip.mp4\nwait 1.5\nshow VideoImage\n");
-            Assert.Equal(2, Count(output, "VideoImage pos=(0.0, 0.0, 0.0) texture=128x72"));
+            Assert.Equal(2, Start.CountOf(output, "VideoImage pos=(0.0, 0.0, 0.0) texture=128x72"));
             // The edit makes it twice (the type switch and the edit both ask), the pick once.
-            Assert.Equal(3, Count(output, start.PathOf("home/Documents/3ZenTree/img/")));
+            Assert.Equal(3, Start.CountOf(output, start.PathOf("home/Documents/3ZenTree/img/")));
             Assert.NotEmpty(Directory.GetFiles(start.PathOf("home/Documents/3ZenTree/img"), "*.png"));
             Assert.Single(Directory.GetFiles(start.PathOf("VideoScaleImage"), "clip.mp4*.png"));
         }
@@ -340,7 +332,7 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "show DebugUI\nkey D\nshow DebugUI\nkey D\nshow DebugUI\n");
-            Assert.Equal(2, Count(output, "Error: show DebugUI: no active object"));
+            Assert.Equal(2, Start.CountOf(output, "Error: show DebugUI: no active object"));
             Assert.Contains("DebugUI pos=", output);
         }
 
@@ -348,7 +340,7 @@ namespace ZenTree.Tests
         public void T24_ConfigSetsTheScreen()
         {
             var start = new Start();
-            Write(start, "Assets/Xmls/config.xml", "<Config><Width>800</Width><Height>600</Height><IsFull>1</IsFull></Config>");
+            start.Write("Assets/Xmls/config.xml", "<Config><Width>800</Width><Height>600</Height><IsFull>1</IsFull></Config>");
             string output = start.Run("tree", "wait 0.5\nshow Main Camera\n");
             Assert.Contains("screen=800x600 full", output);
         }
