@@ -46,8 +46,6 @@ namespace ZenTree.Tests
             Address = "http://127.0.0.1:" + port;
             Hosts = "http://203.0.113.10:8090=" + Address + ",http://203.0.113.10=" + Address
                 + ",https://noembed.com=" + Address + ",https://api.embedly.com=" + Address;
-            // A fresh server's first answer is slow; the programs under test wait about a second for theirs.
-            Get("/last/list?page=1&limit=1");
         }
 
         public void Dispose()

@@ -20,8 +20,8 @@ namespace ZenTree.Tests
             string output = start.Run("upload", "click Canvas/UploadButton\n"
                 + "click Canvas/FileButton\n" + start.PathOf("MyTree.3zen") + "\n"
                 + "click Canvas/PicButton\n" + start.PathOf("cover.jpg") + "\n"
-                + "type Canvas/TitleInputField " + title + "\nclick Canvas/UploadButton\nwait 1\nshow Canvas/JsonText\n"
-                + "click Canvas/OpenToggle\nclick Canvas/UploadButton\nwait 1\n");
+                + "type Canvas/TitleInputField " + title + "\nclick Canvas/UploadButton\nwait 2\nshow Canvas/JsonText\n"
+                + "click Canvas/OpenToggle\nclick Canvas/UploadButton\nwait 2\n");
 
             // Without the files nothing is sent; with them the answer's id and title are shown.
             Assert.Contains("有内容是空", output);
