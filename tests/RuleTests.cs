@@ -183,7 +183,7 @@ namespace ZenTree.Tests
                 ui.CreateButtonTrigger();
                 Vector3 free = scene.Node(id).transform.position;
                 Assert.Equal(-1, scene.Node(id).parent_id);
-                Assert.InRange(new Vector2(free.x, free.z).magnitude, 5.99f, 12.01f);
+                Assert.InRange(new Vector3(free.x, 0f, free.z).magnitude, 5.99f, 12.01f);
                 Assert.InRange(free.y, -4f, 4f);
             }
         }

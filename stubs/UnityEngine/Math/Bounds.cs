@@ -5,7 +5,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Bounds : IEquatable<Bounds>
+    public struct Bounds
     {
         private Vector3 m_center;
         private Vector3 m_extents;
@@ -28,13 +28,6 @@ namespace UnityEngine
             set { m_extents = value * 0.5f; }
         }
 
-        // Half the size.
-        public Vector3 extents
-        {
-            get { return m_extents; }
-            set { m_extents = value; }
-        }
-
         public Vector3 min
         {
             get { return m_center - m_extents; }
@@ -43,16 +36,6 @@ namespace UnityEngine
         public Vector3 max
         {
             get { return m_center + m_extents; }
-        }
-
-        // Points on the faces are inside.
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
         }
 
         // Boxes that touch count as overlapping.
@@ -65,12 +48,6 @@ namespace UnityEngine
             return lo.x <= ohi.x && hi.x >= olo.x
                 && lo.y <= ohi.y && hi.y >= olo.y
                 && lo.z <= ohi.z && hi.z >= olo.z;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
         }
 
         // Distance along the ray to where it enters the box; 0 when the ray starts inside. Slab test.
@@ -121,31 +98,6 @@ namespace UnityEngine
             }
             distance = tNear > 0f ? tNear : 0f;
             return true;
-        }
-
-        public static bool operator ==(Bounds lhs, Bounds rhs)
-        {
-            return lhs.m_center == rhs.m_center && lhs.m_extents == rhs.m_extents;
-        }
-
-        public static bool operator !=(Bounds lhs, Bounds rhs)
-        {
-            return !(lhs == rhs);
-        }
-
-        public bool Equals(Bounds other)
-        {
-            return m_center.Equals(other.m_center) && m_extents.Equals(other.m_extents);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Bounds && Equals((Bounds)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(m_center, m_extents);
         }
 
         public override string ToString()

@@ -6,7 +6,7 @@ using System.Globalization;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         public float r;
         public float g;
@@ -21,24 +21,14 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = 1f;
-        }
-
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         // The engine's yellow is slightly warm, not pure (1, 1, 0).
         public static Color yellow { get { return new Color(1f, 235f / 255f, 4f / 255f, 1f); } }
         public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         // Hue, saturation and value, each 0..1, to an opaque colour. With hdr off the result is
         // clamped to 0..1.
@@ -67,11 +57,6 @@ namespace UnityEngine
             return Clamped(c, hdr);
         }
 
-        public static Color HSVToRGB(float H, float S, float V)
-        {
-            return HSVToRGB(H, S, V, true);
-        }
-
         private static Color Clamped(Color c, bool hdr)
         {
             if (hdr)
@@ -79,47 +64,6 @@ namespace UnityEngine
                 return c;
             }
             return new Color(Mathf.Clamp01(c.r), Mathf.Clamp01(c.g), Mathf.Clamp01(c.b), c.a);
-        }
-
-        public static Color operator +(Color a, Color b)
-        {
-            return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-        }
-
-        public static Color operator -(Color a, Color b)
-        {
-            return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
-        }
-
-        public static Color operator *(Color a, Color b)
-        {
-            return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-        }
-
-        public static Color operator *(Color a, float b)
-        {
-            return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-        }
-
-        public static Color operator *(float b, Color a)
-        {
-            return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-        }
-
-        public static Color operator /(Color a, float b)
-        {
-            return new Color(a.r / b, a.g / b, a.b / b, a.a / b);
-        }
-
-        // Compared as four-component vectors: within about 1e-5 counts as equal.
-        public static bool operator ==(Color lhs, Color rhs)
-        {
-            return new Vector4(lhs.r, lhs.g, lhs.b, lhs.a) == new Vector4(rhs.r, rhs.g, rhs.b, rhs.a);
-        }
-
-        public static bool operator !=(Color lhs, Color rhs)
-        {
-            return !(lhs == rhs);
         }
 
         // Each channel clamped to 0..1 and rounded to a byte.
@@ -131,21 +75,6 @@ namespace UnityEngine
         private static byte ToByte(float f)
         {
             return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
-        }
-
-        public bool Equals(Color other)
-        {
-            return r == other.r && g == other.g && b == other.b && a == other.a;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Color && Equals((Color)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
         }
 
         public override string ToString()
@@ -162,7 +91,7 @@ namespace UnityEngine
 
     // Four bytes 0..255, as texture pixels are kept.
     [Serializable]
-    public struct Color32 : IEquatable<Color32>
+    public struct Color32
     {
         public byte r;
         public byte g;
@@ -180,21 +109,6 @@ namespace UnityEngine
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        public bool Equals(Color32 other)
-        {
-            return r == other.r && g == other.g && b == other.b && a == other.a;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Color32 && Equals((Color32)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
         }
 
         public override string ToString()

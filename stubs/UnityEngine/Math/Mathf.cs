@@ -9,7 +9,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f)
@@ -27,11 +26,6 @@ namespace UnityEngine
             return (float)Math.Tan(f);
         }
 
-        public static float Atan(float f)
-        {
-            return (float)Math.Atan(f);
-        }
-
         public static float Atan2(float y, float x)
         {
             return (float)Math.Atan2(y, x);
@@ -47,27 +41,12 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
-        public static int Abs(int value)
-        {
-            return Math.Abs(value);
-        }
-
         public static float Min(float a, float b)
         {
             return a < b ? a : b;
         }
 
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
         public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static int Max(int a, int b)
         {
             return a > b ? a : b;
         }
