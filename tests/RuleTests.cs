@@ -105,7 +105,7 @@ namespace ZenTree.Tests
         {
             string first = scene.Write("a.evrivik", Tree(Unit(1, "ARTICLE", "First"), "", Pos(1, 0, 0)));
             string second = scene.Write("b.evrivik", Tree(Unit(1, "ARTICLE", "Second"), "", Pos(1, 0, 0)));
-            var files = UnityEngine.Object.FindObjectOfType<FileSaveAndLoadHub>();
+            var files = UnityEngine.Object.FindObjectsOfType<FileSaveAndLoadHub>()[0];
             float now = Time.time;
             scene.RunUntil(() => Time.time - now >= scene.Core.uiConfig.loadForbidTime);
             FileSaveAndLoadHub.openPath = first;

@@ -49,7 +49,7 @@ namespace ZenTree.Tests
             EngineLoop.BeginLoad();
             ZenTree.Host.TreeScene.Build();
             EngineLoop.EndLoad();
-            Core = UnityEngine.Object.FindObjectOfType<CoreController>();
+            Core = UnityEngine.Object.FindObjectsOfType<CoreController>()[0];
             Spy = new GameObject("Spy").AddComponent<MessageSpy>();
             UIHub ui = Core.uiHub;
             Statuses.Add((GameStatus.GAME_STATUS, Time.time, ui.startUI.activeSelf, ui.gameUI.activeSelf));

@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (Component, Behaviour, MonoBehaviour): written from the project's callers, not Unity's code.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -18,8 +17,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 

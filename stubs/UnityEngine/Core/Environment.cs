@@ -16,13 +16,9 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
         public static void LogException(Exception exception) { Write("Exception: ", exception.GetType().Name + ": " + exception.Message + " (" + FirstFrame(exception) + ")"); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
 
         static string FirstFrame(Exception e)
         {
@@ -31,7 +27,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -39,7 +35,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static bool isEditor { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string dataPath { get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets").Replace('\\', '/'); } }
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 
@@ -71,7 +66,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     /// <summary>Keeps the cursor that was set; nothing is drawn.</summary>
     public static class Cursor
@@ -94,10 +89,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
         internal TextAsset(byte[] data) { this.data = data; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
     }
 
     public static class Resources
@@ -130,6 +123,5 @@ namespace UnityEngine
     {
         internal readonly Type[] types;
         public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps play, pause, loop, volume and mute. It plays only with a clip; with playOnAwake it
+    /// Keeps play, pause, loop and volume. It plays only with a clip; with playOnAwake it
     /// starts when enabled and stops when disabled, as in Unity.
     /// </summary>
     public sealed class AudioSource : MonoBehaviour
@@ -27,7 +27,6 @@ namespace UnityEngine
         [SerializeField] AudioClip m_Clip;
         [SerializeField] bool m_PlayOnAwake = true;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_Mute;
         [SerializeField] float m_Volume = 1f;
         bool playing;
         bool paused;
@@ -35,7 +34,6 @@ namespace UnityEngine
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 
         /// <summary>False while paused or stopped.</summary>
@@ -70,7 +68,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Video
 {
-    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
+    public enum VideoAudioOutputMode { None, Direct }
 
     /// <summary>
     /// Plays a URL without decoding it: the size is unknown (0 x 0) and so is the length (frameCount

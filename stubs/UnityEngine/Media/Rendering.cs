@@ -118,5 +118,5 @@ namespace UnityEngine
 namespace UnityEngine.Rendering
 {
     // The scripts name this namespace only in using lines.
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { }
 }

@@ -77,8 +77,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = Store(color); }
 
-        public Color[] GetPixels() { return GetPixels(0, 0, texWidth, texHeight); }
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             CheckBlock(x, y, blockWidth, blockHeight);
@@ -115,7 +113,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
@@ -188,46 +185,18 @@ namespace UnityEngine
 
     }
 
-    /// <summary>A part of a texture drawn as a 2D shape; its geometry starts as the rect's quad.</summary>
+    /// <summary>A part of a texture drawn as a 2D shape. Nothing here reads the shape, so OverrideGeometry keeps none.</summary>
     public sealed class Sprite : Object
     {
-        Vector2 pivot;
-        float pixelsPerUnit;
-        Vector2[] spriteVertices;
-        ushort[] spriteTriangles;
-
         Sprite() { }
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        /// <summary>Local positions in units, relative to the pivot.</summary>
-        public Vector2[] vertices { get { return (Vector2[])spriteVertices.Clone(); } }
-        public ushort[] triangles { get { return (ushort[])spriteTriangles.Clone(); } }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
 
-        /// <summary>pivot is given relative to the rect (0..1); the sprite keeps it in pixels.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            var sprite = new Sprite
-            {
-                texture = texture,
-                rect = rect,
-                pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                pixelsPerUnit = pixelsPerUnit
-            };
-            sprite.OverrideGeometry(new[] { new Vector2(0f, 0f), new Vector2(rect.width, 0f), new Vector2(rect.width, rect.height), new Vector2(0f, rect.height) },
-                new ushort[] { 0, 3, 2, 2, 1, 0 });
-            return sprite;
-        }
-
-        /// <summary>Replaces the shape: vertices in pixels within the rect, three indices a triangle.</summary>
         public void OverrideGeometry(Vector2[] vertices, ushort[] triangles)
         {
-            spriteVertices = new Vector2[vertices.Length];
-            for (int i = 0; i < vertices.Length; i++)
-                spriteVertices[i] = new Vector2((vertices[i].x - pivot.x) / pixelsPerUnit, (vertices[i].y - pivot.y) / pixelsPerUnit);
-            spriteTriangles = (ushort[])triangles.Clone();
         }
     }
 

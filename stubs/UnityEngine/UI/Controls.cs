@@ -236,8 +236,8 @@ namespace UnityEngine.UI
 
     /// <summary>
     /// A one-line text box. Setting text (null counts as empty) shows it in textComponent and
-    /// raises onValueChanged when it changes. An edit begins with ActivateInputField and ends with DeactivateInputField, which
-    /// raises onEndEdit with the text; isFocused is true in between.
+    /// raises onValueChanged when it changes. Nothing here begins an edit, so isFocused stays false
+    /// and DeactivateInputField has no edit to end.
     /// </summary>
     public class InputField : MonoBehaviour
     {
@@ -255,7 +255,6 @@ namespace UnityEngine.UI
         [SerializeField] Text m_TextComponent;
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
-        bool focused;
 
         public string text
         {
@@ -297,22 +296,11 @@ namespace UnityEngine.UI
 
         public bool isFocused
         {
-            get { return focused; }
-        }
-
-        public void ActivateInputField()
-        {
-            focused = true;
+            get { return false; }
         }
 
         public void DeactivateInputField()
         {
-            if (!focused)
-            {
-                return;
-            }
-            focused = false;
-            m_OnEndEdit.Invoke(m_Text);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for part of Unity's engine (UnityEngine.EventSystems: the pointer handler interfaces,
-// PointerEventData, EventSystem, EventTrigger), written from the project's callers: not Unity's code.
+// PointerEventData, EventSystem), written from the project's callers: not Unity's code.
 // Nothing here raycasts: the start calls the handlers of the object it points at.
 namespace UnityEngine.EventSystems
 {
@@ -38,42 +38,12 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
         }
 
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
 
         public PointerEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    /// <summary>
-    /// Receives the pointer events of its object. The methods do nothing here: the project's
-    /// classes derive from it and override the ones they need.
-    /// </summary>
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
-    {
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
         {
         }
     }
