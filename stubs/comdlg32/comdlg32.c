@@ -1,6 +1,6 @@
 /*
- * Stand-in of the Windows common file dialog (Comdlg32.dll: GetOpenFileName, GetSaveFileName)
- * that LocalDialog imports. There is no window here: the dialog takes the next line of standard
+ * Stand-in of the Windows common file dialog (Comdlg32.dll: GetSaveFileName, which
+ * LocalDialog imports). There is no window here: the dialog takes the next line of standard
  * input as the chosen path. An empty line or the end of input is Cancel (returns 0). Otherwise
  * the path goes into the caller's file buffer (and its name alone into fileTitle, when given)
  * and the dialog returns 1, as the Windows dialog does when a file is chosen.
@@ -76,7 +76,7 @@ static int ReadLine(char *line, int size)
     return got ? len : -1;
 }
 
-static int ShowDialog(OpenFileName *ofn)
+int GetSaveFileName(OpenFileName *ofn)
 {
     char path[4096];
     const char *name;
@@ -113,14 +113,4 @@ static int ShowDialog(OpenFileName *ofn)
         ofn->fileTitle[ofn->maxFileTitle - 1] = '\0';
     }
     return 1;
-}
-
-int GetOpenFileName(OpenFileName *ofn)
-{
-    return ShowDialog(ofn);
-}
-
-int GetSaveFileName(OpenFileName *ofn)
-{
-    return ShowDialog(ofn);
 }
