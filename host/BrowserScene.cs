@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using ZenFulcrum.EmbeddedBrowser;
+using static ZenTree.Host.SceneParts;
 
 namespace ZenTree.Host
 {
@@ -11,20 +12,15 @@ namespace ZenTree.Host
     {
         public static void Build()
         {
-            GameObject cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
+            GameObject cam = MainCamera();
             cam.transform.position = new Vector3(0f, 0f, -10f);
             HUDManager hud = new GameObject("HUD").AddComponent<HUDManager>();
-            Transform canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
+            Transform canvas = UI("Canvas", null).transform;
 
             // B1, B2: a browser on a screen in the world, its address field, and the new-window balls.
-            GameObject screen = GameObject.CreatePrimitive(PrimitiveType.Quad);
-            screen.name = "Browser";
-            screen.transform.position = new Vector3(0f, 4f, 5f);
-            screen.transform.localScale = new Vector3(4f, 2.5f, 1f);
+            GameObject screen = Primitive("Browser", PrimitiveType.Quad, null, new Vector3(0f, 4f, 5f), new Vector3(4f, 2.5f, 1f));
             screen.AddComponent<Browser>();
-            screen.AddComponent<SimpleController>().urlInput = Ui("Url", canvas).AddComponent<InputField>();
+            screen.AddComponent<SimpleController>().urlInput = UI("Url", canvas).AddComponent<InputField>();
             screen.AddComponent<BrowserTest>();
             screen.AddComponent<ExplainUnzip>();
             BallBrowserSpawner spawner = screen.AddComponent<BallBrowserSpawner>();
@@ -33,19 +29,17 @@ namespace ZenTree.Host
             spawner.size = 0.5f;
 
             // BrowserHub: its browser panel opens on the address typed into HubUrl; Close closes it.
-            GameObject panel = Ui("BrowserPanel", canvas);
-            GameObject hubBrowser = Ui("HubBrowser", panel.transform);
-            GameObject close = Ui("Close", panel.transform);
+            GameObject panel = UI("BrowserPanel", canvas);
+            GameObject hubBrowser = UI("HubBrowser", panel.transform);
+            GameObject close = UI("Close", panel.transform);
             close.AddComponent<Image>();
             BrowserHub hub = new GameObject("BrowserHub").AddComponent<BrowserHub>();
             hub.browser = hubBrowser.AddComponent<Browser>();
             hub.closeBtn = close.AddComponent<Button>();
-            Ui("HubUrl", canvas).AddComponent<InputField>().onEndEdit.AddListener(hub.OpenURL);
+            UI("HubUrl", canvas).AddComponent<InputField>().onEndEdit.AddListener(hub.OpenURL);
 
             // B3: the player (dragged with the mouse by DragObject), three coins and a timed area.
-            GameObject player = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            player.name = "Player";
-            player.transform.position = new Vector3(-4f, 0f, 0f);
+            GameObject player = Primitive("Player", PrimitiveType.Cube, null, new Vector3(-4f, 0f, 0f), Vector3.one);
             player.AddComponent<Rigidbody>();
             PlayerInventory inventory = player.AddComponent<PlayerInventory>();
             inventory.hud = hud;
@@ -54,9 +48,7 @@ namespace ZenTree.Host
             Coin("Coin2", new Vector3(0f, 0f, 0f), false);
             Coin("MassiveCoin", new Vector3(2f, 0f, 0f), true).transform.localScale = Vector3.one * 1.5f;
 
-            GameObject reward = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            reward.name = "Reward";
-            reward.transform.position = new Vector3(0f, -3f, 3f);
+            GameObject reward = Primitive("Reward", PrimitiveType.Cube, null, new Vector3(0f, -3f, 3f), Vector3.one);
             reward.SetActive(false);
             GameObject area = new GameObject("Area");
             area.transform.position = new Vector3(0f, -3f, 0f);
@@ -91,13 +83,6 @@ namespace ZenTree.Host
             ActionTimer.TimedAction timed = new ActionTimer.TimedAction { delay = delay, action = new UnityEvent() };
             timed.action.AddListener(action);
             return timed;
-        }
-
-        static GameObject Ui(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            return go;
         }
     }
 }

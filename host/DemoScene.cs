@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using VolumetricLines;
+using static ZenTree.Host.SceneParts;
 
 namespace ZenTree.Host
 {
@@ -16,9 +17,7 @@ namespace ZenTree.Host
         {
             // The platform's two cameras: PlatformChoose keeps the one for this platform.
             PlatformChoose platform = new GameObject("Platform").AddComponent<PlatformChoose>();
-            GameObject cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
+            GameObject cam = MainCamera();
             cam.transform.SetParent(platform.transform, false);
             cam.transform.position = new Vector3(0f, 3f, -25f);
             GameObject mobileCam = new GameObject("Mobile Camera");
@@ -97,12 +96,12 @@ namespace ZenTree.Host
             new GameObject("Dialog").AddComponent<DialogTest>();
 
             // The UI: D2's buttons, D5's LEDs, picture rows and images, D6's XML text.
-            Transform canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
-            PanelIconMag iconPanel = Ui("IconPanel", canvas).AddComponent<PanelIconMag>();
+            Transform canvas = UI("Canvas", null).transform;
+            PanelIconMag iconPanel = UI("IconPanel", canvas).AddComponent<PanelIconMag>();
             iconPanel.iconArr = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                iconPanel.iconArr[i] = Ui("Icon" + (i + 1), iconPanel.transform);
+                iconPanel.iconArr[i] = UI("Icon" + (i + 1), iconPanel.transform);
                 iconPanel.iconArr[i].AddComponent<Image>();
             }
             AddButton("OpenIcons", canvas, iconPanel.OpenAll);
@@ -116,21 +115,21 @@ namespace ZenTree.Host
                 AddButton("Led" + i, canvas, null).AddComponent<LedTrigger>().index = i;
             }
 
-            GameObject item = Ui("Item", null);
-            Ui("RawImage", item.transform).AddComponent<RawImage>();
+            GameObject item = UI("Item", null);
+            UI("RawImage", item.transform).AddComponent<RawImage>();
             EngineLoop.MarkPrefab(item);
-            GameObject loading = Ui("Loading", canvas);
+            GameObject loading = UI("Loading", canvas);
             picloadtst rows = loading.AddComponent<picloadtst>();
             rows.image = loading.AddComponent<Image>();
             rows.itm = item;
-            rows.parent = Ui("Rows", canvas).transform;
+            rows.parent = UI("Rows", canvas).transform;
 
-            ImageTest imageTest = Ui("ImageTest", canvas).AddComponent<ImageTest>();
-            imageTest.rawImage1 = Ui("Image1", canvas).AddComponent<RawImage>();
-            imageTest.rawImage2 = Ui("Image2", canvas).AddComponent<RawImage>();
-            Ui("VideoTest", canvas).AddComponent<VideoImageExtractTest>().rawImage = Ui("VideoImage", canvas).AddComponent<RawImage>();
-            Text xmlText = Ui("XmlText", canvas).AddComponent<Text>();
-            Ui("XmlTest", canvas).AddComponent<XMLModifyTest>().debugText = xmlText;
+            ImageTest imageTest = UI("ImageTest", canvas).AddComponent<ImageTest>();
+            imageTest.rawImage1 = UI("Image1", canvas).AddComponent<RawImage>();
+            imageTest.rawImage2 = UI("Image2", canvas).AddComponent<RawImage>();
+            UI("VideoTest", canvas).AddComponent<VideoImageExtractTest>().rawImage = UI("VideoImage", canvas).AddComponent<RawImage>();
+            Text xmlText = UI("XmlText", canvas).AddComponent<Text>();
+            UI("XmlTest", canvas).AddComponent<XMLModifyTest>().debugText = xmlText;
         }
 
         /// <summary>
@@ -160,17 +159,9 @@ namespace ZenTree.Host
                 pos[i].localPosition = places[i];
             }
 
-            MetaNode meta = node.AddComponent<MetaNode>();
-            meta.frame = frame;
-            meta.img = img;
-            meta.tm = tm;
-            meta.iconArr = btn;
-            meta.nodeType = "Article";
+            Meta(node, frame, img, tm, btn).nodeType = "Article";
             node.AddComponent<CameraFacingBillboard>();
-            TreeNodeAlpha alpha = node.AddComponent<TreeNodeAlpha>();
-            alpha.frame = frame;
-            alpha.tm = tm;
-            alpha.frontImg = img;
+            Alpha(node, frame, tm, img);
             AutoFitPosition fit = node.AddComponent<AutoFitPosition>();
             fit.visibleBtn = btn[0];
             fit.addBtn = btn[1];
@@ -195,30 +186,11 @@ namespace ZenTree.Host
             return node;
         }
 
-        static GameObject Primitive(string name, PrimitiveType type, Transform parent, Vector3 position, Vector3 scale)
-        {
-            GameObject go = GameObject.CreatePrimitive(type);
-            go.name = name;
-            if (parent != null) go.transform.SetParent(parent, false);
-            go.transform.localPosition = position;
-            go.transform.localScale = scale;
-            return go;
-        }
-
-        static GameObject Ui(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
         static GameObject AddButton(string name, Transform parent, UnityAction onClick)
         {
-            GameObject go = Ui(name, parent);
-            go.AddComponent<Image>();
-            Button button = go.AddComponent<Button>();
+            Button button = Btn(name, parent, null);
             if (onClick != null) button.onClick.AddListener(onClick);
-            return go;
+            return button.gameObject;
         }
     }
 }

@@ -92,10 +92,10 @@ namespace ZenTree.Host
                 case "up": Input.SetKey(Button(words[0]), false); Frames(1); break;
                 case "move": Input.SetAxis("Mouse X", ParseFloat(words[0])); Input.SetAxis("Mouse Y", ParseFloat(words[1])); Frames(1); break;
                 case "scroll": Input.SetAxis("Mouse ScrollWheel", ParseFloat(words[0])); Frames(1); break;
-                case "enter": Pointer<IPointerEnterHandler>(Find(rest), 0, h => h.OnPointerEnter); break;
-                case "exit": Pointer<IPointerExitHandler>(Find(rest), 0, h => h.OnPointerExit); break;
-                case "press": Pointer<IPointerDownHandler>(Find(rest), 0, h => h.OnPointerDown); break;
-                case "release": Pointer<IPointerUpHandler>(Find(rest), 0, h => h.OnPointerUp); break;
+                case "enter": Pointer<IPointerEnterHandler>(Find(rest), 0, h => h.OnPointerEnter); Frames(1); break;
+                case "exit": Pointer<IPointerExitHandler>(Find(rest), 0, h => h.OnPointerExit); Frames(1); break;
+                case "press": Pointer<IPointerDownHandler>(Find(rest), 0, h => h.OnPointerDown); Frames(1); break;
+                case "release": Pointer<IPointerUpHandler>(Find(rest), 0, h => h.OnPointerUp); Frames(1); break;
                 case "drag": Drag(rest); break;
                 case "gui": EngineLoop.ClickGuiButton(rest); Frames(1); break;
                 case "show": Show(rest); break;
@@ -136,7 +136,6 @@ namespace ZenTree.Host
         {
             var data = new PointerEventData(null) { button = (PointerEventData.InputButton)button, position = Input.mousePosition };
             foreach (T h in go.GetComponents<T>()) handler(h)(data);
-            Frames(1);
         }
 
         static void Click(GameObject go, int button)
@@ -154,10 +153,9 @@ namespace ZenTree.Host
             Toggle t = go.GetComponent<Toggle>();
             if (b != null && button == 0) { b.onClick.Invoke(); Frames(1); return; }
             if (t != null && button == 0) { t.isOn = !t.isOn; Frames(1); return; }
-            var data = new PointerEventData(null) { button = (PointerEventData.InputButton)button, position = Input.mousePosition };
-            foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-            foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
-            foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+            Pointer<IPointerDownHandler>(go, button, h => h.OnPointerDown);
+            Pointer<IPointerUpHandler>(go, button, h => h.OnPointerUp);
+            Pointer<IPointerClickHandler>(go, button, h => h.OnPointerClick);
             Frames(1);
         }
 

@@ -4,92 +4,35 @@
 // UNITY_HOSTS.
 using UnityEngine;
 using UnityEngine.UI;
+using static ZenTree.Host.SceneParts;
 
 namespace ZenTree.Host
 {
-    /// <summary>Small UI builders shared by the server scenes.</summary>
-    static class ServerUI
-    {
-        public static GameObject Node(string name, Transform parent)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        public static Text Label(string name, Transform parent, string text)
-        {
-            Text label = Node(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
-        }
-
-        public static Button Button(string name, Transform parent, string label)
-        {
-            GameObject go = Node(name, parent);
-            go.AddComponent<Image>();
-            Label("Text", go.transform, label);
-            return go.AddComponent<Button>();
-        }
-
-        /// <summary>A picture with a label and no Button: EventTriggerListener takes its clicks.</summary>
-        public static GameObject Clickable(string name, Transform parent, string label)
-        {
-            GameObject go = Node(name, parent);
-            go.AddComponent<Image>();
-            Label("Text", go.transform, label);
-            return go;
-        }
-
-        public static Toggle Toggle(string name, Transform parent, bool isOn)
-        {
-            GameObject go = Node(name, parent);
-            go.AddComponent<Image>();
-            Toggle toggle = go.AddComponent<Toggle>();
-            toggle.isOn = isOn;
-            return toggle;
-        }
-
-        public static InputField Field(string name, Transform parent)
-        {
-            GameObject go = Node(name, parent);
-            go.AddComponent<Image>();
-            return go.AddComponent<InputField>();
-        }
-
-        public static RawImage Picture(string name, Transform parent, Texture texture)
-        {
-            RawImage picture = Node(name, parent).AddComponent<RawImage>();
-            picture.texture = texture;
-            return picture;
-        }
-    }
-
     /// <summary>The gallery admin screen: a page of items, search, flags and view counts.</summary>
     public static class GalleryScene
     {
         public static void Build()
         {
-            Transform canvas = ServerUI.Node("Canvas", null).transform;
+            Transform canvas = UI("Canvas", null).transform;
             AllItemHub hub = canvas.gameObject.AddComponent<AllItemHub>();
-            hub.upBtn = ServerUI.Clickable("UpButton", canvas, "Latest");
-            hub.pointTxt = ServerUI.Label("PointText", canvas, "");
-            hub.searchInputField = ServerUI.Field("SearchInputField", canvas);
-            hub.searchButton = ServerUI.Button("SearchButton", canvas, "Search");
-            hub.prePageButton = ServerUI.Button("PrePageButton", canvas, "<");
-            hub.nextPageButton = ServerUI.Button("NextPageButton", canvas, ">");
-            hub.parent = ServerUI.Node("Content", canvas).transform;
-            hub.hideImage = ServerUI.Node("HideImage", canvas).AddComponent<Image>();
+            hub.upBtn = Panel("UpButton", canvas, "Latest", "Text");
+            hub.pointTxt = Label("PointText", canvas, "");
+            hub.searchInputField = Field("SearchInputField", canvas, false);
+            hub.searchButton = Btn("SearchButton", canvas, "Search", "Text");
+            hub.prePageButton = Btn("PrePageButton", canvas, "<", "Text");
+            hub.nextPageButton = Btn("NextPageButton", canvas, ">", "Text");
+            hub.parent = UI("Content", canvas).transform;
+            hub.hideImage = UI("HideImage", canvas).AddComponent<Image>();
             hub.hideImage.gameObject.SetActive(false);
 
             // One row of the list: cover, text, the two flags and the two buttons.
-            Transform row = ServerUI.Node("Item", null).transform;
-            ServerUI.Picture("RawImage", row, null);
-            ServerUI.Label("Text", row, "");
-            ServerUI.Toggle("TopToggle", row, false);
-            ServerUI.Toggle("OpenToggle", row, false);
-            ServerUI.Button("UpdateButton", row, "Update");
-            ServerUI.Button("ViewButton", row, "View");
+            Transform row = UI("Item", null).transform;
+            Picture("RawImage", row, null);
+            Label("Text", row, "");
+            Tog("TopToggle", row);
+            Tog("OpenToggle", row);
+            Btn("UpdateButton", row, "Update", "Text");
+            Btn("ViewButton", row, "View", "Text");
             EngineLoop.MarkPrefab(row.gameObject);
 
             AllItemController controller = new GameObject("AllItemController").AddComponent<AllItemController>();
@@ -105,14 +48,15 @@ namespace ZenTree.Host
     {
         public static void Build()
         {
-            Transform canvas = ServerUI.Node("Canvas", null).transform;
+            Transform canvas = UI("Canvas", null).transform;
             UploadNewItemHub hub = canvas.gameObject.AddComponent<UploadNewItemHub>();
-            hub.titleInputField = ServerUI.Field("TitleInputField", canvas);
-            hub.openToggle = ServerUI.Toggle("OpenToggle", canvas, true);
-            hub.josnText = ServerUI.Label("JsonText", canvas, "");
-            hub.fileButton = ServerUI.Button("FileButton", canvas, "File");
-            hub.picButton = ServerUI.Button("PicButton", canvas, "Cover");
-            hub.upLoadButton = ServerUI.Button("UploadButton", canvas, "Upload");
+            hub.titleInputField = Field("TitleInputField", canvas, false);
+            hub.openToggle = Tog("OpenToggle", canvas);
+            hub.openToggle.isOn = true;
+            hub.josnText = Label("JsonText", canvas, "");
+            hub.fileButton = Btn("FileButton", canvas, "File", "Text");
+            hub.picButton = Btn("PicButton", canvas, "Cover", "Text");
+            hub.upLoadButton = Btn("UploadButton", canvas, "Upload", "Text");
 
             new GameObject("UploadNewItemController").AddComponent<UploadNewItemController>().uploadNewItemHub = hub;
         }
@@ -123,42 +67,42 @@ namespace ZenTree.Host
     {
         public static void Build()
         {
-            Transform canvas = ServerUI.Node("Canvas", null).transform;
+            Transform canvas = UI("Canvas", null).transform;
 
-            GameObject manager = ServerUI.Node("GameManager", canvas);
-            manager.AddComponent<GameManager>().imgPlane = ServerUI.Picture("ImgPlane", manager.transform, new Texture2D(4, 4));
+            GameObject manager = UI("GameManager", canvas);
+            manager.AddComponent<GameManager>().imgPlane = Picture("ImgPlane", manager.transform, new Texture2D(4, 4));
 
-            GameObject all = ServerUI.Node("GetAllItemList", canvas);
+            GameObject all = UI("GetAllItemList", canvas);
             GetAllItemList allList = all.AddComponent<GetAllItemList>();
-            allList.upBtn = ServerUI.Clickable("UpButton", all.transform, "Latest");
-            allList.pointTxt = ServerUI.Label("PointText", all.transform, "");
+            allList.upBtn = Panel("UpButton", all.transform, "Latest", "Text");
+            allList.pointTxt = Label("PointText", all.transform, "");
 
-            GameObject one = ServerUI.Node("GetOneItem", canvas);
+            GameObject one = UI("GetOneItem", canvas);
             GetOneItem oneItem = one.AddComponent<GetOneItem>();
-            oneItem.upBtn = ServerUI.Clickable("UpButton", one.transform, "Get");
-            oneItem.pointTxt = ServerUI.Label("PointText", one.transform, "");
-            oneItem.inputField = ServerUI.Field("InputField", one.transform);
-            oneItem.jsonText = ServerUI.Label("JsonText", one.transform, "");
+            oneItem.upBtn = Panel("UpButton", one.transform, "Get", "Text");
+            oneItem.pointTxt = Label("PointText", one.transform, "");
+            oneItem.inputField = Field("InputField", one.transform, false);
+            oneItem.jsonText = Label("JsonText", one.transform, "");
 
-            GameObject top = ServerUI.Node("GetTopItemList", canvas);
+            GameObject top = UI("GetTopItemList", canvas);
             GetTopItemList topList = top.AddComponent<GetTopItemList>();
-            topList.upBtn = ServerUI.Clickable("UpButton", top.transform, "Top");
-            topList.pointTxt = ServerUI.Label("PointText", top.transform, "");
-            topList.jsonText = ServerUI.Label("JsonText", top.transform, "");
+            topList.upBtn = Panel("UpButton", top.transform, "Top", "Text");
+            topList.pointTxt = Label("PointText", top.transform, "");
+            topList.jsonText = Label("JsonText", top.transform, "");
 
-            InterfaceTest search = ServerUI.Node("InterfaceTest", canvas).AddComponent<InterfaceTest>();
+            InterfaceTest search = UI("InterfaceTest", canvas).AddComponent<InterfaceTest>();
             search.ID = 1;
             search.Str = "tree";
 
-            GameObject picture = ServerUI.Node("ZenWebIOTTest", canvas);
+            GameObject picture = UI("ZenWebIOTTest", canvas);
             ZenWebIOTTest pictureTest = picture.AddComponent<ZenWebIOTTest>();
             pictureTest.texture = new Texture2D(8, 8);
-            pictureTest.image = ServerUI.Picture("Image", picture.transform, null);
+            pictureTest.image = Picture("Image", picture.transform, null);
 
-            GameObject tree = ServerUI.Node("IOTUploadTreeTest", canvas);
+            GameObject tree = UI("IOTUploadTreeTest", canvas);
             IOTUploadTreeTest treeTest = tree.AddComponent<IOTUploadTreeTest>();
             treeTest.texture = new Texture2D(8, 8);
-            treeTest.image = ServerUI.Picture("Image", tree.transform, null);
+            treeTest.image = Picture("Image", tree.transform, null);
         }
     }
 }

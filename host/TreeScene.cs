@@ -11,6 +11,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using VolumetricLines;
 using ZenFulcrum.EmbeddedBrowser;
+using static ZenTree.Host.SceneParts;
 
 namespace ZenTree.Host
 {
@@ -88,9 +89,7 @@ namespace ZenTree.Host
             // ---- camera, the point it turns around, the plane behind the nodes ----
             GameObject camTarget = new GameObject("CameraTarget");
             camTarget.transform.position = new Vector3(0f, cameraConfig.OffsetY, 0f);
-            GameObject mainCamera = new GameObject("Main Camera");
-            mainCamera.tag = "MainCamera";
-            mainCamera.AddComponent<Camera>();
+            GameObject mainCamera = MainCamera();
             CameraRotate cameraRotate = mainCamera.AddComponent<CameraRotate>();
             cameraRotate.target = camTarget.transform;
             cameraRotate.averageDistance = cameraConfig.Distance;
@@ -742,11 +741,7 @@ namespace ZenTree.Host
                 icon.SetActive(false);
             }
 
-            MetaNode meta = node.AddComponent<MetaNode>();
-            meta.frame = frame;
-            meta.img = img;
-            meta.tm = tm;
-            meta.iconArr = icons;
+            MetaNode meta = Meta(node, frame, img, tm, icons);
             meta.linkFrame = frame.transform;
             meta.linkedIcon = linkIcon;
             meta.delIcon = delIcon;
@@ -761,10 +756,7 @@ namespace ZenTree.Host
             load.pdfIcon = Tex(48, 64);
             load.treeIcon = Tex(64, 64);
             load.imgPlane = img;
-            TreeNodeAlpha alpha = node.AddComponent<TreeNodeAlpha>();
-            alpha.frame = frame;
-            alpha.tm = tm;
-            alpha.frontImg = img;
+            Alpha(node, frame, tm, img);
             AutoFitPosition fit = node.AddComponent<AutoFitPosition>();
             fit.addBtn = addIcon;
             fit.editBtn = editIcon;
@@ -791,47 +783,9 @@ namespace ZenTree.Host
 
         // ---- small builders ----
 
-        static GameObject UI(string name, Transform parent, bool active = true)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null)
-            {
-                go.transform.SetParent(parent, false);
-            }
-            go.SetActive(active);
-            return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text label = UI(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
-        }
-
-        static Button Btn(string name, Transform parent, string label)
-        {
-            GameObject go = UI(name, parent);
-            go.AddComponent<Image>();
-            if (label != null)
-            {
-                Label("Label", go.transform, label);
-            }
-            return go.AddComponent<Button>();
-        }
-
         static Text LabelOf(Button button)
         {
             return button.transform.Find("Label").GetComponent<Text>();
-        }
-
-        static InputField Field(string name, Transform parent)
-        {
-            GameObject go = UI(name, parent);
-            go.AddComponent<Image>();
-            InputField field = go.AddComponent<InputField>();
-            field.textComponent = Label("Text", go.transform, "");
-            return field;
         }
 
         static TextMeshProUGUI Tmp(string name, Transform parent, string tag)
@@ -865,13 +819,6 @@ namespace ZenTree.Host
             createBoxes.Add(go.AddComponent<Image>());
             labelText = CreateText("Label", go.transform, label);
             return go.AddComponent<TMP_InputField>();
-        }
-
-        static Toggle Tog(string name, Transform parent)
-        {
-            GameObject go = UI(name, parent);
-            go.AddComponent<Image>();
-            return go.AddComponent<Toggle>();
         }
 
         static Scrollbar Bar(string name, Transform parent)
