@@ -95,7 +95,7 @@ namespace ZenTree.Tests
         {
             string first = scene.Files.Write("a.evrivik", Tree(Unit(1, "ARTICLE", "First"), "", Pos(1, 0, 0)));
             string second = scene.Files.Write("b.evrivik", Tree(Unit(1, "ARTICLE", "Second"), "", Pos(1, 0, 0)));
-            var files = UnityEngine.Object.FindObjectOfType<FileSaveAndLoadHub>();
+            var files = UnityEngine.Object.FindObjectsOfType<FileSaveAndLoadHub>()[0];
             float now = Time.time;
             scene.RunUntil(() => Time.time - now >= scene.Core.uiConfig.loadForbidTime);
             FileSaveAndLoadHub.openPath = first;
@@ -173,7 +173,7 @@ namespace ZenTree.Tests
                 ui.CreateButtonTrigger();
                 Vector3 free = scene.Node(id).transform.position;
                 Assert.Equal(-1, scene.Node(id).parent_id);
-                Assert.InRange(new Vector2(free.x, free.z).magnitude, 5.99f, 12.01f);
+                Assert.InRange(new Vector3(free.x, 0f, free.z).magnitude, 5.99f, 12.01f);
                 Assert.InRange(free.y, -4f, 4f);
             }
         }

@@ -47,7 +47,7 @@ namespace ZenTree.Tests
             EngineLoop.BeginLoad();
             ZenTree.Host.TreeScene.Build();
             EngineLoop.EndLoad();
-            Core = UnityEngine.Object.FindObjectOfType<CoreController>();
+            Core = UnityEngine.Object.FindObjectsOfType<CoreController>()[0];
             Spy = new GameObject("Spy").AddComponent<MessageSpy>();
             RunUntil(() => Core.curveGenHub.isRun);
         }
