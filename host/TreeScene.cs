@@ -85,7 +85,7 @@ namespace ZenTree.Host
             titleText.downloadTipText = new[] { "A new version is available", "有新版本可以下载" };
             ToolTipLanguage toolTipLanguage = data.AddComponent<ToolTipLanguage>();
 
-            // ---- camera, the point it turns around, the plane behind the nodes ----
+            // ---- camera, the point it turns around, the plane the nodes' rays toward the camera hit ----
             GameObject camTarget = new GameObject("CameraTarget");
             camTarget.transform.position = new Vector3(0f, cameraConfig.OffsetY, 0f);
             GameObject mainCamera = new GameObject("Main Camera");
@@ -94,10 +94,8 @@ namespace ZenTree.Host
             CameraRotate cameraRotate = mainCamera.AddComponent<CameraRotate>();
             cameraRotate.target = camTarget.transform;
             cameraRotate.averageDistance = cameraConfig.Distance;
-            GameObject hitPlaneRoot = new GameObject("Background");
             GameObject hitPlane = new GameObject(UnitName.CameraHitPlane);
-            hitPlane.transform.SetParent(hitPlaneRoot.transform, false);
-            hitPlane.transform.localPosition = new Vector3(0f, cameraConfig.OffsetY, 20f);
+            hitPlane.transform.SetParent(mainCamera.transform, false);
             hitPlane.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 0.1f);
             GameObject music = new GameObject("BackgroundMusic");
             AudioSource bgm = music.AddComponent<AudioSource>();

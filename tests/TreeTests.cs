@@ -162,8 +162,13 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "key D\ntype DelRelField 3\nclick DelRelButton\ntype DelRelField 5\nclick DelRelButton\n"
-                + "mouse 586 727\ndown 1\nup 1\ndrag Icon_Link 50 50\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
+                + "mouse 586 727\ndown 1\nup 1\npoint Icon_Link\ndown 0\nmouse 960 571\nshow MetaCurve(Clone)\nup 0\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
                 + "type ConnectField1 1\ntype ConnectField2 5\nclick ConnectButton\ntype SaveTreeField out.evrivik\nclick SaveTreeButton\n");
+            // The line's mouse end sits under the mouse at the tree's depth: (0, 4, 0) is at 960,571.
+            float[] end = Regex.Match(output, "line=\\d+ \\(([^)]*)\\)->").Groups[1].Value.Split(", ").Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.InRange(end[0], -2f, 2f);
+            Assert.InRange(end[1], 2f, 6f);
+            Assert.InRange(end[2], -5f, 5f);
             Assert.Equal(1, Count(output, "Meta Node:1"));
             string saved = File.ReadAllText(start.PathOf("out.evrivik"));
             Assert.Contains("<Pair>1,3</Pair>", saved);

@@ -6,7 +6,7 @@ namespace AlriZo
 {
     /// <summary>
     /// Fades visible nodes by camera distance, blending with their current alpha, and tracks ray
-    /// hits on the background plane.
+    /// hits on the plane at the camera (CameraHitPlane).
     /// </summary>
     public class NodeLODViewHub : BaseHub
     {
@@ -56,8 +56,8 @@ namespace AlriZo
                     GameObject curTarget = treeVisualData.idVisualNodeDict[curUnitId];
                     Vector3 fwd = curTarget.transform.TransformDirection(Vector3.forward);
                     Debug.DrawRay(curTarget.transform.position - fwd * 1f, -fwd * 1000, Color.green);
-                    // The ray starts one unit behind the node and runs 1000 units back along
-                    // -forward, so the node's own collider is not hit.
+                    // The ray starts one unit toward the camera from the node and runs 1000 units
+                    // on along -forward, so the node's own collider is not hit.
                     if (Physics.Raycast(curTarget.transform.position - fwd * 1f, -fwd, out RaycastHit hit, 1000))
                     {
                         /*debug all the info the ray could hit */
