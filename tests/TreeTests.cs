@@ -266,9 +266,11 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "show BackgroundMusic\nclick BackgroundMusicButton\nshow BackgroundMusic\nshow BackgroundMusicButton\n"
-                + "click BackgroundMusicButton\nshow BackgroundMusic\nmouse 881 634\ndown 0\nup 0\nshow BackgroundMusic\nclick DetailVideoClose\nshow BackgroundMusic\n");
+                + "click BackgroundMusicButton\nshow BackgroundMusic\nmouse 881 634\ndown 0\nup 0\nshow BackgroundMusic\nclick DetailVideoClose\nshow BackgroundMusic\n"
+                // then the web page (its picture at 1231,509): the music pauses and plays again.
+                + "mouse 1231 509\ndown 0\nup 0\nshow BackgroundMusic\nclick CloseBrowserButton\nshow BackgroundMusic\n");
             string[] states = Regex.Matches(output, "BackgroundMusic pos=\\([^)]*\\) playing=(\\w+)").Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "True", "False", "True", "False", "True" }, states);
+            Assert.Equal(new[] { "True", "False", "True", "False", "True", "False", "True" }, states);
             Assert.Contains("BackgroundMusicButton pos=(0.0, 0.0, 0.0) sprite=2x2", output);
         }
 

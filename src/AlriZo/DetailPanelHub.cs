@@ -12,7 +12,8 @@ namespace AlriZo
 {
     /// <summary>
     /// Drives the detail area: one of four kinds (image, video, article, web page) is shown at a
-    /// time, and CloseAllTypePanel runs before each open so only that kind stays active.
+    /// time. CloseAllTypePanel runs before each open of the first three, so only that kind stays
+    /// active; the web page's browser panel opens over whichever of them was shown last.
     /// </summary>
     public class DetailPanelHub : BaseHub
     {
@@ -320,7 +321,7 @@ namespace AlriZo
             {
                 PostMessage(new TZUIEvent("VIDEO_PLAY_TRIGGER", this, ""));
             }
-            if (browserPanel.activeSelf)
+            else if (browserPanel.activeSelf)
             {
                 PostMessage(new TZUIEvent("VIDEO_PLAY_TRIGGER", this, ""));
 
