@@ -544,6 +544,11 @@ namespace ZenTree.Host
             TooltipHub tooltipHub = hubs.AddComponent<TooltipHub>();
             tooltipHub.tipPanel = tipPanel;
             tooltipHub.tipText = tipText;
+            tooltipHub.createNodeTip = toolTipLanguage.createNodeTipText[0];
+            tooltipHub.deleteNodeTip = toolTipLanguage.deleteNodeTipText[0];
+            tooltipHub.editNodeTip = toolTipLanguage.editNodeTipText[0];
+            tooltipHub.createLinkTip = toolTipLanguage.createLinkTipText[0];
+            tooltipHub.deleteLinkTip = toolTipLanguage.deleteLinkTipText[0];
             UploadHub uploadHub = hubs.AddComponent<UploadHub>();
             uploadHub.serviceData = serviceData;
             DownloadHub downloadHub = hubs.AddComponent<DownloadHub>();

@@ -322,6 +322,8 @@ namespace ZenTree.Tests
             string output = start.Run("tree", Ready + "mouse 586 509\nwait 0.3\nshow\ndown 1\nup 1\npoint Icon_Add\nshow TipPanel\nmouse 5 5\nwait 0.5\nshow TipPanel\nshow Icon_Add\nwait 2\nshow Icon_Add\n");
             Assert.Contains("Frame pos=(-12.0, 2.0, 0.0) renderer=on color=RGBA(1.000, 1.000, 1.000, 1.000)", output);
             Assert.Contains("TipPanel pos=(737.9, 508.8, 30.0)", output);
+            // The tip is there without the version check (no server).
+            Assert.Contains("TipText pos=(737.9, 508.8, 30.0) text=\"Create Sub Node\"", output);
             Assert.Contains("Error: show TipPanel: no active object", output);
             Assert.Contains("Icon_Add pos=(-7.1, 2.0, 0.0)", output);
             Assert.Contains("Error: show Icon_Add: no active object", output);

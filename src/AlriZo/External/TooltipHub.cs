@@ -11,11 +11,12 @@ namespace AlriZo.External
         public GameObject tipPanel;
         public Text tipText;
 
-        private string createNodeTip = "";
-        private string deleteNodeTip = "";
-        private string editNodeTip = "";
-        private string createLinkTip = "";
-        private string deleteLinkTip = "";
+        // The five tips: the scene's values until SetTip sets them in the current language.
+        public string createNodeTip;
+        public string deleteNodeTip;
+        public string editNodeTip;
+        public string createLinkTip;
+        public string deleteLinkTip;
 
         /// <summary>
         /// Keeps the five tip texts in the current language.
