@@ -54,17 +54,24 @@ namespace ZenTree.Tests
             File.WriteAllBytes(start.PathOf("pic.png"), Png);
             File.WriteAllBytes(start.PathOf("big.png"), Png.Concat(new byte[1 << 20]).ToArray());
             string output = start.Run("tree", Ready + OpenCreatePanel + "select NodeTypeDropdown 1\nclick ImageLoadButton\npic.png\nwait 0.5\nshow ImagePanel\n"
-                + "click ImageUploadButton\npic.png\nwait 1\nshow ImagePanel\nclick ImageUploadButton\nbig.png\nwait 0.5\nshow NullValueTip\n");
+                + "click ImageUploadButton\npic.png\nwait 1\nshow ImagePanel\nclick ImageUploadButton\nbig.png\nwait 0.5\nshow NullValueTip\n"
+                + "type ImagePath missing.png\nwait 0.5\nshow ImageLoading\n");
             Assert.Contains("ImagePath pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"pic.png\"", output);
             Assert.Equal(2, CountOf(output, "ImagePicture pos=(0.0, 0.0, 0.0) texture=3x1 scale=(1.6, 0.5, 1.0)"));
             Assert.Matches("ImagePath pos=[^\n]* input=\"" + GalleryServer.Address + "/img\\d+\\.png\"", output);
             Assert.Contains("NullValueTip pos=(0.0, -180.0, 0.0) text=\"Image file should not more than 1M\"", output);
+            // A picture that cannot be read: the spinner goes off.
+            Assert.Contains("Error: show ImageLoading: no active object", output);
 
             // The picture server cannot be reached.
             start.Environment["UNITY_HOSTS"] = "http://203.0.113.10=http://127.0.0.1:9";
-            output = start.Run("tree", Ready + OpenCreatePanel + "select NodeTypeDropdown 2\nclick WebpageUploadButton\npic.png\nwait 1\nshow NullValueTip\nshow WebpagePicture\n");
+            output = start.Run("tree", Ready + OpenCreatePanel + "select NodeTypeDropdown 2\nclick WebpageUploadButton\npic.png\nwait 1\nshow NullValueTip\nshow WebpagePicture\n"
+                + "click WebpageUploadButton\nbig.png\nwait 0.5\nshow NullValueTip\nclick WebpagePictureButton\npic.png\nwait 0.5\nshow WebpagePicture\n");
             Assert.Contains("NullValueTip pos=(0.0, -200.0, 0.0) text=\"Fail to upload\"", output);
             Assert.Contains("WebpagePicture pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"\"", output);
+            // After each tip the next upload or pick is taken.
+            Assert.Contains("NullValueTip pos=(0.0, -200.0, 0.0) text=\"Image file should not more than 1M\"", output);
+            Assert.Contains("WebpagePicture pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"pic.png\"", output);
         }
 
         [Fact]

@@ -562,6 +562,7 @@ namespace AlriZo {
             imageCreateHub.pictureImage.gameObject.SetActive(false);
             nullValueTip.gameObject.SetActive(true);
             nullValueTip.text = nullTip;
+            webpageCreateHub.imageStatus = "IDLE";
         }
 
 
@@ -593,6 +594,7 @@ namespace AlriZo {
             imageCreateHub.loadingAnima.SetActive(false);
             webpageCreateHub.pagePreviewImage.gameObject.SetActive(true);
             imageCreateHub.pictureImage.gameObject.SetActive(true);
+            webpageCreateHub.imageStatus = "IDLE";
         }
 
 

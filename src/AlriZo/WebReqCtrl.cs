@@ -60,6 +60,7 @@ namespace AlriZo{
             }
             else if(inMessage.msgName=="GET_IMAGE_FAILURE"){
                 leader.nodeEditCreateHub.webpageCreateHub.ExtractFailure();
+                leader.nodeEditCreateHub.imageCreateHub.loadingAnima.SetActive(false);
             }
             else if(inMessage.msgName=="GET_VERSION_DATA_OVER"){
                 var tempEvent=(sender as DownloadHub);
