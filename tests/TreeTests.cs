@@ -154,8 +154,13 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "key D\ntype DelRelField 3\nclick DelRelButton\ntype DelRelField 5\nclick DelRelButton\n"
-                + "mouse 586 727\ndown 1\nup 1\ndrag Icon_Link 50 50\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
+                + "mouse 586 727\ndown 1\nup 1\npoint Icon_Link\ndown 0\nmouse 960 571\nshow MetaCurve(Clone)\nup 0\nmouse 586 727\ndown 1\nup 1\ndrag Icon_Link 960 322\n"
                 + "type ConnectField1 1\ntype ConnectField2 5\nclick ConnectButton\ntype SaveTreeField out.evrivik\nclick SaveTreeButton\n");
+            // The line's mouse end sits under the mouse at the tree's depth: (0, 4, 0) is at 960,571.
+            float[] end = Regex.Match(output, "line=\\d+ \\(([^)]*)\\)->").Groups[1].Value.Split(", ").Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.InRange(end[0], -2f, 2f);
+            Assert.InRange(end[1], 2f, 6f);
+            Assert.InRange(end[2], -5f, 5f);
             Assert.Equal(1, Start.CountOf(output, "Meta Node:1"));
             string saved = File.ReadAllText(start.PathOf("out.evrivik"));
             Assert.Contains("<Pair>1,3</Pair>", saved);
@@ -253,9 +258,11 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "show BackgroundMusic\nclick BackgroundMusicButton\nshow BackgroundMusic\nshow BackgroundMusicButton\n"
-                + "click BackgroundMusicButton\nshow BackgroundMusic\nmouse 881 634\ndown 0\nup 0\nshow BackgroundMusic\nclick DetailVideoClose\nshow BackgroundMusic\n");
+                + "click BackgroundMusicButton\nshow BackgroundMusic\nmouse 881 634\ndown 0\nup 0\nshow BackgroundMusic\nclick DetailVideoClose\nshow BackgroundMusic\n"
+                // then the web page (its picture at 1231,509): the music pauses and plays again.
+                + "mouse 1231 509\ndown 0\nup 0\nshow BackgroundMusic\nclick CloseBrowserButton\nshow BackgroundMusic\n");
             string[] states = Regex.Matches(output, "BackgroundMusic pos=\\([^)]*\\) playing=(\\w+)").Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "True", "False", "True", "False", "True" }, states);
+            Assert.Equal(new[] { "True", "False", "True", "False", "True", "False", "True" }, states);
             Assert.Contains("BackgroundMusicButton pos=(0.0, 0.0, 0.0) sprite=2x2", output);
         }
 
@@ -307,6 +314,8 @@ namespace ZenTree.Tests
             string output = start.Run("tree", Ready + "mouse 586 509\nwait 0.3\nshow\ndown 1\nup 1\npoint Icon_Add\nshow TipPanel\nmouse 5 5\nwait 0.5\nshow TipPanel\nshow Icon_Add\nwait 2\nshow Icon_Add\n");
             Assert.Contains("Frame pos=(-12.0, 2.0, 0.0) renderer=on color=RGBA(1.000, 1.000, 1.000, 1.000)", output);
             Assert.Contains("TipPanel pos=(737.9, 508.8, 30.0)", output);
+            // The tip is there without the version check (no server).
+            Assert.Contains("TipText pos=(737.9, 508.8, 30.0) text=\"Create Sub Node\"", output);
             Assert.Contains("Error: show TipPanel: no active object", output);
             Assert.Contains("Icon_Add pos=(-7.1, 2.0, 0.0)", output);
             Assert.Contains("Error: show Icon_Add: no active object", output);
