@@ -183,6 +183,11 @@ namespace UnityEngine
             return new RenderTexture(width, height) { name = "TempBuffer " + width + "x" + height };
         }
 
+        /// <summary>Gives a temporary texture back, for a later GetTemporary of its size to reuse.</summary>
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+            released.Add(temp);
+        }
     }
 
     /// <summary>A part of a texture drawn as a 2D shape. Nothing here reads the shape, so OverrideGeometry keeps none.</summary>
