@@ -86,10 +86,11 @@ public class AllItemController : BaseController
             {
                 try
                 {
-                    allItemJson = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
+                    var json = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
 
-                    if (allItemJson.Code == 0)
+                    if (json.Code == 0)
                     {
+                        allItemJson = json;
                         print("最新的列表成功:  " + www.downloadHandler.text);
                         allItemHub.pointTxt.text = "最新的列表成功 ";
 
@@ -108,7 +109,7 @@ public class AllItemController : BaseController
 
             }
             // StartLayout runs whether or not the request and parse succeeded, so it rebuilds rows
-            // from whatever allItemJson holds at that point.
+            // from allItemJson, the last answer whose Code was 0.
             www.Dispose();
             StartLayout();
         }
@@ -456,9 +457,10 @@ public class AllItemController : BaseController
             {
                 try
                 {
-                    allItemJson = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
-                    if (allItemJson.Code == 0)
+                    var json = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
+                    if (json.Code == 0)
                     {
+                        allItemJson = json;
                         print("搜索成功：" + www.downloadHandler.text);
                         allItemHub.pointTxt.text = "搜索成功";
                         ResolvingJson();

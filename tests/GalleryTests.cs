@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using Xunit;
 
@@ -32,6 +33,26 @@ namespace ZenTree.Tests
             Assert.Contains("已经到达最前页", output);
             Assert.Contains("已经到达最后一页", output);
             Assert.Matches("上一页,现在：[1-9]", output);
+        }
+
+        [Fact]
+        public void KeepsTheRowsWhenTheServerAnswersAnError()
+        {
+            var pages = new Dictionary<string, byte[]>
+            {
+                { "/last/list", Encoding.UTF8.GetBytes("{\"Code\":0,\"Message\":\"success\",\"Data\":[{\"id\":7,\"xml_name\":\"kept\",\"xml_jpg\":\"\",\"open\":2,\"top\":0,\"view_count\":0}]}") },
+                { "/search", Encoding.UTF8.GetBytes("{\"Code\":1,\"Message\":\"error\"}") },
+            };
+            using (var server = new LocalServer(pages))
+            {
+                var start = new Start();
+                start.Environment["UNITY_HOSTS"] = "http://203.0.113.10=" + server.Url;
+
+                string output = start.Run("gallery", "click Canvas/UpButton\nwait 1\n" + Search("oak") + "show Canvas/Content\n");
+
+                Assert.Contains("错误，Code不为0", output);
+                Assert.Contains("text=\"id:7    xml_name:kept    open:2    top:0    view_count: 0\"", output);
+            }
         }
 
         [Fact]
