@@ -141,6 +141,11 @@ public class AllItemController : BaseController
         // items gets exactly one row per returned item, and NextPage uses that length to decide
         // whether a full page came back.
         items= new GameObject[allItemJson.Data.Length];
+        // With zero rows no cover load runs to hide hideImage, so it is hidden here.
+        if (items.Length == 0)
+        {
+            allItemHub.hideImage.gameObject.SetActive(false);
+        }
 
         for (int i = 0; i < items.Length; i++)
         {
@@ -205,7 +210,7 @@ public class AllItemController : BaseController
 
     /// <summary>
     /// Every finished load counts toward loadNumber, success or not. With zero rows no load runs,
-    /// so hideImage stays shown.
+    /// and StartLayout hides hideImage itself.
     /// </summary>
     IEnumerator LoadPicAll(string picpath, RawImage rawImage)
     {
@@ -403,12 +408,10 @@ public class AllItemController : BaseController
     }
     /// <summary>
     /// The page is decremented before the check. At page 1 the method returns without a request,
-    /// after coroutines have already been stopped.
+    /// and what is still loading goes on.
     /// </summary>
     public void PrePage()
     {
-        loadNumber = 0;
-        StopAllCoroutines();
         pageNumber--;
         print("上一页,现在：" + pageNumber);
         if (pageNumber < 1)
@@ -417,19 +420,20 @@ public class AllItemController : BaseController
             print("已经到达最前页");
             return;
         }
+        loadNumber = 0;
+        StopAllCoroutines();
         allItemHub.hideImage.gameObject.SetActive(true);
         StartCoroutine(getAllList(pageNumber, pageAmount, admin));
 
     }
     public void NextPage()
     {
-        loadNumber = 0;
-        StopAllCoroutines();
-
         // A page shorter than pageAmount is taken as the last one. With 20 items and pageAmount
         // 10, page 3 is still requested and comes back empty.
         if (items.Length == pageAmount)
         {
+            loadNumber = 0;
+            StopAllCoroutines();
             allItemHub.hideImage.gameObject.SetActive(true);
             pageNumber++;
             // items.Length equals pageAmount inside this branch.

@@ -36,6 +36,21 @@ namespace ZenTree.Tests
         }
 
         [Fact]
+        public void EndsTheLoadingWhateverThePageHolds()
+        {
+            string tag = Tag("G1");
+            GalleryServer.Upload(tag, 2);
+
+            // Previous on the first page and next on the last one while the list loads, then a
+            // search that finds nothing: each time the loading cover goes away.
+            string output = GalleryServer.NewStart().Run("gallery", "click Canvas/UpButton\nclick Canvas/PrePageButton\nclick Canvas/NextPageButton\nwait 1\n"
+                + "show Canvas\n" + Search(Tag("G1 none")) + "show Canvas\n");
+
+            Assert.Contains("最新的列表成功", output);
+            Assert.Equal(2, Start.CountOf(output, "HideImage (inactive)"));
+        }
+
+        [Fact]
         public void KeepsTheRowsWhenTheServerAnswersAnError()
         {
             var pages = new Dictionary<string, byte[]>
