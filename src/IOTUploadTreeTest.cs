@@ -22,8 +22,8 @@ public class IOTUploadTreeTest : MonoBehaviour
         random = UnityEngine.Random.Range(10000, 99999);
         // Clearing the resolver stops Load from fetching external DTDs or entities.
         xml.XmlResolver = null;
-        // This is a relative path, so it is resolved against the process working directory.
-        xml.Load("./StreamingAssets/Xmls/default.3zen");
+        // The tree is read from the streaming assets folder, wherever the build keeps it.
+        xml.Load(Application.streamingAssetsPath + "/Xmls/default.3zen");
         NewForm();
     }
 

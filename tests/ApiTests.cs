@@ -38,8 +38,7 @@ namespace ZenTree.Tests
             Start start = GalleryServer.NewStart();
             string title = "A2 tree " + Guid.NewGuid().ToString("N");
             int id = GalleryServer.Upload(title, 2);
-            Directory.CreateDirectory(start.PathOf("StreamingAssets/Xmls"));
-            File.WriteAllText(start.PathOf("StreamingAssets/Xmls/default.3zen"), "<tree/>");
+            start.Write("Assets/StreamingAssets/Xmls/default.3zen", "<tree/>");
 
             string output = start.Run("api", "wait 1\n"
                 + "click Canvas/GetAllItemList/UpButton\nwait 0.5\n"
