@@ -104,6 +104,7 @@ public class AllItemController : BaseController
                 catch
                 {
                     print("Json 解析错误");
+                    allItemHub.pointTxt.text = "Json 解析错误";
                 }
 
 
@@ -477,6 +478,7 @@ public class AllItemController : BaseController
                 catch
                 {
                     print("Json 解析错误");
+                    allItemHub.pointTxt.text = "Json 解析错误";
                 }
                
             }
