@@ -70,6 +70,8 @@ public class GameManager : MonoBehaviour
         yield return xmlFiles.SendWebRequest();
         UnityWebRequest tuFiles = UnityWebRequest.Get("D:/tu.jpg");
         yield return tuFiles.SendWebRequest();
+        if (xmlFiles.error != null || tuFiles.error != null)
+        { print("读取文件错误：" + (xmlFiles.error ?? tuFiles.error)); xmlFiles.Dispose(); tuFiles.Dispose(); yield break; }
 
         DateTime dt = DateTime.Now;
         string day = dt.ToString("yyyy-MM-dd");
@@ -82,6 +84,8 @@ public class GameManager : MonoBehaviour
         Debug.LogError(xmlFiles.downloadHandler.data);
         form.AddBinaryData("xml", xmlFiles.downloadHandler.data, ".3zen");
         form.AddBinaryData("cover", tuFiles.downloadHandler.data, ".jpg");
+        xmlFiles.Dispose();
+        tuFiles.Dispose();
         form.AddField("open","2");
         form.AddField("sign", md5Sign);
         form.AddField("random",ranNum.ToString());

@@ -96,6 +96,13 @@ public class UploadNewItemController : BaseController
         //Load 图片
         UnityWebRequest tuFiles = UnityWebRequest.Get(picPath);
         yield return tuFiles.SendWebRequest();
+        if (xmlFiles.error != null || tuFiles.error != null)
+        {
+            print("读取文件错误：" + (xmlFiles.error ?? tuFiles.error));
+            xmlFiles.Dispose();
+            tuFiles.Dispose();
+            yield break;
+        }
 
 
 
@@ -121,6 +128,8 @@ public class UploadNewItemController : BaseController
 
         form.AddBinaryData("xml", xmlFiles.downloadHandler.data, ".3zen");
         form.AddBinaryData("cover", tuFiles.downloadHandler.data, ".jpg");
+        xmlFiles.Dispose();
+        tuFiles.Dispose();
 
         form.AddField("open", openWhether);
         form.AddField("sign", md5Sign);
