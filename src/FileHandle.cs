@@ -24,7 +24,7 @@ public class FileHandle
         ofn.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000008;//OFN_EXPLORER|OFN_FILEMUSTEXIST|OFN_PATHMUSTEXIST|OFN_NOCHANGEDIR
 
         //选择文件
-        if (LocalDialog.GetSaveFileName(ofn))
+        if (LocalDialog.GetOpenFileName(ofn))
         {
             return ofn.file;
         }

@@ -1,7 +1,7 @@
 /*
- * Stand-in of the Windows common file dialog (Comdlg32.dll: GetSaveFileName, which
- * LocalDialog imports). There is no window here: the dialog takes the next line of standard
- * input as the chosen path. An empty line or the end of input is Cancel (returns 0). Otherwise
+ * Stand-in of the Windows common file dialog (Comdlg32.dll: GetSaveFileName and
+ * GetOpenFileName, which LocalDialog imports). There is no window here: the dialog takes the
+ * next line of standard input as the chosen path. An empty line or the end of input is Cancel (returns 0). Otherwise
  * the path goes into the caller's file buffer (and its name alone into fileTitle, when given)
  * and the dialog returns 1, as the Windows dialog does when a file is chosen.
  *
@@ -113,4 +113,10 @@ int GetSaveFileName(OpenFileName *ofn)
         ofn->fileTitle[ofn->maxFileTitle - 1] = '\0';
     }
     return 1;
+}
+
+/* The open dialog takes its path the same way. */
+int GetOpenFileName(OpenFileName *ofn)
+{
+    return GetSaveFileName(ofn);
 }
