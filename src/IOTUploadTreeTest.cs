@@ -30,8 +30,8 @@ public class IOTUploadTreeTest : MonoBehaviour
 
     void NewForm()
     {
-        // EncodeToPNG requires the texture to be readable.
-        byte[] bytes = texture.EncodeToPNG();
+        // EncodeToJPG requires the texture to be readable.
+        byte[] bytes = texture.EncodeToJPG();
 
         WWWForm upform = new WWWForm();
         upform.AddBinaryData("cover", bytes, ".jpg");
