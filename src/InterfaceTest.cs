@@ -33,11 +33,12 @@ public class InterfaceTest : MonoBehaviour
     IEnumerator SearchItem(string str)
     {
         UnityWebRequest joyTest =
-           UnityWebRequest.Get("http://203.0.113.10/search?search=" + str);
+           UnityWebRequest.Get("http://203.0.113.10/search?search=" + UnityWebRequest.EscapeURL(str));
         yield return joyTest.SendWebRequest();
         if (joyTest.isNetworkError || joyTest.isHttpError)
         { print("搜索错误：" + joyTest.error); }
         else
         { print("搜索成功：" + joyTest.downloadHandler.text); }
+        joyTest.Dispose();
     }
 }
