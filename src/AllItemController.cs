@@ -86,10 +86,11 @@ public class AllItemController : BaseController
             {
                 try
                 {
-                    allItemJson = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
+                    var json = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
 
-                    if (allItemJson.Code == 0)
+                    if (json.Code == 0)
                     {
+                        allItemJson = json;
                         print("最新的列表成功:  " + www.downloadHandler.text);
                         allItemHub.pointTxt.text = "最新的列表成功 ";
 
@@ -103,12 +104,13 @@ public class AllItemController : BaseController
                 catch
                 {
                     print("Json 解析错误");
+                    allItemHub.pointTxt.text = "Json 解析错误";
                 }
 
 
             }
             // StartLayout runs whether or not the request and parse succeeded, so it rebuilds rows
-            // from whatever allItemJson holds at that point.
+            // from allItemJson, the last answer whose Code was 0.
             www.Dispose();
             StartLayout();
         }
@@ -140,6 +142,11 @@ public class AllItemController : BaseController
         // items gets exactly one row per returned item, and NextPage uses that length to decide
         // whether a full page came back.
         items= new GameObject[allItemJson.Data.Length];
+        // With zero rows no cover load runs to hide hideImage, so it is hidden here.
+        if (items.Length == 0)
+        {
+            allItemHub.hideImage.gameObject.SetActive(false);
+        }
 
         for (int i = 0; i < items.Length; i++)
         {
@@ -204,7 +211,7 @@ public class AllItemController : BaseController
 
     /// <summary>
     /// Every finished load counts toward loadNumber, success or not. With zero rows no load runs,
-    /// so hideImage stays shown.
+    /// and StartLayout hides hideImage itself.
     /// </summary>
     IEnumerator LoadPicAll(string picpath, RawImage rawImage)
     {
@@ -402,12 +409,10 @@ public class AllItemController : BaseController
     }
     /// <summary>
     /// The page is decremented before the check. At page 1 the method returns without a request,
-    /// after coroutines have already been stopped.
+    /// and what is still loading goes on.
     /// </summary>
     public void PrePage()
     {
-        loadNumber = 0;
-        StopAllCoroutines();
         pageNumber--;
         print("上一页,现在：" + pageNumber);
         if (pageNumber < 1)
@@ -416,19 +421,20 @@ public class AllItemController : BaseController
             print("已经到达最前页");
             return;
         }
+        loadNumber = 0;
+        StopAllCoroutines();
         allItemHub.hideImage.gameObject.SetActive(true);
         StartCoroutine(getAllList(pageNumber, pageAmount, admin));
 
     }
     public void NextPage()
     {
-        loadNumber = 0;
-        StopAllCoroutines();
-
         // A page shorter than pageAmount is taken as the last one. With 20 items and pageAmount
         // 10, page 3 is still requested and comes back empty.
         if (items.Length == pageAmount)
         {
+            loadNumber = 0;
+            StopAllCoroutines();
             allItemHub.hideImage.gameObject.SetActive(true);
             pageNumber++;
             // items.Length equals pageAmount inside this branch.
@@ -456,9 +462,10 @@ public class AllItemController : BaseController
             {
                 try
                 {
-                    allItemJson = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
-                    if (allItemJson.Code == 0)
+                    var json = JsonUtility.FromJson<AllItemJson>(www.downloadHandler.text);
+                    if (json.Code == 0)
                     {
+                        allItemJson = json;
                         print("搜索成功：" + www.downloadHandler.text);
                         allItemHub.pointTxt.text = "搜索成功";
                         ResolvingJson();
@@ -471,6 +478,7 @@ public class AllItemController : BaseController
                 catch
                 {
                     print("Json 解析错误");
+                    allItemHub.pointTxt.text = "Json 解析错误";
                 }
                
             }
