@@ -137,6 +137,7 @@ public class VideoImageExtract : MonoBehaviour
         videoPlayer.audioOutputMode = VideoAudioOutputMode.None;
         videoPlayer.sendFrameReadyEvents = true;
         videoPlayer.frameReady += FrameReady;
+        videoPlayer.errorReceived += VideoError;
 
     }
 
@@ -294,9 +295,22 @@ public class VideoImageExtract : MonoBehaviour
         h = (int)(h / scale);
     }
 
+    /// <summary>
+    /// A video the player cannot open or decode raises no frame: it is dropped with a log, as a
+    /// missing file is, so the queue goes on to the next one.
+    /// </summary>
+    private void VideoError(VideoPlayer m_videoPlayer, string message)
+    {
+        Debug.LogError(message);
+        m_videoPlayer.Stop();
+        read = false;
+        curVideoData = null;
+    }
+
     private void OnDestroy()
     {
         videoPlayer.frameReady -= FrameReady;
+        videoPlayer.errorReceived -= VideoError;
     }
 
     /// <summary>

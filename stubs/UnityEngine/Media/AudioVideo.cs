@@ -74,11 +74,13 @@ namespace UnityEngine.Video
     /// Plays a URL without decoding it: the size is unknown (0 x 0) and so is the length (frameCount
     /// 0); the clock runs at a fixed 30 frames a second (the stand-in's number) with Time.deltaTime
     /// while playing. Each new frame is a blank (opaque black) picture written into targetTexture,
-    /// and raises frameReady when sendFrameReadyEvents is on.
+    /// and raises frameReady when sendFrameReadyEvents is on. A local file that is missing or empty
+    /// cannot be opened: on the first update after Play the player stops and raises errorReceived.
     /// </summary>
     public sealed class VideoPlayer : MonoBehaviour
     {
         public delegate void FrameReadyEventHandler(VideoPlayer source, long frameIndex);
+        public delegate void ErrorEventHandler(VideoPlayer source, string message);
 
         const float StandInFrameRate = 30f;
 
@@ -95,6 +97,7 @@ namespace UnityEngine.Video
         RenderTexture frameTexture;
 
         public event FrameReadyEventHandler frameReady;
+        public event ErrorEventHandler errorReceived;
 
         public string url { get { return m_Url; } set { m_Url = value ?? ""; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
@@ -155,6 +158,12 @@ namespace UnityEngine.Video
         void Update()
         {
             if (!isPlaying) return;
+            if (lastShownFrame < 0 && !m_Url.Contains("://") && (!System.IO.File.Exists(m_Url) || new System.IO.FileInfo(m_Url).Length == 0))
+            {
+                Stop();
+                if (errorReceived != null) errorReceived(this, "Cannot read file " + m_Url);
+                return;
+            }
             if (lastShownFrame >= 0) clock += Time.deltaTime;
             long current = frame;
             if (current == lastShownFrame) return;
