@@ -31,8 +31,8 @@ public class DragObject : MonoBehaviour
         // same distance from the camera.
         mZCoord = Camera.main.WorldToScreenPoint(gameObject.transform.position).z;
         couldZMove = false;
-        // Store offset = gameobject world pos - mouse world pos
-        mOffset = gameObject.transform.position - GetMouseAsWorldPoint();
+        // Store offset = dragged object (the parent when there is one) world pos - mouse world pos
+        mOffset = (transform.parent ? transform.parent.position : transform.position) - GetMouseAsWorldPoint();
         EventPool.Trigger<DragObject>("PLANE_CLICK", this);
     }
 
@@ -108,7 +108,7 @@ public class DragObject : MonoBehaviour
             // Depth and offset are re-sampled after the move so the next frame continues without a
             // jump.
             mZCoord = Camera.main.WorldToScreenPoint(gameObject.transform.position).z;
-            mOffset = gameObject.transform.position - GetMouseAsWorldPoint();
+            mOffset = transform.parent.position - GetMouseAsWorldPoint();
             // Depth settings last one frame; a listener must request them again.
             couldZMove = false;
             moveDir = 0f;
