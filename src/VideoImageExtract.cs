@@ -184,8 +184,9 @@ public class VideoImageExtract : MonoBehaviour
             {
                 curVideoData.isHaveLoaclImage = true;
 
-                // On a cache hit the PNG is read through a file URL and no video is played.
-                UnityWebRequest request = UnityWebRequest.Get("file:///" + path);
+                // On a cache hit the PNG is read through a file URL and no video is played. A file
+                // URL names an absolute path, so the relative editor path is made full first.
+                UnityWebRequest request = UnityWebRequest.Get(new Uri(Path.GetFullPath(path)).AbsoluteUri);
                 DownloadHandlerTexture loadTexHandle = new DownloadHandlerTexture();
                 request.downloadHandler = loadTexHandle;
                 yield return request.SendWebRequest();

@@ -248,12 +248,13 @@ namespace UnityEngine.Networking
         }
 
         /// <summary>
-        /// The path of a file URL: "file:///C:/x" is "C:/x", "file:///tmp/x" is "/tmp/x", and
-        /// "file:///./x" (a path relative to the working folder) is "./x".
+        /// The path of a file URL, its escapes decoded: "file:///C:/x" is "C:/x", "file:///tmp/x" is
+        /// "/tmp/x". A file URL names an absolute path: "file:///./x" is "/./x", not "./x".
         /// </summary>
         static string FilePath(string rest)
         {
-            if (rest.StartsWith("/./") || rest.StartsWith("/../") || (rest.StartsWith("/") && rest.Length > 2 && rest[2] == ':')) return rest.Substring(1);
+            rest = Uri.UnescapeDataString(rest);
+            if (rest.StartsWith("/") && rest.Length > 2 && rest[2] == ':') return rest.Substring(1);
             return rest;
         }
 
