@@ -201,6 +201,7 @@ public class VideoImageExtract : MonoBehaviour
                     curVideoData.videoScaleImage = t;
                     curVideoData.readState = VideoReadState.EndRead;
                 }
+                request.Dispose();
                 yield break;
             }
         }
@@ -226,8 +227,9 @@ public class VideoImageExtract : MonoBehaviour
     private int tempW;
     private int tempH;
     /// <summary>
-    /// Works in two calls toggled by read. The first call sizes a render target and sends the video
-    /// into it; the second reads it back and resets read for the next video.
+    /// Works in two calls toggled by read. The first call hands back the previous render target,
+    /// sizes a new one and sends the video into it; the second reads it back and resets read for
+    /// the next video.
     /// </summary>
     private void FrameReady(VideoPlayer m_videoPlayer, long index)
     {
@@ -249,6 +251,10 @@ public class VideoImageExtract : MonoBehaviour
 
             //先把大小设置为原大小
             SizeConvert(ref w, ref h);
+            if (videoImageTexture != null)
+            {
+                RenderTexture.ReleaseTemporary(videoImageTexture);
+            }
             videoImageTexture = RenderTexture.GetTemporary(w, h);
             videoPlayer.targetTexture = videoImageTexture;
             //下面再设置缩略图大小
