@@ -352,7 +352,7 @@ public class VideoImageExtract : MonoBehaviour
         try
         {
             
-            FileStream fs = new FileStream(file, FileMode.Open);
+            FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
             HashAlgorithm algorithm = new MD5CryptoServiceProvider();
             byte[] retVal = algorithm.ComputeHash(fs);
             fs.Close();
