@@ -56,7 +56,7 @@ public class AlignTheEdge : MonoBehaviour
         // Requires a MeshFilter on this object even when frame is set, because it is read first.
         Bounds bd = GetComponent<MeshFilter>().mesh.bounds;
         Vector3 targetPos = transform.position;
-        Vector3 targetRotation = transform.localRotation.eulerAngles;
+        Vector3 targetRotation = transform.eulerAngles;
         Vector3 targetScale = transform.localScale;
 
         if (frame != null)

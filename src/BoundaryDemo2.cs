@@ -17,12 +17,12 @@ public class BoundaryDemo2 : MonoBehaviour
         Vector3 p_t = transform.position + new Vector3(0, 0,bd.size.z * transform.localScale.y / 2);
         Vector3 p_b = transform.position - new Vector3(0, 0, bd.size.z * transform.localScale.y / 2);
 
-        // Points are rotated about the position by the local rotation, so they follow the object
-        // when it turns.
-        p_r= RotatePointAroundPivot(p_r, transform.position, transform.localRotation.eulerAngles);
-        p_l = RotatePointAroundPivot(p_l, transform.position, transform.localRotation.eulerAngles);
-        p_t = RotatePointAroundPivot(p_t, transform.position, transform.localRotation.eulerAngles);
-        p_b = RotatePointAroundPivot(p_b, transform.position, transform.localRotation.eulerAngles);
+        // Points are rotated about the position by the world rotation, so they follow the object
+        // when it or its parent turns.
+        p_r= RotatePointAroundPivot(p_r, transform.position, transform.eulerAngles);
+        p_l = RotatePointAroundPivot(p_l, transform.position, transform.eulerAngles);
+        p_t = RotatePointAroundPivot(p_t, transform.position, transform.eulerAngles);
+        p_b = RotatePointAroundPivot(p_b, transform.position, transform.eulerAngles);
 
         Gizmos.color = Color.red;
         Vector3 c = bd.center + transform.position;

@@ -284,10 +284,12 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "key UpArrow\nwait 1\nshow Main Camera\npress DownArrowButton\nwait 0.5\nrelease DownArrowButton\nwait 1\nshow Main Camera\n"
-                + "mouse 20 20\ndown 0\nmove 2 0\nmove 0 1\nup 0\nscroll 0.5\nwait 1.5\nshow Main Camera\ntype SaveTreeField c.evrivik\nclick SaveTreeButton\n");
+                + "mouse 20 20\ndown 0\nmove 2 0\nmove 0 1\nup 0\nscroll 0.5\nwait 1.5\nshow Main Camera\nshow Hubs\ntype SaveTreeField c.evrivik\nclick SaveTreeButton\n");
             Assert.Contains("Main Camera pos=(-0.0, 5.0, -30.0)", output);
             Assert.Contains("Main Camera pos=(-0.0, 3.0, -30.0)", output);
             Assert.Contains("Main Camera pos=(-4.3, 0.8, -24.5)", output);
+            // The nodes face the turned camera, and the curves' ends (the frames' edge anchors) turn with them.
+            Assert.Contains("curve=(-0.0, -2.2, -0.1)->(12.0, 0.3, 0.2)", output);
             string saved = File.ReadAllText(start.PathOf("c.evrivik"));
             Assert.Contains("<DegreeX>10</DegreeX>", saved);
             Assert.Contains("<DegreeY>-5</DegreeY>", saved);
