@@ -80,8 +80,8 @@ public class AlignTheEdge : MonoBehaviour
         // For a plane lying in XZ, top and bottom are taken along the z extent.
         if (isPlane)
         {
-            p_t = targetPos + new Vector3(0, 0, bd.size.z * targetScale.y / 2);
-            p_b = targetPos - new Vector3(0, 0, bd.size.z * targetScale.y / 2);
+            p_t = targetPos + new Vector3(0, 0, bd.size.z * targetScale.z / 2);
+            p_b = targetPos - new Vector3(0, 0, bd.size.z * targetScale.z / 2);
         }
 
         targetPoint = bd.center + targetPos;

@@ -14,8 +14,8 @@ public class BoundaryDemo2 : MonoBehaviour
         Debug.Log("x: " + bd.size.x + " y: " + bd.size.y + " z: " + bd.size.z);
         Vector3 p_r = transform.position + new Vector3(bd.size.x * transform.localScale.x / 2, 0, 0);
         Vector3 p_l = transform.position - new Vector3(bd.size.x * transform.localScale.x / 2, 0, 0);
-        Vector3 p_t = transform.position + new Vector3(0, 0,bd.size.z * transform.localScale.y / 2);
-        Vector3 p_b = transform.position - new Vector3(0, 0, bd.size.z * transform.localScale.y / 2);
+        Vector3 p_t = transform.position + new Vector3(0, 0,bd.size.z * transform.localScale.z / 2);
+        Vector3 p_b = transform.position - new Vector3(0, 0, bd.size.z * transform.localScale.z / 2);
 
         // Points are rotated about the position by the world rotation, so they follow the object
         // when it or its parent turns.
