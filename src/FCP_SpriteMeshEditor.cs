@@ -30,7 +30,7 @@ public class FCP_SpriteMeshEditor : MonoBehaviour
     int noCorners = x * y;
     int noMids = cellsX * cellsY;
 
-    // Create vertex array for texture UVs
+    // Create vertex array: positions in the sprite rect, in pixels
     Vector2[] vertex2Ds = new Vector2[noCorners + noMids];
     // ushort indices limit the vertex count to 65536, which allows at most a 181x181 grid
     // including centres.
@@ -45,7 +45,7 @@ public class FCP_SpriteMeshEditor : MonoBehaviour
       {
         float v = y1 / (float)cellsY; // Calculate vertical texture coordinate
 
-        vertex2Ds[x * y1 + x1] = new Vector2(u, v); // Fill another vertex position every loop
+        vertex2Ds[x * y1 + x1] = new Vector2(u * sprite.rect.width, v * sprite.rect.height); // Fill another vertex position every loop
       }
     }
 
@@ -58,7 +58,7 @@ public class FCP_SpriteMeshEditor : MonoBehaviour
       {
         float v = (y1 + 0.5f) / (float)cellsY; // Calculate vertical texture coordinate
 
-        vertex2Ds[y1 * cellsX + x1 + noCorners] = new Vector2(u, v); // Fill another vertex position every loop
+        vertex2Ds[y1 * cellsX + x1 + noCorners] = new Vector2(u * sprite.rect.width, v * sprite.rect.height); // Fill another vertex position every loop
       }
     }
 
