@@ -28,7 +28,7 @@ public class XMLModifyTest : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
-            _xmlPath = "jar:file//" + Application.dataPath + "!/assets/Xmls/" + xmlName + ".xml";
+            _xmlPath = "jar:file://" + Application.dataPath + "!/assets/Xmls/" + xmlName + ".xml";
         }
         else
         {
