@@ -23,7 +23,7 @@ public class DialogTest : MonoBehaviour
             openFileName.initialDir = Application.streamingAssetsPath.Replace('/', '\\');//默认路径
             openFileName.title = "窗口标题";
             openFileName.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000008;
-            if (LocalDialog.GetSaveFileName(openFileName))
+            if (LocalDialog.GetOpenFileName(openFileName))
             {
                 Debug.Log(openFileName.file);
                 Debug.Log(openFileName.fileTitle);

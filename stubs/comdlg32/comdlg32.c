@@ -1,9 +1,10 @@
 /*
- * Stand-in of the Windows common file dialog (Comdlg32.dll: GetSaveFileName, which
- * LocalDialog imports). There is no window here: the dialog takes the next line of standard
- * input as the chosen path. An empty line or the end of input is Cancel (returns 0). Otherwise
- * the path goes into the caller's file buffer (and its name alone into fileTitle, when given)
- * and the dialog returns 1, as the Windows dialog does when a file is chosen.
+ * Stand-in of the Windows common file dialog (Comdlg32.dll: GetOpenFileName and
+ * GetSaveFileName, which LocalDialog imports). There is no window here: either dialog takes
+ * the next line of standard input as the chosen path. An empty line or the end of input is
+ * Cancel (returns 0). Otherwise the path goes into the caller's file buffer (and its name
+ * alone into fileTitle, when given) and the dialog returns 1, as the Windows dialog does when
+ * a file is chosen.
  *
  * Build (Linux), and put the library beside the program's assembly, where the runtime's
  * DllImport("Comdlg32.dll") looks for "Comdlg32.dll.so":
@@ -113,4 +114,9 @@ int GetSaveFileName(OpenFileName *ofn)
         ofn->fileTitle[ofn->maxFileTitle - 1] = '\0';
     }
     return 1;
+}
+
+int GetOpenFileName(OpenFileName *ofn)
+{
+    return GetSaveFileName(ofn);
 }
