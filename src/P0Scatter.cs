@@ -15,7 +15,7 @@ public class P0Scatter : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Spreads the nodes evenly around a circle on the XZ plane, each at a random radius. A
+        // Spreads the nodes evenly around genCenter on the XZ plane, each at a random radius. A
         // genNodeNum of 0 gives a division by zero, but the loop then never runs.
         float devideAngle = Mathf.PI * 2 / genNodeNum;
         for (int i = 0; i < genNodeNum; i++)
@@ -24,7 +24,7 @@ public class P0Scatter : MonoBehaviour
 
             float curAngle = devideAngle * i;
 
-            GameObject p0Temp = Instantiate(p0Prefab, new Vector3(curRadius * Mathf.Cos(curAngle), 0.0f, curRadius * Mathf.Sin(curAngle)), Quaternion.identity);
+            GameObject p0Temp = Instantiate(p0Prefab, genCenter + new Vector3(curRadius * Mathf.Cos(curAngle), 0.0f, curRadius * Mathf.Sin(curAngle)), Quaternion.identity);
 
         }
     }
