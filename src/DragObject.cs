@@ -85,13 +85,13 @@ public class DragObject : MonoBehaviour
         if (node != null && node.isRootNode) return;
         if (node != null && !node.unitCouldDrag) return;
 
-        // Depth movement is cancelled when already nearer than minZCoord with positive moveDir, or
-        // farther than maxZCoord with negative moveDir.
-        if (mZCoord < minZCoord && moveDir > 0f || mZCoord > maxZCoord && moveDir < 0f) couldZMove = false;
-
         // Raised before moving, so a listener can still set couldZMove, moveDir and moveRatio for
         // this frame.
         EventPool.Trigger<DragObject>("PLANE_DRAG", this);
+
+        // Depth movement is cancelled when already nearer than minZCoord with positive moveDir, or
+        // farther than maxZCoord with negative moveDir.
+        if (mZCoord < minZCoord && moveDir > 0f || mZCoord > maxZCoord && moveDir < 0f) couldZMove = false;
 
         if (transform.parent)
         {
