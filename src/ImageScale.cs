@@ -163,7 +163,7 @@ public class ImageScale : MonoBehaviour
             // The state is set last, so Update only finishes once newColors and the sizes are
             // written.
             scaleData.state = 2;
-        });
+        }).ContinueWith(task => { if (task.IsFaulted) scaleData.state = -1; });
     }
 
     private void ImageScaleFinish(ScaleData scaleData)
