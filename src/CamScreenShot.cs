@@ -28,6 +28,11 @@ public class CamScreenShot : MonoBehaviour {
         // ReadPixels must wait until the frame has finished rendering, or it reads an incomplete
         // image.
         yield return frameEnd;
+        // The previous shot is destroyed, so repeated shots do not pile up textures.
+        if (snapShot != null)
+        {
+            Destroy(snapShot);
+        }
         snapShot = new Texture2D((int)(Screen.width* rangeRatio.width), (int)(Screen.height* rangeRatio.height), TextureFormat.ARGB32, false);
         Debug.Log(Screen.width.ToString()+","+ Screen.height.ToString());
         snapShot.ReadPixels(new Rect(Screen.width*rangeRatio.x,Screen.height* rangeRatio.y,Screen.width* rangeRatio.width, Screen.height* rangeRatio.height), 0, 0, false);
