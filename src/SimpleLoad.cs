@@ -72,9 +72,8 @@ public class SimpleLoad : MonoBehaviour
     {
         if (isDemoTest)
         {
-            // Random.Range on floats can return its maximum, so the index could equal the array
-            // length in a rare case.
-            string inImgUrl = imgUrlArr[(int)UnityEngine.Random.Range(0.0f, (float)imgUrlArr.Length)];
+            // Random.Range on ints leaves out its maximum, so the index stays inside the array.
+            string inImgUrl = imgUrlArr[UnityEngine.Random.Range(0, imgUrlArr.Length)];
             Debug.Log("Start Fetch:" + inImgUrl);
             StartCoroutine(DownloadImage(inImgUrl));
         }
