@@ -56,7 +56,7 @@ public class AlignTheEdge : MonoBehaviour
         // Requires a MeshFilter on this object even when frame is set, because it is read first.
         Bounds bd = GetComponent<MeshFilter>().mesh.bounds;
         Vector3 targetPos = transform.position;
-        Vector3 targetRotation = transform.localRotation.eulerAngles;
+        Vector3 targetRotation = transform.eulerAngles;
         Vector3 targetScale = transform.localScale;
 
         if (frame != null)
@@ -80,8 +80,8 @@ public class AlignTheEdge : MonoBehaviour
         // For a plane lying in XZ, top and bottom are taken along the z extent.
         if (isPlane)
         {
-            p_t = targetPos + new Vector3(0, 0, bd.size.z * targetScale.y / 2);
-            p_b = targetPos - new Vector3(0, 0, bd.size.z * targetScale.y / 2);
+            p_t = targetPos + new Vector3(0, 0, bd.size.z * targetScale.z / 2);
+            p_b = targetPos - new Vector3(0, 0, bd.size.z * targetScale.z / 2);
         }
 
         targetPoint = bd.center + targetPos;

@@ -137,6 +137,7 @@ public class VideoImageExtract : MonoBehaviour
         videoPlayer.audioOutputMode = VideoAudioOutputMode.None;
         videoPlayer.sendFrameReadyEvents = true;
         videoPlayer.frameReady += FrameReady;
+        videoPlayer.errorReceived += VideoError;
 
     }
 
@@ -183,8 +184,9 @@ public class VideoImageExtract : MonoBehaviour
             {
                 curVideoData.isHaveLoaclImage = true;
 
-                // On a cache hit the PNG is read through a file URL and no video is played.
-                UnityWebRequest request = UnityWebRequest.Get("file:///" + path);
+                // On a cache hit the PNG is read through a file URL and no video is played. A file
+                // URL names an absolute path, so the relative editor path is made full first.
+                UnityWebRequest request = UnityWebRequest.Get(new Uri(Path.GetFullPath(path)).AbsoluteUri);
                 DownloadHandlerTexture loadTexHandle = new DownloadHandlerTexture();
                 request.downloadHandler = loadTexHandle;
                 yield return request.SendWebRequest();
@@ -199,6 +201,7 @@ public class VideoImageExtract : MonoBehaviour
                     curVideoData.videoScaleImage = t;
                     curVideoData.readState = VideoReadState.EndRead;
                 }
+                request.Dispose();
                 yield break;
             }
         }
@@ -224,8 +227,9 @@ public class VideoImageExtract : MonoBehaviour
     private int tempW;
     private int tempH;
     /// <summary>
-    /// Works in two calls toggled by read. The first call sizes a render target and sends the video
-    /// into it; the second reads it back and resets read for the next video.
+    /// Works in two calls toggled by read. The first call hands back the previous render target,
+    /// sizes a new one and sends the video into it; the second reads it back and resets read for
+    /// the next video.
     /// </summary>
     private void FrameReady(VideoPlayer m_videoPlayer, long index)
     {
@@ -247,6 +251,10 @@ public class VideoImageExtract : MonoBehaviour
 
             //先把大小设置为原大小
             SizeConvert(ref w, ref h);
+            if (videoImageTexture != null)
+            {
+                RenderTexture.ReleaseTemporary(videoImageTexture);
+            }
             videoImageTexture = RenderTexture.GetTemporary(w, h);
             videoPlayer.targetTexture = videoImageTexture;
             //下面再设置缩略图大小
@@ -294,9 +302,22 @@ public class VideoImageExtract : MonoBehaviour
         h = (int)(h / scale);
     }
 
+    /// <summary>
+    /// A video the player cannot open or decode raises no frame: it is dropped with a log, as a
+    /// missing file is, so the queue goes on to the next one.
+    /// </summary>
+    private void VideoError(VideoPlayer m_videoPlayer, string message)
+    {
+        Debug.LogError(message);
+        m_videoPlayer.Stop();
+        read = false;
+        curVideoData = null;
+    }
+
     private void OnDestroy()
     {
         videoPlayer.frameReady -= FrameReady;
+        videoPlayer.errorReceived -= VideoError;
     }
 
     /// <summary>
@@ -331,7 +352,7 @@ public class VideoImageExtract : MonoBehaviour
         try
         {
             
-            FileStream fs = new FileStream(file, FileMode.Open);
+            FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
             HashAlgorithm algorithm = new MD5CryptoServiceProvider();
             byte[] retVal = algorithm.ComputeHash(fs);
             fs.Close();
