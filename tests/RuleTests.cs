@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -88,6 +89,19 @@ namespace ZenTree.Tests
             scene.Core.treeSaveHub.Save(second);
             Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
             foreach (string part in parts) Assert.Contains(part, Regex.Replace(File.ReadAllText(first), ">\\s+<", "><"));
+        }
+
+        [Fact]
+        public void ATreeSavedUnderACommaDecimalCultureLoadsTheSameUnderAnother()
+        {
+            scene.Load(Tree(Unit(1, "ARTICLE", "R") + Unit(2, "ARTICLE", "A"), "<Pair>1,2</Pair>", Pos(1, 0, 0) + Pos(2, -2.5, 3.25)));
+            string saved = Path.Combine(scene.Dir, "comma.evrivik");
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { scene.Core.treeSaveHub.Save(saved); }
+            finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
+            scene.Load(File.ReadAllText(saved));
+            Assert.Equal(new Vector3(-2.5f, 3.25f, 0f), scene.Node(2).transform.position);
+            Assert.Equal(0.2f, scene.Core.treeVisualData.curveConfig.lineRadius);
         }
 
         [Fact]
@@ -358,6 +372,10 @@ namespace ZenTree.Tests
             download.DownloadWebConfig(Xml("2", ""));
             Assert.Equal(posted, scene.Spy.Count(GlobalEvent.GET_VERSION_DATA_OVER));
             download.DownloadWebConfig(Xml("1", "v1"));
+            // An older dotted version under a comma-decimal culture.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { download.DownloadWebConfig(Xml("0.5", "v0.5")); }
+            finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
             Assert.False(tip.activeSelf);
             download.DownloadWebConfig(Xml("2", "v2"));
             Assert.True(tip.activeSelf);

@@ -9,6 +9,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using System.Globalization;
 
 namespace AlriZo
 {
@@ -114,9 +115,9 @@ namespace AlriZo
             // XmlResolver is null, so external entities in the downloaded text are not resolved.
             xmlDoc.LoadXml(xmlData);
             XmlNode xmlRoot = xmlDoc.SelectSingleNode("Config");
-            // float.Parse uses the current culture, so "1.5" can fail under a locale with comma
-            // decimals. Any missing element throws and stops the rest of this method.
-            this.versionID = float.Parse(xmlRoot["VersionId"].InnerText);
+            // float.Parse uses the invariant culture, so "1.5" reads the same under a locale with
+            // comma decimals. Any missing element throws and stops the rest of this method.
+            this.versionID = float.Parse(xmlRoot["VersionId"].InnerText, CultureInfo.InvariantCulture);
             this.versionName = xmlRoot["VersionName"].InnerText;
             XmlNode downloadLinkRoot = xmlRoot.SelectSingleNode("DownloadLink");
             this.downloadLink[0] = downloadLinkRoot["EN"].InnerText;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 using CalreRexFramework;
 using Random = System.Random;
 
@@ -194,9 +195,9 @@ namespace AlriZo
                 // Positions for unknown ids are skipped.
                 if (treeData.idNodeInfoDict.TryGetValue(curId, out TreeNodeInfo curNode))
                 {
-                    treeData.idNodeInfoDict[curId].initPosition = new Vector3(float.Parse(xe.GetAttribute("x")),
-                        float.Parse(xe.GetAttribute("y")),
-                        float.Parse(xe.GetAttribute("z")));
+                    treeData.idNodeInfoDict[curId].initPosition = new Vector3(float.Parse(xe.GetAttribute("x"), CultureInfo.InvariantCulture),
+                        float.Parse(xe.GetAttribute("y"), CultureInfo.InvariantCulture),
+                        float.Parse(xe.GetAttribute("z"), CultureInfo.InvariantCulture));
                     treeData.idNodeInfoDict[curId].PrintOut();
                 }
             }
@@ -207,7 +208,7 @@ namespace AlriZo
             // value.
             int.TryParse(treeStyle["LayerRange"].InnerText, out treeVisualData.layerRange);
             int.TryParse(treeStyle["LayerHeight"].InnerText, out treeVisualData.layerHeight);
-            float.TryParse(treeStyle["LineRadius"].InnerText, out treeVisualData.curveConfig.lineRadius);
+            float.TryParse(treeStyle["LineRadius"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out treeVisualData.curveConfig.lineRadius);
             treeVisualData.curveConfig.lineColor = treeStyle["LineColor"].InnerText;
             treeVisualData.curveConfig.curveType = treeStyle["CurveType"].InnerText;
             int.TryParse(treeStyle["CurveNodeNum"].InnerText, out treeVisualData.curveConfig.curveNodeLen);
@@ -218,17 +219,17 @@ namespace AlriZo
 
             // CameraConfig
             XmlNode cameraConfigNode = socialMediaXML.SelectSingleNode("CameraConfig");
-            float.TryParse(cameraConfigNode["Distance"].InnerText, out cameraConfig.CurDistance);
-            float.TryParse(cameraConfigNode["OffsetY"].InnerText, out cameraConfig.CurOffsetY);
+            float.TryParse(cameraConfigNode["Distance"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.CurDistance);
+            float.TryParse(cameraConfigNode["OffsetY"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.CurOffsetY);
             // DegreeX, DegreeY and VisualEnvironment are optional. Missing ones keep their current
             // values.
             if (cameraConfigNode["DegreeX"] != null)
             {
-                float.TryParse(cameraConfigNode["DegreeX"].InnerText, out cameraConfig.DegreeX);
+                float.TryParse(cameraConfigNode["DegreeX"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.DegreeX);
             }
             if (cameraConfigNode["DegreeY"] != null)
             {
-                float.TryParse(cameraConfigNode["DegreeY"].InnerText, out cameraConfig.DegreeY);
+                float.TryParse(cameraConfigNode["DegreeY"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.DegreeY);
             }
             
             // VisualEnvironment

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Xml;
+using System.Globalization;
 using CalreRexFramework;
 
 
@@ -116,12 +117,11 @@ namespace AlriZo
 
                 unitNode.SetAttribute("id", curNode.GetComponent<MetaNode>().id.ToString());
 
-                // These values use the current culture's ToString, and the parser reads them with
-                // float.Parse in the same culture. Files may not load on a machine with a
-                // different decimal separator.
-                unitNode.SetAttribute("x", curNode.transform.position.x.ToString());
-                unitNode.SetAttribute("y", curNode.transform.position.y.ToString());
-                unitNode.SetAttribute("z", curNode.transform.position.z.ToString());
+                // These values are written in the invariant culture, as the parser reads them, so a
+                // file loads the same on a machine with another decimal separator.
+                unitNode.SetAttribute("x", curNode.transform.position.x.ToString(CultureInfo.InvariantCulture));
+                unitNode.SetAttribute("y", curNode.transform.position.y.ToString(CultureInfo.InvariantCulture));
+                unitNode.SetAttribute("z", curNode.transform.position.z.ToString(CultureInfo.InvariantCulture));
 
                 positionsNode.AppendChild(unitNode);
             }
@@ -133,7 +133,7 @@ namespace AlriZo
             XmlElement layerHeight = doc.CreateElement("LayerHeight");
             layerHeight.InnerText = treeVisualData.layerHeight.ToString();
             XmlElement lineRadius = doc.CreateElement("LineRadius");
-            lineRadius.InnerText = treeVisualData.curveConfig.lineRadius.ToString();
+            lineRadius.InnerText = treeVisualData.curveConfig.lineRadius.ToString(CultureInfo.InvariantCulture);
             XmlElement lineColor = doc.CreateElement("LineColor");
             lineColor.InnerText = treeVisualData.curveConfig.lineColor;
             XmlElement curveType = doc.CreateElement("CurveType");
@@ -161,13 +161,13 @@ namespace AlriZo
             // 保存相机信息
             XmlNode cameraConfigNode = configNode.SelectSingleNode("CameraConfig");
             XmlElement distance = doc.CreateElement("Distance");
-            distance.InnerText = cameraConfig.CurDistance.ToString();
+            distance.InnerText = cameraConfig.CurDistance.ToString(CultureInfo.InvariantCulture);
             XmlElement offsetY = doc.CreateElement("OffsetY");
-            offsetY.InnerText = cameraConfig.CurOffsetY.ToString();
+            offsetY.InnerText = cameraConfig.CurOffsetY.ToString(CultureInfo.InvariantCulture);
             XmlElement degreeX = doc.CreateElement("DegreeX");
-            degreeX.InnerText = cameraConfig.DegreeX.ToString();
+            degreeX.InnerText = cameraConfig.DegreeX.ToString(CultureInfo.InvariantCulture);
             XmlElement degreeY = doc.CreateElement("DegreeY");
-            degreeY.InnerText = cameraConfig.DegreeY.ToString();
+            degreeY.InnerText = cameraConfig.DegreeY.ToString(CultureInfo.InvariantCulture);
             cameraConfigNode.AppendChild(distance);
             cameraConfigNode.AppendChild(offsetY);
             cameraConfigNode.AppendChild(degreeX);
