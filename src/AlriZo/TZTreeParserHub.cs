@@ -289,8 +289,8 @@ namespace AlriZo
         }
 
         /// <summary>
-        /// If the user file is missing, it is copied from the default in StreamingAssets but not
-        /// parsed. It is parsed on the next load.
+        /// If the user file is missing, it is copied from the default in StreamingAssets and then
+        /// parsed.
         /// </summary>
         IEnumerator AndroidXmlInfo()
         {
@@ -305,6 +305,7 @@ namespace AlriZo
                 if (string.IsNullOrEmpty(wws_read.error))
                 {
                     File.WriteAllText(_xmlPath, wws_read.text);
+                    addXmlInfo();
                 }
             }
             else
@@ -314,8 +315,8 @@ namespace AlriZo
         }
 
         /// <summary>
-        /// Same as on Android: after the first copy, nothing is loaded until the next call. Note
-        /// that the default's path here has no Xmls folder.
+        /// Same as on Android: the first launch copies the default and parses it. Note that the
+        /// default's path here has no Xmls folder.
         /// </summary>
         IEnumerator IOSXmlInfo()
         {
@@ -327,6 +328,7 @@ namespace AlriZo
                 {
                     string infos = File.ReadAllText(tmptPath);
                     File.WriteAllText(_xmlPath, infos);
+                    addXmlInfo();
                 }
             }
             else
