@@ -10,8 +10,8 @@ using System.Threading.Tasks;
 namespace ZenTree.Tests
 {
     /// <summary>
-    /// A tiny web server on 127.0.0.1 (a free port) for one run: each given path answers its bytes,
-    /// every other path 404. It keeps what each request sent.
+    /// A tiny web server on 127.0.0.1 (a free port) for one run: each given path (with its query, else
+    /// without) answers its bytes, every other path 404. It keeps what each request sent.
     /// </summary>
     public sealed class LocalServer : IDisposable
     {
@@ -42,7 +42,7 @@ namespace ZenTree.Tests
                     var asked = new MemoryStream();
                     context.Request.InputStream.CopyTo(asked);
                     Requests.Enqueue(Encoding.Latin1.GetString(asked.ToArray()));
-                    bool found = pages.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body);
+                    bool found = pages.TryGetValue(context.Request.Url.PathAndQuery, out byte[] body) || pages.TryGetValue(context.Request.Url.AbsolutePath, out body);
                     byte[] answer = found ? body : Encoding.UTF8.GetBytes("not found");
                     context.Response.StatusCode = found ? 200 : 404;
                     context.Response.OutputStream.Write(answer, 0, answer.Length);

@@ -19,8 +19,8 @@ namespace ZenTree.Tests
     {
         const string OpenCreatePanel = "rclick Frame\nclick Icon_Add\n";
 
-        // A page server of the test's own: the version XML (version 2.5, embedly key "t20key"), two pages
-        // (one at a link that goes to noembed) with their picture.
+        // A page server of the test's own: the version XML (version 2.5, embedly key "t20key"), three pages
+        // (one at a link that goes to noembed, one told apart by its query) with their picture.
         static LocalServer PageServer()
         {
             var pages = new Dictionary<string, byte[]>();
@@ -30,6 +30,7 @@ namespace ZenTree.Tests
                 + server.Url + "/download/en</EN><SC>" + server.Url + "/download/sc</SC></DownloadLink><Desc><EN>Version 2.5 is out</EN>"
                 + "<SC>2.5 版已发布</SC></Desc><EmbedlyAPI>t20key</EmbedlyAPI></Config>");
             pages["/page"] = Encoding.UTF8.GetBytes(string.Format(page, "Oak Page"));
+            pages["/page?id=2&lang=en"] = Encoding.UTF8.GetBytes(string.Format(page, "Oak Second Page"));
             pages["/vimeo.com/1"] = Encoding.UTF8.GetBytes(string.Format(page, "Oak Clip"));
             pages["/pic.png"] = Png;
             return server;
@@ -77,12 +78,15 @@ namespace ZenTree.Tests
             {
                 string output = NewStart(pages).Run("tree", Ready + OpenCreatePanel + "select NodeTypeDropdown 2\n"
                     + "type WebpageURL " + pages.Url + "/page\nclick ExtractButton\nwait 1\nshow WebpagePanel\n"
+                    + "type WebpageURL " + pages.Url + "/page?id=2&lang=en\nclick ExtractButton\nwait 1\nshow WebpageTitle\n"
                     + "type WebpageURL " + pages.Url + "/vimeo.com/1\nclick ExtractButton\nwait 1\nshow WebpagePanel\n"
                     + "type WebpageURL " + pages.Url + "/gone\nclick ExtractButton\nwait 1\nshow WebpagePanel\n");
-                Assert.Contains("https://api.embedly.com/1/oembed?key=t20key&url=" + pages.Url + "/page", output);
-                Assert.Contains("https://noembed.com/embed?url=" + pages.Url + "/vimeo.com/1", output);
+                Assert.Contains("https://api.embedly.com/1/oembed?key=t20key&url=" + Uri.EscapeDataString(pages.Url + "/page"), output);
+                Assert.Contains("https://noembed.com/embed?url=" + Uri.EscapeDataString(pages.Url + "/vimeo.com/1"), output);
                 Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"Oak Page\"", output);
                 Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"Oak Clip\"", output);
+                // A page URL with a query of several parameters: the page of that query.
+                Assert.Contains("WebpageTitle pos=(0.0, 0.0, 0.0) sprite=none color=RGBA(0.941, 0.941, 0.941, 1.000) input=\"Oak Second Page\"", output);
                 Assert.Equal(2, Start.CountOf(output, "input=\"" + pages.Url + "/pic.png\""));
                 Assert.Equal(2, Start.CountOf(output, "WebpagePreview pos=(0.0, 0.0, 0.0) texture=3x1"));
                 // The page that is gone: the loading ends with the fields left empty.

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Networking;
 using UnityEngine.UI;
 using TMPro;
 
@@ -65,14 +66,15 @@ namespace AlriZo
                 Init();
                 string url = this.webpageURLPathText.text;
                 // YouTube watch links and Vimeo links go to noembed. Every other URL goes to
-                // embedly with the key from serviceData.
+                // embedly with the key from serviceData. The URL is escaped, so its own query
+                // stays in the url parameter.
                 if (url.Contains("youtube.com/watch?v=") || url.Contains("vimeo.com/"))
                 {
-                    this.jsonURL = "https://noembed.com/embed?url=" + url;
+                    this.jsonURL = "https://noembed.com/embed?url=" + UnityWebRequest.EscapeURL(url);
                 }
                 else
                 {
-                    this.jsonURL = "https://api.embedly.com/1/oembed?key=" + serviceData.EMBEDED_KEY + "&url=" + url;
+                    this.jsonURL = "https://api.embedly.com/1/oembed?key=" + serviceData.EMBEDED_KEY + "&url=" + UnityWebRequest.EscapeURL(url);
                 }
                 this.loadingAnima.SetActive(true);
                 this.imageStatus = "LOADING";

@@ -77,26 +77,13 @@ namespace StandInServer
         }
 
         /// <summary>
-        /// The clients put url last and do not escape it, so it is everything after "url=" (a page URL
-        /// with its own query keeps its "&amp;" parts).
+        /// The url parameter, read from the query as the services read it: the clients escape the
+        /// page URL, so its own query stays in it.
         /// </summary>
         private static string UrlParameter(string query)
         {
-            int at;
-            if (query.StartsWith("url="))
-            {
-                at = 4;
-            }
-            else
-            {
-                at = query.IndexOf("&url=");
-                if (at < 0)
-                {
-                    return "";
-                }
-                at += 5;
-            }
-            return Uri.UnescapeDataString(query.Substring(at));
+            string url;
+            return Form.ParseQuery(query).TryGetValue("url", out url) ? url : "";
         }
 
         private async Task<Page> Fetch(string url)
