@@ -284,6 +284,14 @@ namespace ZenTree.Tests
             }
         }
 
+        [Fact]
+        public void NodesAllAtOneDistanceFromTheCameraStayOpaque()
+        {
+            scene.Load(Tree(Unit(1, "ARTICLE", "R") + Unit(2, "ARTICLE", "A") + Unit(3, "ARTICLE", "B"), "<Pair>1,2</Pair><Pair>1,3</Pair>",
+                Pos(1, 0, 0) + Pos(2, 0, 0) + Pos(3, 0, 0)));
+            Assert.InRange(scene.Node(2).GetComponent<TreeNodeAlpha>().curAlphaValue, 0.999f, 1.001f);
+        }
+
     }
 
     [Collection(SceneCollection.Name)]

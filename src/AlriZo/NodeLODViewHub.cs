@@ -67,12 +67,13 @@ namespace AlriZo
                             treeData.nodeInfoList[i].rayHitUnitName = hit.transform.name;
                             if(treeData.nodeInfoList[i].rayHitUnitName == "CameraHitPlane")
                             {
-                                // Because of else-if, a hit that lowers the minimum is never
-                                // tested as a new maximum; with one hit, max stays 0.
+                                // Each hit is tested as a new minimum and as a new maximum;
+                                // with one hit, both are its distance.
                                 if (hit.distance < minRayDistance)
                                 {
                                     minRayDistance = hit.distance;
-                                }else if(hit.distance > maxRayDistance)
+                                }
+                                if(hit.distance > maxRayDistance)
                                 {
                                     maxRayDistance = hit.distance;
                                 }
@@ -104,7 +105,11 @@ namespace AlriZo
             }
 
             float allLength = maxDistance - minDistance;
-            avgRayDistance = (maxRayDistance + minRayDistance) / 2;
+            // A frame with no hit on the plane keeps the last average.
+            if (minRayDistance <= maxRayDistance)
+            {
+                avgRayDistance = (maxRayDistance + minRayDistance) / 2;
+            }
             for (int i = 0; i < treeData.nodeInfoList.Count; i++)
             {
                 int curUnitId = treeData.nodeInfoList[i].id;
@@ -113,8 +118,8 @@ namespace AlriZo
                     float curDistance = treeData.nodeInfoList[i].distanceToCam;
                     // Nearest node gets 1, farthest gets baseAlpha; with baseAlpha 0.2, min 10,
                     // max 20, a node at 15 gets 0.6. If all distances are equal, allLength is 0
-                    // and the division gives NaN.
-                    float curAlpha = baseAlpha + (1 - (curDistance - minDistance) / allLength) * (1 - baseAlpha);
+                    // and every node counts as the nearest.
+                    float curAlpha = baseAlpha + (1 - (allLength > 0 ? (curDistance - minDistance) / allLength : 0)) * (1 - baseAlpha);
                     // Blends toward the target instead of jumping; with ratio 0.5, current 1 and
                     // target 0.6 give 0.8.
                     curAlpha = treeVisualData.idVisualNodeDict[curUnitId].GetComponent<TreeNodeAlpha>().curAlphaValue * ratio + curAlpha * (1-ratio);
