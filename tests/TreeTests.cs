@@ -271,11 +271,13 @@ namespace ZenTree.Tests
         {
             var start = new Start();
             string output = start.Run("tree", Ready + "click AboutButton\nshow AboutLink\nclick AboutCloseButton\nshow AboutPanel\nclick ExitButton\nshow ExitTip\n"
-                + "click ReturnButton\nshow ExitPanel\nclick ExitButton\nclick QuitButton\nshow Canvas\n");
+                + "click ReturnButton\nshow ExitPanel\nrclick Frame\nclick ExitButton\nclick Icon_Add\nshow ExitPanel\n"
+                + "click ExitButton\nclick QuitButton\nshow Canvas\n");
             Assert.Contains("AboutLink pos=", output);
             Assert.Contains("Error: show AboutPanel: no active object", output);
             Assert.Contains("ExitTip pos=(0.0, 0.0, 0.0) text=\"Quit PELREFEN\"", output);
-            Assert.Contains("Error: show ExitPanel: no active object", output);
+            // Closed by Return, and by the other panels' closing when a node's add icon is clicked under it.
+            Assert.Equal(2, Start.CountOf(output, "Error: show ExitPanel: no active object"));
             Assert.DoesNotContain("Canvas pos=", output);
         }
 

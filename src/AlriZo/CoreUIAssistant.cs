@@ -135,6 +135,11 @@ namespace AlriZo {
 					leader.aboutPanelHub.CloseAboutPanel();
 				}
 			}
+			if (leader.statusData.QueryStatus("CUR_OPEN_UI") == "EXIT_PANEL_ON") {
+				if (exceptUI != "EXIT_PANEL_ON") {
+					leader.exitPanelHub.NotExit();
+				}
+			}
 			leader.statusData.SetStatus("CUR_OPEN_UI", "IDLE");
 			leader.cameraEffectHub.EffectCtrl(false);
 		}
