@@ -27,6 +27,7 @@ namespace AlriZo
         public string webpageTitle;
         public string webpagePicturePath;
         public float overTime;//json请求时间限制
+        UnityWebRequest jsonRequest;
         //从xml获取的下载数据
         public float versionID;
         public string versionName;
@@ -53,15 +54,16 @@ namespace AlriZo
         public void JsonExtractOverTime() {
             PostMessage(new DataEvent(GlobalEvent.GET_IMAGE_FAILURE, this));
             StopAllCoroutines();
+            jsonRequest.Dispose();
         }
         IEnumerator JsonExtract(string jsonUrl)
         {
             print(jsonUrl);
             yield return new WaitForEndOfFrame();
-            UnityWebRequest request = UnityWebRequest.Get(jsonUrl);
+            UnityWebRequest request = jsonRequest = UnityWebRequest.Get(jsonUrl);
             // The timeout is armed before sending and cancelled once the request completes; if it
-            // fires first, a failure is posted and all coroutines on this hub stop, including a
-            // running GetXml.
+            // fires first, a failure is posted, all coroutines on this hub stop, including a
+            // running GetXml, and the request is aborted.
             Invoke("JsonExtractOverTime", overTime);
             yield return request.SendWebRequest();
             CancelInvoke("JsonExtractOverTime");
@@ -77,15 +79,25 @@ namespace AlriZo
                 // cover may be null here.
                 DataContractJsonSerializer deseralizer = new DataContractJsonSerializer(typeof(JsonInfo));
                 System.IO.MemoryStream msIn = new System.IO.MemoryStream(Encoding.UTF8.GetBytes(dataStr));
-                JsonInfo json = (JsonInfo)deseralizer.ReadObject(msIn);
+                JsonInfo json;
+                try
+                {
+                    json = (JsonInfo)deseralizer.ReadObject(msIn);
+                }
+                catch (System.Runtime.Serialization.SerializationException)
+                {
+                    // A body that is not JSON (an HTML page) ends the loading as a failure.
+                    PostMessage(new DataEvent(GlobalEvent.GET_IMAGE_FAILURE, this));
+                    request.Dispose();
+                    yield break;
+                }
                 webpageTitle = json.title;
                 webpagePicturePath = json.thumbnail_url;
                 PostMessage(new DataEvent(GlobalEvent.SET_TITLE_IMAGE_TRIGGER, this));
                 print("标题为:" + json.title);
                 print("封面地址为:" + json.thumbnail_url);
-                // Disposed only on success; the error path leaves the request to be collected.
-                request.Dispose();
             }
+            request.Dispose();
         }
 
         public void DownloadXmlTrigger()
@@ -106,6 +118,7 @@ namespace AlriZo
                 string TextReceived = request.downloadHandler.text;
                 DownloadWebConfig(TextReceived);
             }
+            request.Dispose();
         }
         public void DownloadWebConfig(string xmlData)
         {
