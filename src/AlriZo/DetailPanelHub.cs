@@ -31,6 +31,7 @@ namespace AlriZo
         public RawImage videoRawImage;
         public RawImage pictureRawImage;
         Texture loadPicture;
+        UnityWebRequest detailRequest;
 
         public GameObject browserPanel;
         public GameObject browserLoading;
@@ -203,7 +204,7 @@ namespace AlriZo
             string extension = Path.GetExtension(path);
             // The file is requested once only to check that the link answers; playback then
             // streams it again from the same path.
-            UnityWebRequest request = UnityWebRequestTexture.GetTexture(path);
+            UnityWebRequest request = detailRequest = UnityWebRequestTexture.GetTexture(path);
             yield return request.SendWebRequest();
             if (request.isNetworkError || request.isHttpError)
             {
@@ -240,8 +241,7 @@ namespace AlriZo
                 }
                 videoRawImage.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(w, h);
 
-                // Taken with GetTemporary and never released here, so each played video adds a
-                // render texture of its fitted size.
+                // Taken with GetTemporary; CleanDetailPanel hands it back when the panel closes.
                 RenderTexture rt = RenderTexture.GetTemporary(w, h);
                 videoPlayer.targetTexture = rt;
                 videoRawImage.texture = rt;
@@ -267,7 +267,7 @@ namespace AlriZo
         IEnumerator GetPicture(string path)
         {
             imagePanelLoading.SetActive(true);
-            UnityWebRequest request = UnityWebRequestTexture.GetTexture(path);
+            UnityWebRequest request = detailRequest = UnityWebRequestTexture.GetTexture(path);
             yield return request.SendWebRequest();
             if (request.isNetworkError || request.isHttpError)
             {
@@ -329,8 +329,12 @@ namespace AlriZo
             CloseBrowser();
             CleanDetailPanel();
             // Stops the slider loop and any pending download, so a late response cannot fill a
-            // panel that is already closed.
+            // panel that is already closed; the download's request is aborted.
             StopAllCoroutines();
+            if (detailRequest != null)
+            {
+                detailRequest.Dispose();
+            }
             detailPages.SetActive(false);
             imagePanelLoading.SetActive(false);
             PostMessage(new TZUIEvent("CLOSE_PANEL_TRIGGER", this, "DETAIL_PANEL"));
@@ -410,14 +414,15 @@ namespace AlriZo
                 for (int i = 0; i < specialSiteData.specialSiteArr.Length; i++)
                 {
                     // Plain substring test, so an entry also matches when it appears anywhere in
-                    // the URL, including the path or query. No break: several matching entries
-                    // send the same URL to the system browser more than once.
+                    // the URL, including the path or query. The first matching entry opens the
+                    // system browser once.
                     if (_url.Contains(specialSiteData.specialSiteArr[i]))
                     {
                         Application.OpenURL(_url);
                         isSpecialSite = true;
                         PostMessage(new TZUIEvent("CLOSE_PANEL_TRIGGER", this, "DETAIL_PANEL"));
                         PostMessage(new TZUIEvent("DETAIL_PANEL_OFF", this,""));
+                        break;
                     }
                 }
             }
@@ -468,6 +473,10 @@ namespace AlriZo
                     child.GetComponent<TextMeshProUGUI>().text = "";
                 }
 
+            }
+            if (videoPlayer.targetTexture != null)
+            {
+                RenderTexture.ReleaseTemporary(videoPlayer.targetTexture);
             }
             foreach (Transform child in videoPanel.transform)
             {
