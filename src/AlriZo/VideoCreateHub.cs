@@ -44,9 +44,13 @@ namespace AlriZo
             {
                 System.IO.Directory.CreateDirectory(newPath);
             }
-            // The name is a random number from 0 to 99998, so a repeated number overwrites an
-            // earlier thumbnail.
+            // The name is a random number from 0 to 99998; a number already taken is drawn again,
+            // so an earlier thumbnail is never overwritten.
             string savePath = newPath + "/" + Random.Range(0,99999) + ".png";
+            while (System.IO.File.Exists(savePath))
+            {
+                savePath = newPath + "/" + Random.Range(0,99999) + ".png";
+            }
             print(savePath);
             System.IO.File.WriteAllBytes(savePath, texBytes);
             videoImgSavePath = savePath;
