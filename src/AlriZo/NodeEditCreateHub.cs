@@ -97,7 +97,7 @@ namespace AlriZo {
             // Extensions include the dot and are in lower case, to match
             // Path.GetExtension(...).ToLower().
             pictureArr = new string[4] { ".png", ".jpg", ".jpeg", ".bmp" };
-            videoArr = new string[3] { ".mp4", ".wav", ".mov" };
+            videoArr = new string[2] { ".mp4", ".mov" };
 
             imageCreateHub.loadpictureButton.onClick.AddListener(() => OpenFile());
             videoCreateHub.loadVideoButton.onClick.AddListener(() => OpenFile());
