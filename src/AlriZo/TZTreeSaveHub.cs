@@ -198,7 +198,8 @@ namespace AlriZo
                 savePathPrefix = Application.persistentDataPath + "/";
                 doc.Save(savePathPrefix + inFileName + ".evrivik");
             }
-            else if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer)
+            else if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer
+                || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.LinuxPlayer || Application.platform == RuntimePlatform.LinuxEditor)
             {
                 doc.Save(inFileName); //在Editor模式下设置保存路径
             }
