@@ -9,6 +9,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using System.Globalization;
 
 namespace AlriZo
 {
@@ -26,6 +27,7 @@ namespace AlriZo
         public string webpageTitle;
         public string webpagePicturePath;
         public float overTime;//json请求时间限制
+        UnityWebRequest jsonRequest;
         //从xml获取的下载数据
         public float versionID;
         public string versionName;
@@ -52,15 +54,16 @@ namespace AlriZo
         public void JsonExtractOverTime() {
             PostMessage(new DataEvent(GlobalEvent.GET_IMAGE_FAILURE, this));
             StopAllCoroutines();
+            jsonRequest.Dispose();
         }
         IEnumerator JsonExtract(string jsonUrl)
         {
             print(jsonUrl);
             yield return new WaitForEndOfFrame();
-            UnityWebRequest request = UnityWebRequest.Get(jsonUrl);
+            UnityWebRequest request = jsonRequest = UnityWebRequest.Get(jsonUrl);
             // The timeout is armed before sending and cancelled once the request completes; if it
-            // fires first, a failure is posted and all coroutines on this hub stop, including a
-            // running GetXml.
+            // fires first, a failure is posted, all coroutines on this hub stop, including a
+            // running GetXml, and the request is aborted.
             Invoke("JsonExtractOverTime", overTime);
             yield return request.SendWebRequest();
             CancelInvoke("JsonExtractOverTime");
@@ -76,15 +79,25 @@ namespace AlriZo
                 // cover may be null here.
                 DataContractJsonSerializer deseralizer = new DataContractJsonSerializer(typeof(JsonInfo));
                 System.IO.MemoryStream msIn = new System.IO.MemoryStream(Encoding.UTF8.GetBytes(dataStr));
-                JsonInfo json = (JsonInfo)deseralizer.ReadObject(msIn);
+                JsonInfo json;
+                try
+                {
+                    json = (JsonInfo)deseralizer.ReadObject(msIn);
+                }
+                catch (System.Runtime.Serialization.SerializationException)
+                {
+                    // A body that is not JSON (an HTML page) ends the loading as a failure.
+                    PostMessage(new DataEvent(GlobalEvent.GET_IMAGE_FAILURE, this));
+                    request.Dispose();
+                    yield break;
+                }
                 webpageTitle = json.title;
                 webpagePicturePath = json.thumbnail_url;
                 PostMessage(new DataEvent(GlobalEvent.SET_TITLE_IMAGE_TRIGGER, this));
                 print("标题为:" + json.title);
                 print("封面地址为:" + json.thumbnail_url);
-                // Disposed only on success; the error path leaves the request to be collected.
-                request.Dispose();
             }
+            request.Dispose();
         }
 
         public void DownloadXmlTrigger()
@@ -105,6 +118,7 @@ namespace AlriZo
                 string TextReceived = request.downloadHandler.text;
                 DownloadWebConfig(TextReceived);
             }
+            request.Dispose();
         }
         public void DownloadWebConfig(string xmlData)
         {
@@ -114,9 +128,9 @@ namespace AlriZo
             // XmlResolver is null, so external entities in the downloaded text are not resolved.
             xmlDoc.LoadXml(xmlData);
             XmlNode xmlRoot = xmlDoc.SelectSingleNode("Config");
-            // float.Parse uses the current culture, so "1.5" can fail under a locale with comma
-            // decimals. Any missing element throws and stops the rest of this method.
-            this.versionID = float.Parse(xmlRoot["VersionId"].InnerText);
+            // float.Parse uses the invariant culture, so "1.5" reads the same under a locale with
+            // comma decimals. Any missing element throws and stops the rest of this method.
+            this.versionID = float.Parse(xmlRoot["VersionId"].InnerText, CultureInfo.InvariantCulture);
             this.versionName = xmlRoot["VersionName"].InnerText;
             XmlNode downloadLinkRoot = xmlRoot.SelectSingleNode("DownloadLink");
             this.downloadLink[0] = downloadLinkRoot["EN"].InnerText;
