@@ -71,7 +71,12 @@ public class GameManager : MonoBehaviour
         UnityWebRequest tuFiles = UnityWebRequest.Get("D:/tu.jpg");
         yield return tuFiles.SendWebRequest();
         if (xmlFiles.error != null || tuFiles.error != null)
-        { print("读取文件错误：" + (xmlFiles.error ?? tuFiles.error)); xmlFiles.Dispose(); tuFiles.Dispose(); yield break; }
+        {
+            print("读取文件错误：" + (xmlFiles.error ?? tuFiles.error));
+            xmlFiles.Dispose();
+            tuFiles.Dispose();
+            yield break;
+        }
 
         DateTime dt = DateTime.Now;
         string day = dt.ToString("yyyy-MM-dd");
