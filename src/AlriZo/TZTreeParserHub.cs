@@ -131,10 +131,10 @@ namespace AlriZo
                 xmlDoc.Load(_xmlPath);//读取 XML 文件
             }
 
-            XmlNode socialMediaXML = xmlDoc.SelectSingleNode("Config");
+            XmlNode configNode = xmlDoc.SelectSingleNode("Config");
 
             // 迭代 AllUnits 获取所有节点元素
-            XmlNodeList nodeList = socialMediaXML.SelectSingleNode("AllUnits").ChildNodes;
+            XmlNodeList nodeList = configNode.SelectSingleNode("AllUnits").ChildNodes;
 
             // id and viewable go through int.Parse, so a missing or non-numeric attribute stops
             // the whole load.
@@ -162,11 +162,11 @@ namespace AlriZo
             }
 
             // RootId
-            treeData.rootNodeId = int.Parse(socialMediaXML["RootId"].InnerText);
+            treeData.rootNodeId = int.Parse(configNode["RootId"].InnerText);
             Debug.Log("Root Node Id:" + treeData.rootNodeId);
 
             // NodeRelations
-            XmlNodeList nodeRelations = socialMediaXML.SelectSingleNode("NodeRelations").ChildNodes;
+            XmlNodeList nodeRelations = configNode.SelectSingleNode("NodeRelations").ChildNodes;
 
 
             foreach (XmlElement xe in nodeRelations)
@@ -188,7 +188,7 @@ namespace AlriZo
             }
 
             // Positions
-            XmlNodeList posiList = socialMediaXML.SelectSingleNode("Positions").ChildNodes;
+            XmlNodeList posiList = configNode.SelectSingleNode("Positions").ChildNodes;
             foreach (XmlElement xe in posiList)
             {
                 int curId = int.Parse(xe.GetAttribute("id"));
@@ -203,7 +203,7 @@ namespace AlriZo
             }
             
             // TreeStyle
-            XmlNode treeStyle = socialMediaXML.SelectSingleNode("TreeStyle");
+            XmlNode treeStyle = configNode.SelectSingleNode("TreeStyle");
             // TryParse sets these values to 0 if the text is invalid. It does not keep the earlier
             // value.
             int.TryParse(treeStyle["LayerRange"].InnerText, out treeVisualData.layerRange);
@@ -213,12 +213,12 @@ namespace AlriZo
             treeVisualData.curveConfig.curveType = treeStyle["CurveType"].InnerText;
             int.TryParse(treeStyle["CurveNodeNum"].InnerText, out treeVisualData.curveConfig.curveNodeLen);
             // NodeStyle
-            XmlNode treeNodeStyle = socialMediaXML.SelectSingleNode("TreeNodeStyle");
+            XmlNode treeNodeStyle = configNode.SelectSingleNode("TreeNodeStyle");
             windowConfig.bgColor = treeNodeStyle["WindowColor"].InnerText;
             windowConfig.fontColor = treeNodeStyle["FontColor"].InnerText;
 
             // CameraConfig
-            XmlNode cameraConfigNode = socialMediaXML.SelectSingleNode("CameraConfig");
+            XmlNode cameraConfigNode = configNode.SelectSingleNode("CameraConfig");
             float.TryParse(cameraConfigNode["Distance"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.CurDistance);
             float.TryParse(cameraConfigNode["OffsetY"].InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cameraConfig.CurOffsetY);
             // DegreeX, DegreeY and VisualEnvironment are optional. Missing ones keep their current
@@ -233,7 +233,7 @@ namespace AlriZo
             }
             
             // VisualEnvironment
-            XmlNode visualEnv = socialMediaXML.SelectSingleNode("VisualEnvironment");
+            XmlNode visualEnv = configNode.SelectSingleNode("VisualEnvironment");
             if (visualEnv != null && visualEnv["SkyboxId"] != null)
             {
                 int.TryParse(visualEnv["SkyboxId"].InnerText, out skyboxData.curSkyId);
@@ -245,7 +245,7 @@ namespace AlriZo
             }
             
             // Members
-            XmlNodeList memberList = socialMediaXML.SelectSingleNode("Members").ChildNodes;
+            XmlNodeList memberList = configNode.SelectSingleNode("Members").ChildNodes;
 
             foreach (XmlElement xe in memberList)
             {
