@@ -115,7 +115,7 @@ namespace AlriZo {
             // array or an index out of range the icon stays as it is.
             if ((nowLang.language >= 0) && (nowLang.language <= (languageIcon.Length - 1)))
             {
-                languageButtonIcon.sprite = languageIcon[(int)(nowLang.language)];
+                languageButtonIcon.sprite = languageIcon[nowLang.language];
             }
         }
 

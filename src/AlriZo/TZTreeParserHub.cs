@@ -145,10 +145,10 @@ namespace AlriZo
                 node.date = xe.GetAttribute("date");
                 node.id = int.Parse(xe.GetAttribute("id"));
                 node.viewable = int.Parse(xe.GetAttribute("viewable"));
-                node.title = ((XmlElement)xe["Title"]).InnerText;
-                node.content = ((XmlElement)xe["Content"]).InnerText;
-                node.image = ((XmlElement)xe["Image"]).InnerText;
-                node.url = ((XmlElement)xe["Url"]).InnerText;
+                node.title = xe["Title"].InnerText;
+                node.content = xe["Content"].InnerText;
+                node.image = xe["Image"].InnerText;
+                node.url = xe["Url"].InnerText;
 
                 node.PrintOut();
                 treeData.nodeInfoList.Add(node);
@@ -250,7 +250,7 @@ namespace AlriZo
             foreach (XmlElement xe in memberList)
             {
                 // Members are only logged. They are not stored.
-                Debug.Log(int.Parse(xe.GetAttribute("id")) + "," + ((XmlElement)xe["Name"]).InnerText);
+                Debug.Log(int.Parse(xe.GetAttribute("id")) + "," + xe["Name"].InnerText);
             }
 
             treeData.isEmpty = false;
