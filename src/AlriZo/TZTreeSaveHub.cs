@@ -90,8 +90,8 @@ namespace AlriZo
             }
             
             // 保存配置信息
-            XmlNode uploadCodeNode = configNode.SelectSingleNode("RootId");
-            uploadCodeNode.InnerText = treeData.rootNodeId.ToString();
+            XmlNode rootIdNode = configNode.SelectSingleNode("RootId");
+            rootIdNode.InnerText = treeData.rootNodeId.ToString();
             
             // 保存节点对
             XmlNode nodePairsNode = configNode.SelectSingleNode("NodeRelations");
