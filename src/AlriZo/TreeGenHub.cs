@@ -140,12 +140,12 @@ namespace AlriZo
         /// The argument is an index into nodePairList, not a node id. The parent lookup below
         /// throws if the parent id has no visual node.
         /// </summary>
-        void AddRelationsToVisualNode(int id)
+        void AddRelationsToVisualNode(int pairIndex)
         {
             //prevent ring relations
             GameObject childObj = null;
-            var parentId = treeData.nodePairList[id].nodeAId;
-            var childId = treeData.nodePairList[id].nodeBId;
+            var parentId = treeData.nodePairList[pairIndex].nodeAId;
+            var childId = treeData.nodePairList[pairIndex].nodeBId;
 
             Dictionary<int, GameObject> childDict = treeVisualData.idVisualNodeDict[parentId].GetComponent<MetaNode>().childDict;
 
