@@ -150,10 +150,10 @@ namespace AlriZo{
             else if(inMessage.msgName=="SWITCH_TOOLTIP_LANGUAGE"){
                 // The sender must be the MultiLanguageHub; the five tip texts are indexed by its
                 // current language.
-                var tempEvent=(sender as MultiLanguageHub);
-                var nowLang=tempEvent.nowLanguage.language;
-                leader.tooltipHub.SetTip(tempEvent.toolTipLanguage.createNodeTipText[nowLang],tempEvent.toolTipLanguage.deleteNodeTipText[nowLang],tempEvent.toolTipLanguage.editNodeTipText[nowLang],
-                        tempEvent.toolTipLanguage.createLinkTipText[nowLang],tempEvent.toolTipLanguage.deleteLinkTipText[nowLang]);
+                var languageHub=(sender as MultiLanguageHub);
+                var nowLang=languageHub.nowLanguage.language;
+                leader.tooltipHub.SetTip(languageHub.toolTipLanguage.createNodeTipText[nowLang],languageHub.toolTipLanguage.deleteNodeTipText[nowLang],languageHub.toolTipLanguage.editNodeTipText[nowLang],
+                        languageHub.toolTipLanguage.createLinkTipText[nowLang],languageHub.toolTipLanguage.deleteLinkTipText[nowLang]);
             }
             else if(inMessage.msgName=="ABOUT_BUTTON_TRIGGER"){
                 // About and exit panels turn on the camera effect; CLOSE_PANEL_TRIGGER turns it
@@ -164,8 +164,8 @@ namespace AlriZo{
                 leader.cameraEffectHub.EffectCtrl(true);
             }
             else if(inMessage.msgName=="SWITCH_THEME_COLOR"){
-                var tempEvent=(sender as StyleHub);
-                leader.uIConfigHub.SetColorData(tempEvent.themeColor,tempEvent.themeID);
+                var styleHub=(sender as StyleHub);
+                leader.uIConfigHub.SetColorData(styleHub.themeColor,styleHub.themeID);
                 
                 // Existing nodes are restyled after the colour data is set, so they pick up the
                 // new theme.
