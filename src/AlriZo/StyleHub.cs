@@ -128,12 +128,12 @@ namespace AlriZo
         /// <summary>
         /// 切换主题颜色
         /// </summary>
-        public void SwitchThemeColor(int nai)
+        public void SwitchThemeColor(int inThemeId)
         {
             // Setting the dropdown value again is needed when this is called from code, and the
             // caption text read below reflects that value.
-            themeID = nai;
-            themeDropdown.value = nai;
+            themeID = inThemeId;
+            themeDropdown.value = inThemeId;
             // The theme is chosen by caption text, not by index, so renaming a dropdown option
             // silently falls back to White; "Drak Blue" must match the option text exactly.
             switch (themeDropdown.captionText.text)
@@ -247,17 +247,17 @@ namespace AlriZo
 
         }
 
-        private void LayerRangeUpdate(float nai)
+        private void LayerRangeUpdate(float value)
         {
             lineLayerRangeValue = (int)layerRangeSlider.value;
             treeVisualData.layerRange = lineLayerRangeValue;
         }
-        private void LayerHeightUpdate(float nai)
+        private void LayerHeightUpdate(float value)
         {
             lineLayerHeightValue = (int)layerHeightSlider.value;
             treeVisualData.layerHeight = lineLayerHeightValue;
         }
-        private void LineRadiusUpdate(float nai)
+        private void LineRadiusUpdate(float value)
         {
             // The redraw message is posted before lineRadius is written, so a listener that reads
             // the config synchronously sees the old radius.
@@ -265,7 +265,7 @@ namespace AlriZo
             lineRadiusValue = lineRadiusSlider.value;
             treeVisualData.curveConfig.lineRadius = lineRadiusValue;
         }
-        private void CurveNodeUpdate(float nai)
+        private void CurveNodeUpdate(float value)
         {
             lineCurveNodeLenValue = (int)curveNodeSlider.value;
             treeVisualData.curveConfig.curveNodeLen = lineCurveNodeLenValue;
@@ -274,13 +274,13 @@ namespace AlriZo
         /// <summary>
         /// 切换曲线类型
         /// </summary>
-        private void SwitchArcType(int nai)
+        private void SwitchArcType(int value)
         {
             curveTypeText = GetArcType();
             PostMessage(new TZUIEvent("STYLE_LINE_UPDATE", this, ""));
             treeVisualData.curveConfig.curveType = GetArcType();
         }
-        private void LineColorUpdate(string nai)
+        private void LineColorUpdate(string value)
         {
             string str = lineColorInputField.text;
 
