@@ -170,7 +170,7 @@ namespace AlriZo
                 // Both ids in every nodePairList entry must be in idVisualNodeDict, or this lookup
                 // throws.
                 GameObject nodeA = treeVisualData.idVisualNodeDict[tmpNodePair.nodeAId];
-                MetaNode nodeAId = nodeA.GetComponent<MetaNode>();
+                MetaNode nodeAMeta = nodeA.GetComponent<MetaNode>();
                 // Key format "A,B" must match what RemoveNodeWithId and the refresh loop split
                 // back apart.
                 string curIdPairKey = tmpNodePair.nodeAId.ToString() + "," + tmpNodePair.nodeBId.ToString();
