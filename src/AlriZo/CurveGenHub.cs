@@ -224,7 +224,6 @@ namespace AlriZo
                     {
                         pLastDir = "up";
                     }
-                    string tmpIdPair = curANodeId.ToString() + "," + curBNodeId.ToString();
                     BezierPlot plot = idPairPlot.Value;
                     // Endpoints follow the node frames only when the plot is not driven by a game
                     // object.
