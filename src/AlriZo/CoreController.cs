@@ -166,7 +166,7 @@ namespace AlriZo
                 print("TZUIEvent.DEL_NODE_TEST_TRIGGER");
                 print("del Note id:" + delNodeId.ToString());
                 // A failed parse sets delNodeId to 0, so the removal runs for id 0.
-                _=int.TryParse(gameUIHub.delId.text,out delNodeId);
+                int.TryParse(gameUIHub.delId.text,out delNodeId);
                 treeGenHub.RemoveNodeById(delNodeId,false,true);
                 curveGenHub.RemoveNodeWithId(delNodeId,false);
             }
@@ -182,8 +182,8 @@ namespace AlriZo
             else if(inMessage.msgName=="UPDATE_NODE_RELATION"){
                 print("UPDATE NODE RELATION");
                 // Unparsable ids become 0, and the pair is still added.
-                _=int.TryParse(gameUIHub.connectId1.text,out int id1);
-                _=int.TryParse(gameUIHub.connectId2.text,out int id2);
+                int.TryParse(gameUIHub.connectId1.text,out int id1);
+                int.TryParse(gameUIHub.connectId2.text,out int id2);
                 print(id1.ToString()+","+id2.ToString());
                 treeGenHub.AddRelationPair(new NodePair(id1,id2));
             }
@@ -289,7 +289,7 @@ namespace AlriZo
             else if(inMessage.msgName=="DEL_NODE_REL_TRIGGER"){
                 print(inMessage.msgName);
                 print(gameUIHub.delRelId.text);
-                _=int.TryParse(gameUIHub.delRelId.text,out int tempDelRel);
+                int.TryParse(gameUIHub.delRelId.text,out int tempDelRel);
                 treeGenHub.RemovePairRel(tempDelRel);
                 curveGenHub.RemoveNodeWithId(tempDelRel,true);
             }
