@@ -118,7 +118,7 @@ namespace AlriZo
         /// </summary>
         public IEnumerator UploadPicture()
         {
-            bool less2M = false;
+            bool within1M = false;
             UnityWebRequest request = UnityWebRequestTexture.GetTexture(openPath);
             yield return request.SendWebRequest();
 
@@ -142,19 +142,19 @@ namespace AlriZo
                 {
                     nullValueTipText = "Image file should not more than 1M";
                     PostMessage(new DataEvent("UPLOAD_PICTURE_MORE_BTYE", this));
-                    less2M = false;
+                    within1M = false;
                 }
                 else
                 {
                     nullValueTipText = "";
-                    less2M = true;
+                    within1M = true;
                 }
             }
 
             request.Dispose();
 
             // The upload only runs when the download succeeded and the size check passed.
-            if (less2M)
+            if (within1M)
             {
                 PostMessage(new DataEvent("UPLOADING_TRIGGER", this));
                 yield return new WaitForSeconds(0.1f);
