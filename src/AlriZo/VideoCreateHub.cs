@@ -85,19 +85,19 @@ namespace AlriZo
                     Texture _img = videoImage.texture;
 
                     //纵横比系数
-                    float newRewidth = (float)_img.width / _img.height;
+                    float newRatio = (float)_img.width / _img.height;
 
                     // Fits the image into a 1.6 by 0.9 frame. For a 4:3 image, the ratio 1.333 is
                     // below 1.778, so the x scale is 1.6*1.333/1.778 = 1.2 and y stays 0.9.
-                    if (newRewidth < originRatio)
+                    if (newRatio < originRatio)
                     {
                         //改变面片，使图片铺满面片
-                        videoImage.transform.localScale = new Vector3(1.6f * newRewidth / originRatio, 0.9f, 1);
+                        videoImage.transform.localScale = new Vector3(1.6f * newRatio / originRatio, 0.9f, 1);
                     }
                     else
                     {
                         //改变面片，使图片铺满面片
-                        videoImage.transform.localScale = new Vector3(1.6f, 0.9f * originRatio / newRewidth, 1);
+                        videoImage.transform.localScale = new Vector3(1.6f, 0.9f * originRatio / newRatio, 1);
                     }
 
                 }, true, false);
