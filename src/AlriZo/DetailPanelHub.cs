@@ -73,8 +73,7 @@ namespace AlriZo
             // Starts at 1, so the button at index 0 gets no close listener here.
             for (int i = 1; i < detailPanelCloseBtnArr.Length; i++)
             {
-                int index = i;
-                detailPanelCloseBtnArr[index].onClick.AddListener(CloseDetailPanel);
+                detailPanelCloseBtnArr[i].onClick.AddListener(CloseDetailPanel);
             }
             closeBrowserBtn.onClick.AddListener(CloseDetailPanel);
 
