@@ -42,19 +42,19 @@ public class GameManager : MonoBehaviour
         byte[] bs = ((Texture2D)imgPlane.texture).EncodeToPNG();
         WWWForm form = new WWWForm();
         form.AddBinaryData("pic", bs, ".jpg");
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Post("http://203.0.113.10/do/uploadImg", form);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("上传图片错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("上传图片错误：" + request.error); }
         else
         {
-            print("上传图片成功:  " + joyTest.downloadHandler.text);
-            ZenWebIOTTest.MyJson a = JsonUtility.FromJson<ZenWebIOTTest.MyJson>(joyTest.downloadHandler.text);
+            print("上传图片成功:  " + request.downloadHandler.text);
+            ZenWebIOTTest.MyJson a = JsonUtility.FromJson<ZenWebIOTTest.MyJson>(request.downloadHandler.text);
             Debug.LogError(a.Message);
             Debug.LogError(a.Data.url);
         }
-        joyTest.Dispose();
+        request.Dispose();
     }
     /// <summary>
     /// 创作上传接口
@@ -94,14 +94,14 @@ public class GameManager : MonoBehaviour
         form.AddField("open","2");
         form.AddField("sign", md5Sign);
         form.AddField("random",ranNum.ToString());
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Post("http://203.0.113.10/do/upload", form);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("上传新的制作错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("上传新的制作错误：" + request.error); }
         else
-        { print("上传新的制作成功:  " + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print("上传新的制作成功:  " + request.downloadHandler.text); }
+        request.Dispose();
     }
     //主要的加密方法--MD5加密(不可逆)
     public string GetMD5(string msg)
@@ -127,14 +127,14 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/last/list?page=1&limit=5");
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("最新的列表错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("最新的列表错误：" + request.error); }
         else
-        { print("最新的列表成功:  " + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print("最新的列表成功:  " + request.downloadHandler.text); }
+        request.Dispose();
     }
     /// <summary>
     /// 获取单个制作
@@ -144,14 +144,14 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/get/info?id="+ pId);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print(" 获取单个信息错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print(" 获取单个信息错误：" + request.error); }
         else
-        { print(" 获取单个信息成功:  " + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print(" 获取单个信息成功:  " + request.downloadHandler.text); }
+        request.Dispose();
     }
 
     /// <summary>
@@ -182,14 +182,14 @@ public class GameManager : MonoBehaviour
         form.AddField("sign", md5Sign);
         form.AddField("random", ranNum.ToString());
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Post("http://203.0.113.10/do/update", form);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("设置精品错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("设置精品错误：" + request.error); }
         else
-        { print("设置精品成功:  " + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print("设置精品成功:  " + request.downloadHandler.text); }
+        request.Dispose();
     }
     /// <summary>
     /// 精品列表
@@ -199,13 +199,13 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/last/top?page=1&limit=5");
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("精品列表错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("精品列表错误：" + request.error); }
         else
-        { print("精品列表成功:  " + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print("精品列表成功:  " + request.downloadHandler.text); }
+        request.Dispose();
     }
 }

@@ -22,18 +22,18 @@ public class GetAllItemList : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/last/list?page=1&limit=100");
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("最新的列表错误：" + joyTest.error);
-            pointTxt.text = "最新的列表错误：" + joyTest.error;
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("最新的列表错误：" + request.error);
+            pointTxt.text = "最新的列表错误：" + request.error;
         }
         else
         {
-            print("最新的列表成功:  " + joyTest.downloadHandler.text);
+            print("最新的列表成功:  " + request.downloadHandler.text);
             pointTxt.text = "最新的列表成功 ";
         }
-        joyTest.Dispose();
+        request.Dispose();
     }
 }

@@ -29,24 +29,24 @@ public class GetOneItem : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/get/info?id=" + inputField.text);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print(" 获取单个信息错误：" + joyTest.error);
-            pointTxt.text = " 获取单个信息错误：" + joyTest.error;
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print(" 获取单个信息错误：" + request.error);
+            pointTxt.text = " 获取单个信息错误：" + request.error;
         }
         else
         {
-            print(" 获取单个信息成功:  " + joyTest.downloadHandler.text);
+            print(" 获取单个信息成功:  " + request.downloadHandler.text);
             pointTxt.text = "获取单个信息成功" ;
-            oneItemJson = JsonUtility.FromJson<OneItemJson>(joyTest.downloadHandler.text);
+            oneItemJson = JsonUtility.FromJson<OneItemJson>(request.downloadHandler.text);
             jsonText.text = "Code:" + oneItemJson.Code + "\n" + "Message:" + oneItemJson.Message + "\n" + "xml_name:" +
                     oneItemJson.Data.xml_name + "\n" + "xml_url:" + oneItemJson.Data.xml_url + "\n" + "xml_jpg:" +
                     oneItemJson.Data.xml_jpg + "\n" + "xml_cover:" + oneItemJson.Data.xml_cover + "\n" +
                     "open:" + oneItemJson.Data.open + "\n" + "top:" + oneItemJson.Data.top;
         }
-        joyTest.Dispose();
+        request.Dispose();
     }
     [System.Serializable]
     public class OneItemJson //返回Json数据类

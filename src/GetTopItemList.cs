@@ -24,18 +24,18 @@ public class GetTopItemList : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
 
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/last/top?page=1&limit=100");
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("精品列表错误：" + joyTest.error);
-            pointTxt.text = "精品列表错误：" + joyTest.error;
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("精品列表错误：" + request.error);
+            pointTxt.text = "精品列表错误：" + request.error;
         }
         else
         {
-            print("精品列表成功:  " + joyTest.downloadHandler.text);
+            print("精品列表成功:  " + request.downloadHandler.text);
             pointTxt.text = "精品列表成功";
-            topItemJson = JsonUtility.FromJson<TopItemJson>(joyTest.downloadHandler.text);
+            topItemJson = JsonUtility.FromJson<TopItemJson>(request.downloadHandler.text);
             string[] s = new string[topItemJson.Data.Length];
             for (int i= 0; i < s.Length; i++)
             {
@@ -52,7 +52,7 @@ public class GetTopItemList : MonoBehaviour
             jsonText.text = "Code:" + topItemJson.Code + "  Message:"
                 + topItemJson.Message +"\n\n"+s2;
         }
-        joyTest.Dispose();
+        request.Dispose();
     }
     [System.Serializable]
     public class TopItemJson //返回Json数据类

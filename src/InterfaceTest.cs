@@ -20,25 +20,25 @@ public class InterfaceTest : MonoBehaviour
     //数量增加
     IEnumerator NumberAdd(int id)
     {
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/view/count?id="+id);
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("阅读错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("阅读错误：" + request.error); }
         else
-        { print("阅读成功：" + joyTest.downloadHandler.text); }
+        { print("阅读成功：" + request.downloadHandler.text); }
     }
 
     //搜索
     IEnumerator SearchItem(string str)
     {
-        UnityWebRequest joyTest =
+        UnityWebRequest request =
            UnityWebRequest.Get("http://203.0.113.10/search?search=" + UnityWebRequest.EscapeURL(str));
-        yield return joyTest.SendWebRequest();
-        if (joyTest.isNetworkError || joyTest.isHttpError)
-        { print("搜索错误：" + joyTest.error); }
+        yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        { print("搜索错误：" + request.error); }
         else
-        { print("搜索成功：" + joyTest.downloadHandler.text); }
-        joyTest.Dispose();
+        { print("搜索成功：" + request.downloadHandler.text); }
+        request.Dispose();
     }
 }
