@@ -50,9 +50,9 @@ public class GameManager : MonoBehaviour
         else
         {
             print("上传图片成功:  " + request.downloadHandler.text);
-            ZenWebIOTTest.MyJson a = JsonUtility.FromJson<ZenWebIOTTest.MyJson>(request.downloadHandler.text);
-            Debug.LogError(a.Message);
-            Debug.LogError(a.Data.url);
+            ZenWebIOTTest.MyJson myJson = JsonUtility.FromJson<ZenWebIOTTest.MyJson>(request.downloadHandler.text);
+            Debug.LogError(myJson.Message);
+            Debug.LogError(myJson.Data.url);
         }
         request.Dispose();
     }
