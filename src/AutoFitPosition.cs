@@ -109,12 +109,12 @@ public class AutoFitPosition : MonoBehaviour
                 textMesh.transform.localPosition = new Vector3(textMesh.transform.localPosition.x, textOffsetYArr[numLayer - 1], textMesh.transform.localPosition.z);
                 // For example, 3 lines give 0.5 + 0.2*2 = 0.9, which is then capped at
                 // maxIconScale.
-                float fpk = baseAddIconScale + stepAddIconScale * (numLayer - 1);
-                if (fpk > maxIconScale)
+                float iconScale = baseAddIconScale + stepAddIconScale * (numLayer - 1);
+                if (iconScale > maxIconScale)
                 {
-                    fpk = maxIconScale;
+                    iconScale = maxIconScale;
                 }
-                SetScale(fpk);
+                SetScale(iconScale);
             }
             
         }
