@@ -143,8 +143,7 @@ public class AutoFitPosition : MonoBehaviour
             SetScale(maxIconScale);
         }
         targetFrame.transform.localScale = new Vector3(newFrameWidthScale, newFrameHeightScale, targetFrame.transform.localScale.z);
-        float fpc = 0f;
-        targetFrame.transform.localPosition = new Vector3(fpc, targetFrame.transform.localPosition.y, targetFrame.transform.localPosition.z);
+        targetFrame.transform.localPosition = new Vector3(0f, targetFrame.transform.localPosition.y, targetFrame.transform.localPosition.z);
         // Must run after SetScale, because the offsets use the buttons' new localScale.
         ButtonAutoPos();
     }
