@@ -94,9 +94,9 @@ public class LinkNodePosMag : MonoBehaviour
             {
                 Vector3 aPos = nodeMag.relDict[indexA].transform.position;
                 Vector3 bPos = nodeMag.relDict[indexB].transform.position;
-                Camera fpc = Camera.main;
-                Vector3 aScreenPos = fpc.WorldToScreenPoint(aPos);
-                Vector3 bScreenPos = fpc.WorldToScreenPoint(bPos);
+                Camera mainCamera = Camera.main;
+                Vector3 aScreenPos = mainCamera.WorldToScreenPoint(aPos);
+                Vector3 bScreenPos = mainCamera.WorldToScreenPoint(bPos);
                 // Each end asks for the anchor on its frame edge that faces the other node on
                 // screen.
                 string ag = NodePosCal.DirectionCheck(aScreenPos, bScreenPos);
