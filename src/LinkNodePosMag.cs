@@ -99,8 +99,8 @@ public class LinkNodePosMag : MonoBehaviour
                 Vector3 bScreenPos = mainCamera.WorldToScreenPoint(bPos);
                 // Each end asks for the anchor on its frame edge that faces the other node on
                 // screen.
-                string ag = NodePosCal.DirectionCheck(aScreenPos, bScreenPos);
-                string bg = NodePosCal.DirectionCheck(bScreenPos, aScreenPos);
+                string aDir = NodePosCal.DirectionCheck(aScreenPos, bScreenPos);
+                string bDir = NodePosCal.DirectionCheck(bScreenPos, aScreenPos);
                 string curKeyStr = indexA.ToString() + "," + indexB.ToString();
                 VolumetricLines.BezierPlot bezierPlot;
                 nodePairBezier.TryGetValue(curKeyStr, out bezierPlot);
@@ -109,8 +109,8 @@ public class LinkNodePosMag : MonoBehaviour
                 {
                     MetaNode metaNode = nodeMag.relDict[indexA].GetComponent<MetaNode>();
                     MetaNode metaNode1 = nodeMag.relDict[indexB].GetComponent<MetaNode>();
-                    bezierPlot.p0V = metaNode.frame.GetComponent<AlignTheEdge>().getAnchorPos(ag);
-                    bezierPlot.p2V = metaNode1.frame.GetComponent<AlignTheEdge>().getAnchorPos(bg);
+                    bezierPlot.p0V = metaNode.frame.GetComponent<AlignTheEdge>().getAnchorPos(aDir);
+                    bezierPlot.p2V = metaNode1.frame.GetComponent<AlignTheEdge>().getAnchorPos(bDir);
 
                 }
             }
