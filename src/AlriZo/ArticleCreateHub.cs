@@ -21,7 +21,7 @@ namespace AlriZo
             articleInputField.onValueChanged.AddListener(IsShowScrollbarTrigger);
         }
 
-        void IsShowScrollbarTrigger(string nai)
+        void IsShowScrollbarTrigger(string value)
         {
             StartCoroutine("IsShowScrollbar");
         }

@@ -86,7 +86,7 @@ namespace AlriZo {
         {
             // The dropdown index is not used; every switch below goes by the caption text, so the
             // option labels must stay "Webpage", "Image", "Video" and "Article".
-            nodeTypeDropdown.onValueChanged.AddListener((int nai) => ChangeInterface(nai));
+            nodeTypeDropdown.onValueChanged.AddListener((int value) => ChangeInterface(value));
             // Close every type panel and then open the article panel so the view matches the first
             // dropdown option, index 0, "Article".
             CloseTypePanel();
@@ -104,8 +104,8 @@ namespace AlriZo {
             webpageCreateHub.webpagePictureButton.onClick.AddListener(() => OpenFile());
             closePanelButton.onClick.AddListener(ClosePanel);
 
-            imageCreateHub.picturePathText.onValueChanged.AddListener((string nai) => ShowPicture(nai));
-            webpageCreateHub.webpagePicturePathText.onValueChanged.AddListener((string nai) => ShowPicture(nai));
+            imageCreateHub.picturePathText.onValueChanged.AddListener((string value) => ShowPicture(value));
+            webpageCreateHub.webpagePicturePathText.onValueChanged.AddListener((string value) => ShowPicture(value));
 
             editButton.onClick.AddListener(() => EditButtonTrigger());
             // Captured before any texture is loaded, so it holds the unscaled preview size.
@@ -131,7 +131,7 @@ namespace AlriZo {
         // Input: The dropdown index.
         // Fucntion: Switch the type panel.
         // Output: None.
-        private void ChangeInterface(int nai)
+        private void ChangeInterface(int value)
         {
             CloseTypePanel();
             PostMessage(new TZUIEvent("SWITCH_EDIT_CREATE_PANEL", this, ""));
@@ -469,7 +469,7 @@ namespace AlriZo {
         /// The argument is not used; the path is read again from whichever field matches the
         /// current caption.
         /// </summary>
-        void ShowPicture(string nai)
+        void ShowPicture(string value)
         {
             string sf="";
             if(nodeTypeDropdown.captionText.text == "Webpage")
